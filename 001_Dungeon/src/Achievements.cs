@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Dungeon.Platform;
-using Dungeon.Util;
+using static Dungeon.Util;
 
 namespace Dungeon
 {

@@ -14,8 +14,8 @@ namespace Dungeon
     using Dungeon.Items.Potions;
     using Dungeon.Items.Wands;
     using Dungeon.Items.Scrolls;
-    using Skills;
-    using Util;
+    using static Skills;
+    using static Util;
     using Affects;
     using Platform;
 
@@ -583,7 +583,7 @@ namespace Dungeon
                                                    Attack.PoisonousStingAttack(DmgFunc.D4)}, new MonCon(HidingEnemyCon), 0, "", null));
             public static readonly MonsterInfo RustMonster = MonsterInfoAdd(new MonsterInfo(8, GenerationRarity.QuiteRare, "Rust Monster",
                 ETile.RustMonster, 5, 68, MonsterSize.Medium, 2, 18, 1000, new NutritionInfo(250, ComestibleFlags.None), MonsterFlags.None,
-                Resistance.None, Groups.None, new[]{new Erosion(ErosionType.Rust), new Erosion(ErosionType.Rust)}, new MonCon(EnemyCon), 0, "", null));
+                Resistance.None, Groups.None, new[]{new Attacks.Erosion(ErosionType.Rust), new Attacks.Erosion(ErosionType.Rust)}, new MonCon(EnemyCon), 0, "", null));
             public static readonly MonsterInfo Tiger = MonsterInfoAdd(new MonsterInfo(8, GenerationRarity.QuiteRare, "Tiger", ETile.Tiger,
                        6, 73, MonsterSize.Large, 6, MOVE_SPEED_NORMAL, 600, new NutritionInfo(300, ComestibleFlags.None, 
                        NutritionInfo.BasicEatEffect("grr-rr-eat")), MonsterFlags.None, Resistance.None, Groups.None,
@@ -609,13 +609,13 @@ namespace Dungeon
                 Resistance.Stoning, Groups.None, new []{Attack.ClawAttack(DmgFunc.D6x2), Attack.ClawAttack(DmgFunc.D6x2), 
                                                 Attack.BiteAttack(DmgFunc.D4x2)}, new MonCon(EnemyCon), 0, "", null));
             public static readonly MonsterInfo HellHoundPup = MonsterInfoAdd(new MonsterInfo(9, GenerationRarity.Rare, "Hell Hound Pup",  
-                ETile.Hellhound, 7, 102, MonsterSize.Small, 4, MOVE_SPEED_NORMAL, 200, new NutritionInfo(200, ComestibleFlags.None, 
+                ETile.HellHoundPup, 7, 102, MonsterSize.Small, 4, MOVE_SPEED_NORMAL, 200, new NutritionInfo(200, ComestibleFlags.None, 
                 Monster.FoodEffects.PercentChanceGainResistance(Resistances.ERes.Fire, 100, 4)), MonsterFlags.Animal | MonsterFlags.CBSTI, Resistance.Fire,
                 Groups.Small, new[]{Attack.DogAttack(DmgFunc.D6x2)}, new MonCon((info,id,level) => new BreathingEnemy(info,id,level)), 20, "", 
                               new BreathingEnemyExtraInfo(new MagicDamage(DamageType.Fire,DmgFunc.D6x2), false, 6, ETile.Fire, MAX_TRIAL_DUNGEON_LEVEL,
                                             new SquareAffect(Dungeon.Affects.Fire.SquareAffect))));
             public static readonly MonsterInfo WinterWolf = MonsterInfoAdd(new MonsterInfo(9, GenerationRarity.Rare, "Winter Wolf", 
-                ETile.Winterwolf, 7, 102, MonsterSize.Large, 4, MOVE_SPEED_NORMAL, 700, new NutritionInfo(300, ComestibleFlags.None, 
+                ETile.WinterWolf, 7, 102, MonsterSize.Large, 4, MOVE_SPEED_NORMAL, 700, new NutritionInfo(300, ComestibleFlags.None, 
                 Monster.FoodEffects.PercentChanceGainResistance(Resistances.ERes.Cold, 100, 7)), 
                 MonsterFlags.Animal | MonsterFlags.Strong | MonsterFlags.Hostile, Resistance.Cold, Groups.None, 
                 Attack.DogAttack(DmgFunc.D6x2), new MonCon((info,id,level) => new BreathingEnemy(info,id,level)), 20, 

@@ -4,7 +4,6 @@ namespace Dungeon
     using System.Linq;
     using System.Threading.Tasks;
     using Dungeon.Items.Armor;
-    using Dungeon.Items.Magic;
     using Dungeon.Items.Tools;
 
     /// <summary>

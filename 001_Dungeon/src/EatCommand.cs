@@ -36,7 +36,7 @@ namespace Dungeon
 		protected override async System.Threading.Tasks.Task<CommandCompletedArgs> ActivateInternalAsync (Square sq)
 		{
 			try {
-				if (Monster.IsPlayer && Monster.EncumbranceState >= Encumbrance.Deadlifting) {
+				if (Monster.IsPlayer && Monster.EncumbranceState >= Monsters.Encumbrance.State.Overtaxed) {
 					Util.ShowMessage ("You strain under the weight of your own load.");
 					return CommandCompletedArgs.Failed;
 				}

@@ -59,7 +59,7 @@ namespace Dungeon
 					return CommandCompletedArgs.Failed;
 				}
 				// Only the player is blocked by load.
-				if (Monster.IsPlayer && Monster.EncumbranceState >= Encumbrance.Deadlifting) {
+				if (Monster.IsPlayer && Monster.EncumbranceState >= Monsters.Encumbrance.State.Overtaxed) {
 					Util.ShowMessage ("You strain under the weight of your own load.");
 					return CommandCompletedArgs.Failed;
 				}

@@ -1,4 +1,3 @@
-using Dungeon.Achievements;
 using Dungeon.Commands;
 using Dungeon.Items;
 using Dungeon.Items.Armor;
@@ -22,37 +21,11 @@ using System.Windows.Input;
 
 namespace Dungeon
 {
-    /// <summary>
-    /// Blessing and curse state; stored as its int value in saves, so member order must not change.
-    /// </summary>
-    public enum BUC
-    {
-        Blessed, Uncursed, Cursed
-    }
-
-    /// <summary>
-    /// Erosion levels in increasing severity; Erode steps an item one level at a time and stops at
-    /// ThoroughlyEroded.
-    /// </summary>
-    public enum Erosion
-    {
-        None, Eroded, VeryEroded, ThoroughlyEroded
-    }
-
-    /// <summary>
-    /// Indexes into DetailedErosion. CONST_ArraySize equals the number of real types (4) and is
-    /// returned by ErosionType only when nothing is eroded.
-    /// </summary>
-    public enum ErosionType
-    {
-        Rust = 0, Burning, Rotting, Corrosion, CONST_ArraySize
-    }
-
     // DataContract serialization needs every concrete subclass listed here; a new item subclass
     // missing from this list cannot be saved or loaded through an Item reference.
     [KnownType(typeof(Corpse))]
     [KnownType(typeof(Gold))]
-    [KnownType(typeof(Container))]
+    [KnownType(typeof(Items.Tools.Container))]
     [KnownType(typeof(Bow))]
 
     [KnownType(typeof(Weapon))]
@@ -1793,7 +1766,7 @@ namespace Dungeon
             else if (player.Square.IsShop && Info != Constants.Items.Gold)
                 commands.Add(new SellCommand(this, player));
 
-            if (this is Container)
+            if (this is Items.Tools.Container)
             {
                 commands.Add(new TakeOutCommand(this, player));
                 commands.Add(new StashCommand(this, player));

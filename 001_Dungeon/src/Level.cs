@@ -262,8 +262,8 @@ namespace Dungeon
         }
         #region Loading
 
-        public int SizeX { get { return Constants.LevelSize; } }
-        public int SizeY { get { return Constants.LevelSize; } }
+        public int SizeX { get { return Constants.LEVEL_X_SIZE; } }
+        public int SizeY { get { return Constants.LEVEL_Y_SIZE; } }
 
         public void MapWholeLevel()
         {
@@ -458,7 +458,7 @@ namespace Dungeon
             // one exists. Null is returned only when no square meets the condition.
             for (int iTry = 0; iTry < 50; iTry++)
             {
-                Square sq = GetExistingSquare( Util.Random.Next(Constants.LevelSize), Util.Random.Next(Constants.LevelSize));
+                Square sq = GetExistingSquare( Util.Random.Next(Constants.LEVEL_X_SIZE), Util.Random.Next(Constants.LEVEL_Y_SIZE));
                 if (conditions(sq))
                 {
                     return sq;
@@ -1504,11 +1504,11 @@ namespace Dungeon
             /// </summary>
             public bool IsUsedByLevelGen(int x, int y)
             {
-                if (x < 0 || x >= Constants.LevelSize)
+                if (x < 0 || x >= Constants.LEVEL_X_SIZE)
                 {
                     return true;
                 }
-                if (y < 0 || y >= Constants.LevelSize)
+                if (y < 0 || y >= Constants.LEVEL_Y_SIZE)
                 {
                     return true;
                 }
@@ -1518,7 +1518,7 @@ namespace Dungeon
             {
                 isUsedByLevelGen[x, y] = true;
             }
-            bool[,] isUsedByLevelGen = new bool[Constants.LevelSize, Constants.LevelSize];
+            bool[,] isUsedByLevelGen = new bool[Constants.LEVEL_X_SIZE, Constants.LEVEL_Y_SIZE];
         }
 
         /************************************************** GNOME MINES LEVEL **************************************************/
@@ -1898,14 +1898,14 @@ namespace Dungeon
             {
                 GeneratorUtils.LoadMonsters(level, null);
             }
-            bool[,] isUsedByLevelGen = new bool[Constants.LevelSize, Constants.LevelSize];
+            bool[,] isUsedByLevelGen = new bool[Constants.LEVEL_X_SIZE, Constants.LEVEL_Y_SIZE];
             public bool IsUsedByLevelGen(int x, int y)
             {
-                if (x < 0 || x >= Constants.LevelSize)
+                if (x < 0 || x >= Constants.LEVEL_X_SIZE)
                 {
                     return true;
                 }
-                if (y < 0 || y >= Constants.LevelSize)
+                if (y < 0 || y >= Constants.LEVEL_Y_SIZE)
                 {
                     return true;
                 }
@@ -1948,7 +1948,7 @@ namespace Dungeon
             // randomly generate maze from there
             void FillRestOfLevelWithMaze(Level level, Random random)
             {
-                bool[,] mazeusedsquares = new bool[Constants.LevelSize, Constants.LevelSize];
+                bool[,] mazeusedsquares = new bool[Constants.LEVEL_X_SIZE, Constants.LEVEL_Y_SIZE];
                 List<Coord> startingcoords = new List<Coord>();
                 startingcoords.Add(new Coord(15, 15));
                 Square possibleMazeSquare1;
@@ -1993,9 +1993,9 @@ namespace Dungeon
 
                 // Squares claimed by the border are skipped. Every other square becomes room if
                 // the walk carved it and wall otherwise, so the level has no empty squares inside.
-                for (int x = 0; x < Constants.LevelSize; ++x)
+                for (int x = 0; x < Constants.LEVEL_X_SIZE; ++x)
                 {
-                    for (int y = 0; y < Constants.LevelSize; ++y)
+                    for (int y = 0; y < Constants.LEVEL_Y_SIZE; ++y)
                     {
                         if (IsUsedByLevelGen(x, y))
                         {
@@ -2022,14 +2022,14 @@ namespace Dungeon
                 RoomUtils.WallRect(level, new Coord(0, 0), 29, 29, this);
                 FillRestOfLevelWithMaze(level, random);
             }
-            bool[,] isUsedByLevelGen = new bool[Constants.LevelSize, Constants.LevelSize];
+            bool[,] isUsedByLevelGen = new bool[Constants.LEVEL_X_SIZE, Constants.LEVEL_Y_SIZE];
             public bool IsUsedByLevelGen(int x, int y)
             {
-                if (x < 0 || x >= Constants.LevelSize)
+                if (x < 0 || x >= Constants.LEVEL_X_SIZE)
                 {
                     return true;
                 }
-                if (y < 0 || y >= Constants.LevelSize)
+                if (y < 0 || y >= Constants.LEVEL_Y_SIZE)
                 {
                     return true;
                 }
@@ -2067,7 +2067,7 @@ namespace Dungeon
             /// </summary>
             private void LoadBigRoomMap(Level level)
             {
-                RoomUtils.WallRect(level, new Coord(0, 0), Constants.LevelSize, Constants.LevelSize, this);
+                RoomUtils.WallRect(level, new Coord(0, 0), Constants.LEVEL_X_SIZE, Constants.LEVEL_Y_SIZE, this);
 
                 Square sq1 = level.GetSquareCreateIfNeeded(10, 10);
                 level.Squares.MakeNonEmpty(sq1);
@@ -2081,14 +2081,14 @@ namespace Dungeon
             {
                 GeneratorUtils.LoadMonsters(level, null);
             }
-            bool[,] isUsedByLevelGen = new bool[Constants.LevelSize, Constants.LevelSize];
+            bool[,] isUsedByLevelGen = new bool[Constants.LEVEL_X_SIZE, Constants.LEVEL_Y_SIZE];
             public bool IsUsedByLevelGen(int x, int y)
             {
-                if (x < 0 || x >= Constants.LevelSize)
+                if (x < 0 || x >= Constants.LEVEL_X_SIZE)
                 {
                     return true;
                 }
-                if (y < 0 || y >= Constants.LevelSize)
+                if (y < 0 || y >= Constants.LEVEL_Y_SIZE)
                 {
                     return true;
                 }
@@ -2310,33 +2310,33 @@ namespace Dungeon
                 public bool IsEdge = false;
             };
 
-            LevelGenSquareInfo[,] GenInfo = new LevelGenSquareInfo[Constants.LevelSize, Constants.LevelSize];
+            LevelGenSquareInfo[,] GenInfo = new LevelGenSquareInfo[Constants.LEVEL_X_SIZE, Constants.LEVEL_Y_SIZE];
 
             protected void LoadCavernMap(Level level)
             {
                 // Initialize stuffs
                 LevelGenSquareInfo nil = new LevelGenSquareInfo();
                 nil.IsNil = true;
-                for (int x = 0; x < Constants.LevelSize; ++x)
+                for (int x = 0; x < Constants.LEVEL_X_SIZE; ++x)
                 {
-                    for (int y = 0; y < Constants.LevelSize; ++y)
+                    for (int y = 0; y < Constants.LEVEL_Y_SIZE; ++y)
                     {
                         GenInfo[x, y] = new LevelGenSquareInfo();
                         // The outer ring is marked as edge so no pattern can carve it, keeping a
                         // wall ring possible around the cavern.
-                        if ( x <= 0 || y <= 0 || x >= Constants.LevelSize-1 || y >= Constants.LevelSize-1)
+                        if ( x <= 0 || y <= 0 || x >= Constants.LEVEL_X_SIZE-1 || y >= Constants.LEVEL_Y_SIZE-1)
                         {
                             GenInfo[x, y].IsEdge = true;
                         }
                     }
                 }
 
-                int totalArea = Constants.LevelSize * Constants.LevelSize;
+                int totalArea = Constants.LEVEL_X_SIZE * Constants.LEVEL_Y_SIZE;
                 int numFilled = 0;
                 // The seed avoids the outer ring and the last two rows and columns, matching the
                 // range of later picks.
-                int startx = Util.RandomBetween(1, Constants.LevelSize-3);
-                int starty = Util.RandomBetween(1, Constants.LevelSize-3);
+                int startx = Util.RandomBetween(1, Constants.LEVEL_X_SIZE-3);
+                int starty = Util.RandomBetween(1, Constants.LEVEL_Y_SIZE-3);
 
                 // Start somewhere random
                 GenInfo[startx, starty].IsCavern = true;
@@ -2347,8 +2347,8 @@ namespace Dungeon
 
                 while ((numFilled / (float)totalArea) < .15)
                 { 
-                    int testx = Util.RandomBetween(1, Constants.LevelSize-3);
-                    int testy = Util.RandomBetween(1, Constants.LevelSize-3);
+                    int testx = Util.RandomBetween(1, Constants.LEVEL_X_SIZE-3);
+                    int testy = Util.RandomBetween(1, Constants.LEVEL_Y_SIZE-3);
                     // It'd be optimal to never reset already cavern squares but eh its fast
                     if (GenInfo[testx, testy].IsCavern)
                     {
@@ -2447,9 +2447,9 @@ namespace Dungeon
 
 
                 // Fill in leftover squares - only if they border a room
-                for (int x = 0; x < Constants.LevelSize; ++x)
+                for (int x = 0; x < Constants.LEVEL_X_SIZE; ++x)
                 {
-                    for (int y = 0; y < Constants.LevelSize; y++)
+                    for (int y = 0; y < Constants.LEVEL_Y_SIZE; y++)
                     {
                         if (!GenInfo[x,y].IsCavern)
                         {

@@ -20,7 +20,7 @@ namespace Dungeon
     }
 
     /// <summary>
-    /// Blessed, uncursed or cursed state.
+    /// Blessed, uncursed or cursed state; stored as its int value in saves, so member order must not change.
     /// </summary>
     public enum BUC
     {

@@ -1,17 +1,11 @@
 using System;
 using System.Linq;
 using Dungeon.Affects;
-using Dungeon.Core;
 using Dungeon.Monsters.Attachments;
 using Dungeon.Monsters.Spells;
-using Dungeon.Monsters.Weaponskill;
 using Dungeon.Platform;
-using Dungeon.Util;
-using InteractiveFiction.Feelies;
-using LinqLib.Sequence;
 using DungeonModel;
 using System.Threading.Tasks;
-using Dungeon.Drawable;
 using System.Runtime.Serialization;
 using System.Collections.Generic;
 

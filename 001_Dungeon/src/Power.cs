@@ -168,7 +168,7 @@ namespace Dungeon
 				int gain = Util.DX((this.Monster.Attributes.Wisdom.Current + this.Monster.Attributes.Intelligence.Current) / 15 + 1);
 
 				// being encumbered prevents natural power regeneration
-				if (Monster.IsPlayer && ((Player)Monster).Encumbrance.Current >= EncumbranceLevel.MediumEncumbered)
+				if (Monster.IsPlayer && ((Player)Monster).Encumbrance.Current >= Monsters.Encumbrance.State.Stressed)
 				{
 					gain = 0;
 				}

@@ -2,7 +2,6 @@ using Dungeon.Model;
 using System.Collections.Generic;
 using Dungeon.Platform;
 using System.Linq;
-using Dungeon.Achievements;
 
 namespace Dungeon
 {

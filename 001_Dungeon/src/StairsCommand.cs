@@ -67,7 +67,7 @@ namespace Dungeon
                 }
 
                 // Special case for going up to town
-                if (stairs.LevelLink.Type == LevelLink.LinkType.Upstairs && stairs.LevelLink.ToLevel == null)
+                if (stairs.LevelLink.Type == LevelLink.ConnectionType.Upstairs && stairs.LevelLink.ToLevel == null)
                 {
                     if (!Monster.Level.World.IsInEndGame)
                     {
@@ -96,9 +96,9 @@ namespace Dungeon
 
                 // Stressed or worse stops the player only when going up; going down is still
                 // allowed.
-                if (Monster.IsPlayer && ((Player)Monster).Encumbrance.Current >= Encumbrance.States.Stressed)
+                if (Monster.IsPlayer && ((Player)Monster).Encumbrance.Current >= Monsters.Encumbrance.State.Stressed)
                 {
-                    if (stairs.LevelLink.Type == LevelLink.LinkType.Upstairs)
+                    if (stairs.LevelLink.Type == LevelLink.ConnectionType.Upstairs)
                     {
                         Util.ShowMessage("You cannot carry this load upstairs.");
                         return CommandCompletedArgs.Canceled;

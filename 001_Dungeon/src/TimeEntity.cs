@@ -1,7 +1,6 @@
 using System.Threading.Tasks;
 using Dungeon.Monsters;
 using Dungeon.Events;
-using CountedException = Dungeon.Util.CountedException;
 using System.Runtime.Serialization;
 
 namespace Dungeon

@@ -1,6 +1,5 @@
 using System;
 using Dungeon.Items;
-using Dungeon.Items.Misc;
 
 namespace Dungeon
 {

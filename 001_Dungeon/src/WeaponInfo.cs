@@ -1,8 +1,7 @@
 using System;
 using Dungeon.Items.Equipment;
-using Dungeon.Items.Weapons;
 using Dungeon.Items;
-using Dungeon.Skills;
+using static Dungeon.Skills;
 
 namespace Dungeon
 {

@@ -11,11 +11,8 @@ using Dungeon.Items.Equipment.Weapons;
 using Dungeon.Items.Wands;
 using Dungeon.Model;
 using Dungeon.Monsters;
-using Dungeon.Outcomes;
 using Dungeon.Platform;
-using Dungeon.Resist;
 using System.Windows.Input;
-using Dungeon.Skills;
 using Dungeon.ViewModels;
 using Dungeon.Features;
 using Dungeon.Monsters.Spells;
@@ -89,21 +86,21 @@ namespace Dungeon
             }
         }
 
-        private CreateMonster _createMonster;
+        private Affects.CreateMonster _createMonster;
         [DataMember(Name = "CreateMonster", EmitDefaultValue = false)]
-        public CreateMonster SerializeCreateMonster
+        public Affects.CreateMonster SerializeCreateMonster
         {
             get { return _createMonster; }
             set { _createMonster = value; }
         }
 
-        public CreateMonster CreateMonster
+        public Affects.CreateMonster CreateMonster
         {
             get
             {
                 if (_createMonster == null)
                 {
-                    _createMonster = new CreateMonster();
+                    _createMonster = new Affects.CreateMonster();
                 }
                 return _createMonster;
             }
@@ -320,7 +317,7 @@ namespace Dungeon
                             // still known.
                             if (Player.QuiveredWeapon == null)
                             {
-                                if (Player.FireSpell != Spells.Invalid)
+                                if (Player.FireSpell != SpellType.None)
                                 {
                                     Spell spell = Player.Spells.FirstOrDefault(a => a.Type == Player.FireSpell);
                                     if(spell == null)
@@ -359,7 +356,7 @@ namespace Dungeon
             {
 				// A readied spell takes priority over the quivered item in this label, even though
 				// FireCommand tries the quiver first.
-				if (Player.FireSpell != Spells.Invalid)
+				if (Player.FireSpell != SpellType.None)
 				{
 					return "Cast " + Player.FireSpell.GetSpellDescription();
 				}

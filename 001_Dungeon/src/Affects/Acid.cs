@@ -1,5 +1,4 @@
 using Dungeon.Monsters;
-using Dungeon.Util;
 
 namespace Dungeon.Affects
 {
@@ -13,7 +12,7 @@ namespace Dungeon.Affects
             foreach (var item in sq.Items)
             {
                 // Each item rolls independently, so on average a quarter of the pile erodes.
-                if (Util.Util.PercentChance(25))
+                if (Util.PercentChance(25))
                 {
                     item.Erode(ErosionType.Corrosion);
                 }
@@ -22,7 +21,7 @@ namespace Dungeon.Affects
             // Magic resistance shields only the monster; items on the square get no such check.
             if (sq.Monster != null && !sq.Monster.CheckMagicResistance(mrLevel))
             {
-                Util.Util.AttemptCorrodeErosionOn(sq.Monster, ErosionType.Corrosion);
+                Util.AttemptCorrodeErosionOn(sq.Monster, ErosionType.Corrosion);
             }
         }
     }

@@ -1,6 +1,5 @@
 using System.Linq;
 using Dungeon.Buffs;
-using Dungeon.Util;
 
 namespace Dungeon.Affects
 {
@@ -24,13 +23,13 @@ namespace Dungeon.Affects
                 {
                     // Sleep state is read before the cure below, so the wake-up text matches what
                     // follows.
-                    Util.Util.ShowMessage("You feel aggravated by {0}'s presence.{1}", aggravator.Description, mon.Buffs.IsActive(Buffs.Buffs.EBuff.Sleep) ? " You wake up." : "");
+                    Util.ShowMessage("You feel aggravated by {0}'s presence.{1}", aggravator.Description, mon.Buffs.IsActive(Buffs.Buffs.EBuff.Sleep) ? " You wake up." : "");
 
                     // The player learns who aggravated them, so the source is revealed.
                     aggravator.IsVisibleToPlayer = true;
                 }
                 // Aggravator will always wake up the player, 40% chance to wake up other monsters
-                if (Util.Util.PercentChance(40) || mon.IsPlayer)
+                if (Util.PercentChance(40) || mon.IsPlayer)
                 {
                     if (mon.IsSleeping)
                     {
@@ -51,7 +50,7 @@ namespace Dungeon.Affects
 
                 if (mon.IsPlayer)
                 {
-                    Util.Util.ShowMessage("{0}.{1}", description, isSleeping ? " You wake up." : "");
+                    Util.ShowMessage("{0}.{1}", description, isSleeping ? " You wake up." : "");
                 }
 
                 if (isSleeping)
@@ -72,7 +71,7 @@ namespace Dungeon.Affects
 
             // Everything in the circle wakes with certainty, unlike the 40% roll in
             // AggravateMonsters.
-            Patterns.PerformOnSquares(noiseSquare, Dungeon.Util.Patterns.CirclePatternFromRange(range), (Square sq) =>
+            Patterns.PerformOnSquares(noiseSquare, Patterns.CirclePatternFromRange(range), (Square sq) =>
             {
                 if (sq.Monster != null && sq.Monster.IsSleeping)
                 {

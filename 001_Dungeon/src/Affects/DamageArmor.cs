@@ -1,5 +1,4 @@
 using System.Linq;
-using Dungeon.Util;
 
 namespace Dungeon.Affects
 {
@@ -20,7 +19,7 @@ namespace Dungeon.Affects
             {
                 if (mon.IsPlayer)
                 {
-                    Util.Util.ShowMessage("Your skin itches. [No armor to damage]");
+                    Util.ShowMessage("Your skin itches. [No armor to damage]");
                 }
 
                 return;
@@ -31,7 +30,7 @@ namespace Dungeon.Affects
 
             if (equipment.Count != 0)
             {
-                var a = equipment[Util.Util.Random.Next(equipment.Count)];
+                var a = equipment[Util.Random.Next(equipment.Count)];
 
                 a.Damage(mon.Square);
             }
@@ -42,7 +41,7 @@ namespace Dungeon.Affects
                 {
                     // Arguments are swapped on purpose: {1} is the owner and {0} the item name of
                     // the first equipped piece, not necessarily the armour that resisted.
-                    Util.Util.ShowMessage("{1} {0} vibrates. [armor resisted damage]", mon.Equipment.First().ItemName, Util.Util.Your(mon));
+                    Util.ShowMessage("{1} {0} vibrates. [armor resisted damage]", mon.Equipment.First().ItemName, Util.Your(mon));
                 }
             }
         }

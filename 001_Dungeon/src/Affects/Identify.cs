@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using Dungeon.Platform;
-using Dungeon.Util;
 
 namespace Dungeon.Affects
 {
@@ -14,10 +13,10 @@ namespace Dungeon.Affects
         /// </summary>
         public static async Task IdenfityForMonster_Basic(Monster monster)
         {
-            Util.Util.Assert(monster.IsPlayer);
+            Util.Assert(monster.IsPlayer);
 
             int count;
-            if (Util.Util.PercentChance(84))
+            if (Util.PercentChance(84))
             {
                 count = 1;
             }
@@ -25,7 +24,7 @@ namespace Dungeon.Affects
             {
                 // The remap below shows 1 is a possible result; the other outcomes depend on
                 // RandomBetween's bounds.
-                count = Util.Util.RandomBetween(1, 4);
+                count = Util.RandomBetween(1, 4);
 
                 if (count == 1)
                 {
@@ -39,11 +38,11 @@ namespace Dungeon.Affects
 
         public static async Task IdentifyForMonster_Blessed(Monster monster)
         {
-            Util.Util.Assert(monster.IsPlayer);
+            Util.Assert(monster.IsPlayer);
 
             // Blessed version: a roll of 1 is likewise turned into identify-all, so a count of 1
             // never reaches IdentifyForMonster from here.
-            var count = Util.Util.RandomBetween(0, 4);
+            var count = Util.RandomBetween(0, 4);
             if (count == 1)
             {
                 // 1/3 chance of identifying everything
@@ -66,7 +65,7 @@ namespace Dungeon.Affects
             if (numItems == 0)
             {
                 // Identify everything in inventory
-                Util.Util.ShowMessage("You identify all your items.");
+                Util.ShowMessage("You identify all your items.");
                 // Copied with ToArray before looping so Identify can change the inventory without
                 // breaking enumeration.
                 foreach (var item in monster.Items.FlatList.ToArray())
@@ -93,7 +92,7 @@ namespace Dungeon.Affects
             // Identify a single item
             Item item;
 
-            item = await Util.Util.UserChosenItemAsync(monster.Items, "Choose an item to identify");
+            item = await Util.UserChosenItemAsync(monster.Items, "Choose an item to identify");
             if (item == null)
             {
                 // Cancelling must be confirmed; a No re-opens the chooser, and only a Yes or a
@@ -106,7 +105,7 @@ namespace Dungeon.Affects
                         break;
                     }
 
-                    item = await Util.Util.UserChosenItemAsync(monster.Items, "Choose an item to identify");
+                    item = await Util.UserChosenItemAsync(monster.Items, "Choose an item to identify");
                     if (item != null)
                     {
                         break;
@@ -118,7 +117,7 @@ namespace Dungeon.Affects
             if (item != null)
             {
                 // Name is shown before Identify runs.
-                Util.Util.ShowMessage(string.Format("You identify {0}", item.FullItemNameIdentified));
+                Util.ShowMessage(string.Format("You identify {0}", item.FullItemNameIdentified));
 
                 item.Identify();
 

@@ -1,6 +1,5 @@
 using Dungeon.Items.Armor;
 using Dungeon.Items.Equipment.Weapons;
-using Dungeon.Util;
 
 namespace Dungeon.Affects
 {
@@ -56,12 +55,12 @@ namespace Dungeon.Affects
 
             if (monster.IsHallucinating)
             {
-                Util.Util.ShowMessage("You feel in touch with the Universal Oneness. [remove curse]");
+                Util.ShowMessage("You feel in touch with the Universal Oneness. [remove curse]");
 
             }
             else
             {
-                Util.Util.ShowMessage("You feel like someone is helping you. [remove curse]");
+                Util.ShowMessage("You feel like someone is helping you. [remove curse]");
             }
         }
 
@@ -69,7 +68,7 @@ namespace Dungeon.Affects
         {
             // Callers must check the curse first; already uncursed or blessed items must not be
             // passed in.
-            Util.Util.Assert(item.BUC == BUC.Cursed);
+            Util.Assert(item.BUC == BUC.Cursed);
 
             // Cursed becomes Uncursed, never Blessed.
             item.BUC = BUC.Uncursed;
@@ -81,11 +80,11 @@ namespace Dungeon.Affects
                 // silently.
                 if (item is Armor && item.IsEquipped)
                 {
-                    Util.Util.ShowMessage("Your {0} feels less restraining. [curse removed]", item.ItemName);
+                    Util.ShowMessage("Your {0} feels less restraining. [curse removed]", item.ItemName);
                 }
                 else if (item is Weapon)
                 {
-                    Util.Util.ShowMessage("Your {0} feels more manageable. [curse removed]", item.ItemName);
+                    Util.ShowMessage("Your {0} feels more manageable. [curse removed]", item.ItemName);
                 }
             }
         }

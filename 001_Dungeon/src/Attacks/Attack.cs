@@ -122,32 +122,32 @@ namespace Dungeon.Attacks
 		public static Attack ClawAttack(DmgFunc dmgFunc)
 		{
 			// The first sound plays on a hit and the second on the swing in Melee.HitRoll.
-			return new Melee(DamageType.Physical, dmgFunc, Platform.Platform.ESoundSet.Claw, Platform.Platform.ESoundSet.WeaponSwing);
+			return new Melee(DamageType.Physical, dmgFunc, ESoundSet.Claw, ESoundSet.WeaponSwing);
 		}
 
 		public static Attack UndeadAttack(DmgFunc dmgFunc)
 		{
-			return new Melee(DamageType.Physical, dmgFunc, Platform.Platform.ESoundSet.UndeadAttack, Platform.Platform.ESoundSet.UndeadAttack);
+			return new Melee(DamageType.Physical, dmgFunc, ESoundSet.UndeadAttack, ESoundSet.UndeadAttack);
 		}
 
 		public static Attack BiteAttack(DmgFunc dmgFunc)
 		{
-			return new Melee(DamageType.Physical, dmgFunc, Platform.Platform.ESoundSet.Bite, Platform.Platform.ESoundSet.WeaponSwing);
+			return new Melee(DamageType.Physical, dmgFunc, ESoundSet.Bite, ESoundSet.WeaponSwing);
 		}
 
 		public static Attack RatAttack(DmgFunc dmgFunc)
 		{
-			return new Melee(DamageType.Physical, dmgFunc, Platform.Platform.ESoundSet.RatAttack, Platform.Platform.ESoundSet.RatAttack);
+			return new Melee(DamageType.Physical, dmgFunc, ESoundSet.RatAttack, ESoundSet.RatAttack);
 		}
 
 		public static Attack DogAttack(DmgFunc dmgFunc)
 		{
-			return new Melee(DamageType.Physical, dmgFunc, Platform.Platform.ESoundSet.DogAttack, Platform.Platform.ESoundSet.DogAttack);
+			return new Melee(DamageType.Physical, dmgFunc, ESoundSet.DogAttack, ESoundSet.DogAttack);
 		}
 
 		public static Attack PoisonousBiteAttack(DmgFunc dmgFunc)
 		{
-			return new Melee(DamageType.Poison_Strength, dmgFunc, Platform.Platform.ESoundSet.Bite, Platform.Platform.ESoundSet.WeaponSwing);
+			return new Melee(DamageType.Poison_Strength, dmgFunc, ESoundSet.Bite, ESoundSet.WeaponSwing);
 		}
 
 		public static Attack PoisonousStingAttack(DmgFunc dmgFunc)

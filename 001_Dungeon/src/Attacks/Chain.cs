@@ -26,13 +26,13 @@ namespace Dungeon.Attacks
 
 		#region - Public Methods (3) -
 
-		public override bool HitRoll(Monsters.Monster target)
+		public override bool HitRoll(Monster target)
 		{
 			PrimaryAttack.Attacker = Attacker;
 			return PrimaryAttack.HitRoll(target);
 		}
 
-		public override void Hit(Monsters.Monster target)
+		public override void Hit(Monster target)
 		{
 			PrimaryAttack.Hit(target);
 			// The chained attack never goes through HitRoll, so its Attacker must be set here.

@@ -23,7 +23,7 @@ namespace Dungeon.Attacks
 
 		#region - Public Methods (2) -
 
-		public override void Hit(Monsters.Monster target)
+		public override void Hit(Monster target)
 		{
 			// Whether anything actually erodes is left to Util.AttemptCorrodeErosionOn.
 			Util.AttemptCorrodeErosionOn(target, Type);

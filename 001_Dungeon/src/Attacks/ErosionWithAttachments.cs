@@ -22,7 +22,7 @@ namespace Dungeon.Attacks
 
 		#region - Public Methods (1) -
 
-		public override void Hit(Monsters.Monster target)
+		public override void Hit(Monster target)
 		{
 			// Call the base class first as it might kill a gas spore
 			// and the attachements test requires it to be alive

@@ -24,13 +24,13 @@ namespace Dungeon.Attacks
 
 		#region - Public Methods (3) -
 
-		public override bool HitRoll(Monsters.Monster target)
+		public override bool HitRoll(Monster target)
 		{
 			Attack.Attacker = Attacker;
 			return Attack.HitRoll(target);
 		}
 
-		public override void Hit(Monsters.Monster target)
+		public override void Hit(Monster target)
 		{
 			// The push applies only when the two squares line up in a direction. Otherwise just
 			// the wrapped hit lands.

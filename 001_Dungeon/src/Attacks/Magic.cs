@@ -16,7 +16,7 @@ namespace Dungeon.Attacks
 
 		#region - Public Methods (1) -
 
-		public override bool HitRoll(Monsters.Monster target)
+		public override bool HitRoll(Monster target)
 		{
 			// Magic doesn't miss
 			return true;

@@ -3,8 +3,6 @@ using System;
 using Dungeon.Items.Equipment.Weapons;
 using Dungeon.Monsters;
 
-using Cell = Dungeon.Items.Equipment.Shields.Cell;
-using ESoundSet = Dungeon.Platform.Platform.ESoundSet;
 
 
 namespace Dungeon.Attacks
@@ -30,7 +28,7 @@ namespace Dungeon.Attacks
 			DamageType = damageType;
 			DmgFunc = dmgFunc;
 			// SwingSound is left at its enum default in this constructor.
-			SoundSet = Platform.Platform.ESoundSet.SoundNeeded;
+			SoundSet = ESoundSet.SoundNeeded;
 		}
 		#endregion - Constructors -
 

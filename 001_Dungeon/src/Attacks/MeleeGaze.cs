@@ -24,7 +24,7 @@ namespace Dungeon.Attacks
 
 		#region - Public Methods (3) -
 
-		public override bool HitRoll(Monsters.Monster target)
+		public override bool HitRoll(Monster target)
 		{
 			// Return false if the monster is blind or not in an adjacent square
 			if (target.IsBlind)
@@ -39,7 +39,7 @@ namespace Dungeon.Attacks
 			return true;
 		}
 
-		public override void Hit(Monsters.Monster target)
+		public override void Hit(Monster target)
 		{
 			// The wrapped attack's own HitRoll is bypassed, so its Attacker has to be set here.
 			Attack.Attacker = Attacker;

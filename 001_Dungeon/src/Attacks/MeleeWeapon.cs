@@ -28,7 +28,7 @@ namespace Dungeon.Attacks
 		public override bool HitRoll(Monster target)
 		{
 			// The swing sound always plays, and the roll includes the main weapon.
-			Platform.Platform.PlayRandomSound(Platform.Platform.ESoundSet.WeaponSwing, Attacker.Coord, Attacker.Level.World.Player);
+			Platform.Platform.PlayRandomSound(ESoundSet.WeaponSwing, Attacker.Coord, Attacker.Level.World.Player);
 
 			var result = Combat.HitRoll(Attacker, target, Attacker.MainWeapon, true);
 			if (!result)
@@ -158,16 +158,16 @@ namespace Dungeon.Attacks
 			{
 				if (target.Equipment.Any((a) => a.Material.IsMetallic()))
 				{
-					Platform.Platform.PlayRandomSound(Platform.Platform.ESoundSet.MetalWeapon, Attacker.Coord, Attacker.Level.World.Player);
+					Platform.Platform.PlayRandomSound(ESoundSet.MetalWeapon, Attacker.Coord, Attacker.Level.World.Player);
 				}
 				else
 				{
-					Platform.Platform.PlayRandomSound(Platform.Platform.ESoundSet.Hit, Attacker.Coord, Attacker.Level.World.Player);
+					Platform.Platform.PlayRandomSound(ESoundSet.Hit, Attacker.Coord, Attacker.Level.World.Player);
 				}
 			}
 			else
 			{
-				Platform.Platform.PlayRandomSound(Platform.Platform.ESoundSet.Hit, Attacker.Coord, Attacker.Level.World.Player);
+				Platform.Platform.PlayRandomSound(ESoundSet.Hit, Attacker.Coord, Attacker.Level.World.Player);
 			}
 			// The damage type comes from the weapon table, not from the Physical type set in the
 			// constructor.

@@ -4,7 +4,6 @@ using System.Linq;
 
 using Dungeon.Monsters;
 
-using Item = Dungeon.Items.Item;
 
 
 namespace Dungeon.Attacks

@@ -21,8 +21,8 @@ namespace Dungeon.Features
 
       public Stairs(Square sq, LevelLink link, Level level)
          : base((link.Type == LevelLink.ConnectionType.Downstairs
-                    ? ETile.Downstairs
-                    : ETile.Upstairs), sq, level)
+                    ? ETile.DownStairs
+                    : ETile.UpStairs), sq, level)
       {
          this.LevelLink = link;
       }

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using Dungeon.Compatibility;
 using Dungeon.Monsters;
 
 namespace Dungeon.Features

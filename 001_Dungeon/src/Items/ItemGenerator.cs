@@ -1,23 +1,12 @@
 using System;
-using Dungeon.Items.Armors.Boots;
-using Dungeon.Items.Armors.BodyArmors;
-using Dungeon.Items.Armors.Cloaks;
-using Dungeon.Items.Armors.Helms;
-using Dungeon.Items.Armors.Shields;
 using Dungeon.Items.Books;
 using Dungeon.Items.Comestibles;
 using Dungeon.Items.Potions;
 using Dungeon.Items.Scrolls;
 using Dungeon.Items.Wands;
 using System.Collections.Generic;
-using Dungeon.Items.Weapons.Daggers;
-using Dungeon.Items.Weapons.Blades;
-using Dungeon.Items.Weapons.Axes;
-using Dungeon.Items.Weapons.Maces;
-using Dungeon.Items.Armors.Gloves;
 using System.Linq;
 using Dungeon.Items.Tools;
-using Dungeon.Items.Ammunition;
 namespace Dungeon.Items
 {
     /// <summary>

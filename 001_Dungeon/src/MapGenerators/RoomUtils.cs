@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Dungeon.Features;
-using Priority_Queue;
 
 namespace Dungeon.MapGenerators
 {

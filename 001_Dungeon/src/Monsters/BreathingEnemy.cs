@@ -3,7 +3,6 @@ using System.Runtime.Serialization;
 using Dungeon.Affects;
 using Dungeon.Attacks;
 using Dungeon.Monsters.AI;
-using Dungeon.Serialization;
 
 namespace Dungeon.Monsters
 {

@@ -3,8 +3,7 @@ namespace Dungeon.Monsters
 	using System.Runtime.Serialization;
 
 	using Dungeon.Monsters.AI;
-	using Dungeon.Monsters.Constants;
-	using Dungeon.Resistances;
+	using static Dungeon.Resistances;
 
 	[DataContract]
 	public class Dragon : Enemy

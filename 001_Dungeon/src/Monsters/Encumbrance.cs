@@ -1,11 +1,9 @@
 using System;
 using System.ComponentModel;
 
-using Dungeon.Levels;
 using System.Runtime.Serialization;
 using Dungeon.Monsters.AI;
 using Dungeon.Attacks;
-using Dungeon.Serialization;
 using Dungeon.Affects;
 
 namespace Dungeon.Monsters

@@ -3,7 +3,6 @@ namespace Dungeon.Monsters
 	using System.Runtime.Serialization;
 	using System.Threading.Tasks;
 
-	using Dungeon.Core;
 	using Dungeon.Monsters.AI;
 
 	[DataContract]

@@ -1,7 +1,7 @@
 using System;
 using Dungeon.Items;
 using Dungeon.Monsters.Spells;
-using Dungeon.Skills;
+using static Dungeon.Skills;
 using System.Runtime.Serialization;
 
 namespace Dungeon.Monsters

@@ -1,5 +1,4 @@
 using Dungeon.Items;
-using Dungeon.Monsters.Skills;
 using System.Runtime.Serialization;
 
 namespace Dungeon.Monsters

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Dungeon.Actions;
 using Dungeon.Items;
 using Dungeon.Items.Armor;
 using Dungeon.Items.Books;
@@ -8,7 +7,7 @@ using Dungeon.Items.Potions;
 using Dungeon.Items.Scrolls;
 using Dungeon.Items.Wands;
 using Dungeon.Monsters.Spells;
-using Dungeon.Skills;
+using static Dungeon.Skills;
 using System.Runtime.Serialization;
 
 namespace Dungeon.Monsters

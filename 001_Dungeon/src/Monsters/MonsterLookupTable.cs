@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Dungeon.Actions;
 using Dungeon.Items;
 using Dungeon.Items.Tools;
 

@@ -1,21 +1,9 @@
 using Dungeon.Items;
 using Dungeon.Items.Armor;
-using Dungeon.Items.Cloaks;
 using Dungeon.Items.Comestibles;
-using Dungeon.Items.Shields;
-using Dungeon.Items.Weapons;
-using Dungeon.Items.Weapons.Gauntlets;
-using Dungeon.Items.Weapons.Melee;
-using Dungeon.Items.Weapons.Ranged;
-using Dungeon.Items.Weapons.Stones;
-using Dungeon.Items.Weapons.Whips;
-using Dungeon.Messages;
 using Dungeon.Monsters.Attachments;
 using Dungeon.Monsters.Spells;
-using Dungeon.Skills;
-using Dungeon.Noises;
-using Dungeon.Quest;
-using Razor.Xna;
+using static Dungeon.Skills;
 using System;
 using System.Linq;
 using System.Linq.Expressions;
@@ -135,7 +123,7 @@ namespace Dungeon.Monsters
                     firstSpell = nextSpell;
 
                 /* only clerical, healing and divination are allowed */
-                Skills.ESkill spellSkill = Spells.GetSpellSkill(nextSpell.BookType);
+                Skills.ESkill spellSkill = Dungeon.Monsters.Spells.Spells.GetSpellSkill(nextSpell.BookType);
                 if (spellSkill != Skills.ESkill.SpellHealing && spellSkill != Skills.ESkill.SpellDivination && spellSkill != Skills.ESkill.SpellClerical)
                 {
                     correctSpell = false;

@@ -193,7 +193,7 @@ namespace Dungeon.Monsters
             PlayerCredit = 0;
         }
 
-        public override bool OnBeforeAttackedBy(Monsters.Monster monster, IEnumerable<Attacks.Attack> hitAttacks)
+        public override bool OnBeforeAttackedBy(Monster monster, IEnumerable<Attacks.Attack> hitAttacks)
         {
             // Becomes hostile before the base handler, so even a miss or a fatal blow still marks
             // the shopkeeper as attacked.

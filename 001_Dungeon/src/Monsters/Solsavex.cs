@@ -1,36 +1,11 @@
 using Dungeon.Monsters;
-using Dungeon.Quest;
-using Razor.Xna;
 using System.Runtime.Serialization;
-using Dungeon.Food;
-using Dungeon.Bonus;
 using Dungeon.Items;
 using Dungeon.Monsters.Attachments;
 using Dungeon.Monsters.AI;
-using Dungeon.Monsters.Skills;
-using Dungeon.IO.Serialization;
-using Dungeon.Messages;
 using Dungeon.Items.Books;
 using Dungeon.Monsters.Spells;
-using Dungeon.Items.Wands.Spell;
-using Dungeon.Items.Weapons;
-using Dungeon.Items.Weapons.Melee;
-using Dungeon.Items.Weapons.Ranged;
-using Dungeon.Skills;
-using Dungeon.Interaction;
-using Dungeon.Items.BottledGenies;
-using Dungeon.Items.Rings;
-using Dungeon.Items.Weapons.Gauntlets;
-using Dungeon.Items.Weapons.Staves;
 using Dungeon.Items.Armor;
-using Dungeon.Items.Shields;
-using Dungeon.Items.Weapons.Stones;
-using Dungeon.Items.Weapons.Whips;
-using Dungeon.Items.Parchments;
-using Dungeon.Monsters.Spells.Nether;
-using Dungeon.Items.Cloaks;
-using Dungeon.Noises;
-using Dungeon.Monsters.Spells.Elemental;
 
 namespace Dungeon.Monsters
 {

@@ -1,7 +1,5 @@
 using System.Linq;
 using System.Runtime.Serialization;
-using Dungeon.Data;
-using Dungeon.Views;
 namespace Dungeon.Items.Armor
 {
 	#region RandomAppearenceCloak

@@ -56,7 +56,7 @@ namespace Dungeon.Items.Potions
 					monster.Buffs.Levitation.Activate(levitationTime);
 
 					var stairs = monster.Square.Feature as Stairs;
-					if (stairs != null && stairs.LevelLink.ToLevel != null && stairs.LevelLink.Type == LevelLinkType.Normal) {
+					if (stairs != null && stairs.LevelLink.ToLevel != null && stairs.LevelLink.Type == LevelLink.ConnectionType.Upstairs) {
 						if (monster.IsPlayer || Level.World.Player.CanSee(monster.Coord)) {
 							Util.ShowMessage("{0} up the stairs.", Strings.YouVerb(monster, "float"));
 						}

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 using System.Threading.Tasks;
-using Dungeon.Achievements;
+using static Dungeon.Achievements;
 using Dungeon.Attacks;
 using Dungeon.Items.Armor;
 

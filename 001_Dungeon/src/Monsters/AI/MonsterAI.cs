@@ -650,7 +650,7 @@ namespace Dungeon.Monsters.AI {
                             }
                             Level.SpellEffect(Monster.Coord, Monster.Coord);
 
-                            CreateMonster.CreateMonsters(Util.DX(Player.ExperienceLevel/3), Player.Square, null);
+                            Affects.CreateMonster.CreateMonsters(Util.DX(Player.ExperienceLevel/3), Player.Square, null);
 
                         }
                         else {
@@ -848,7 +848,7 @@ namespace Dungeon.Monsters.AI {
             // Non-wandering, ungrouped monsters far from the player head to a remembered random
             // target, which is cleared whenever a move does not complete so a new one is picked
             // next time.
-            if (!Monster.Wanders && Monster.Info.Group == MonsterGroup.None && DumbDistance >= distanceCanWander) {
+            if (!Monster.Wanders && Monster.Info.Group == Groups.None && DumbDistance >= distanceCanWander) {
                 if (AIData.TargetWanderCoord.IsNil()) {
                     Square sq = Monster.Level.RandomNonEmptySquareWithConditions((a) => a.CanMoveIntoIfNoMonster);
                     AIData.TargetWanderCoord = sq.Coord;

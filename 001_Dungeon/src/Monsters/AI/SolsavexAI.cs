@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 
-using RogueBasin;
 
 using Dungeon.Items.Potions;
-using Dungeon.Monsters.Attacks;
 
 namespace Dungeon.Monsters.AI
 {

@@ -32,7 +32,7 @@ namespace Dungeon.Monsters.Spells
 
 		protected virtual bool IsSpreading(Monster caster)
 		{
-			return caster.GetSkillLevel(this.Skill) >= SkillLevel.Skilled;
+			return caster.GetSkillLevel(this.Skill) >= Dungeon.Skill.ESkillLevel.Skilled;
 		}
 
 		public BeamSpell(Monster monster) : base(monster)

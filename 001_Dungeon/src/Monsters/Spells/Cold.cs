@@ -25,7 +25,7 @@ namespace Dungeon.Monsters.Spells
 		/// </summary>
 		protected override bool IsSpreading(Monster caster)
 		{
-			return caster.GetSkillLevel(this.Skill) >= SkillLevel.Basic;
+			return caster.GetSkillLevel(this.Skill) >= Dungeon.Skill.ESkillLevel.Basic;
 		}
 
 		public Cold(Monster monster) : base(monster) { }

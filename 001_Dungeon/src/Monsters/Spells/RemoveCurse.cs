@@ -41,7 +41,7 @@ namespace Dungeon.Monsters.Spells
                 return;
             }
 
-            if (this.Monster.GetSkillLevel(this.Skill) >= SkillLevel.Basic)
+            if (this.Monster.GetSkillLevel(this.Skill) >= Dungeon.Skill.ESkillLevel.Basic)
             {
                 Dungeon.Affects.RemoveCurse.RemoveCurseForMonster_Blessed(this.Monster);
             }

@@ -43,7 +43,7 @@ namespace Dungeon.Monsters.Spells
             // Dexterity is exercised on every cast, whatever the skill level.
             Monster.Attributes.Dexterity.Exercise();
 
-            if (this.Monster.GetSkillLevel(this.Skill) >= SkillLevel.Basic)
+            if (this.Monster.GetSkillLevel(this.Skill) >= Dungeon.Skill.ESkillLevel.Basic)
             { 
                 // Basic skill or higher hastes for 160 to 169; below that, for 100 to 109.
                 Monster.Buffs.Speed.Activate(Util.RandomBetween(160, 169));

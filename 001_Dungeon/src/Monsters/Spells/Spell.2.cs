@@ -1,5 +1,3 @@
-using Dungeon.Gfx;
-using Dungeon.Skills;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;

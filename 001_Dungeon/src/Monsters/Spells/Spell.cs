@@ -6,9 +6,7 @@ using System.Windows.Input;
 using System.Runtime.Serialization;
 
 using Dungeon.Items.Equipment.Weapons;
-using Dungeon.Levels;
 using Dungeon.Model;
-using Dungeon.Skills;
 
 namespace Dungeon.Monsters.Spells
 {

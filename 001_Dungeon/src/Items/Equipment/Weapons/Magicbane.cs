@@ -1,5 +1,3 @@
-using Dungeon.Data;
-using Dungeon.Equipment;
 using System.Runtime.Serialization;
 namespace Dungeon.Items.Equipment.Weapons
 {

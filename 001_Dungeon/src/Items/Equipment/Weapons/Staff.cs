@@ -1,4 +1,4 @@
-using Dungeon.Skills;
+using static Dungeon.Skills;
 
 namespace Dungeon.Items.Equipment.Weapons
 {

@@ -101,11 +101,11 @@ namespace Dungeon.Items.Equipment.Weapons
 
 			var shots = 1;
 			var skill = thrower.GetSkillLevel(WeaponInfo.Skill);
-			if (skill >= Skills.ESkillLevel.Skilled)
+			if (skill >= Skill.ESkillLevel.Skilled)
 			{
 				shots++;
 			}
-			if (skill >= Skills.ESkillLevel.Expert)
+			if (skill >= Skill.ESkillLevel.Expert)
 			{
 				shots++;
 			}
