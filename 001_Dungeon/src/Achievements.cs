@@ -407,7 +407,7 @@ namespace Dungeon
 
                 GameLog.AddLog("Achievement unlocked - {0}", a.Name);
 
-                Platform.Platform.PlayRandomSound(ESoundSet.Achievement, Coord.Nil);
+                Platform.Platform.PlayRandomSound(ESoundSet.Achievement, Coord.Nil, null);
             }
         }
 

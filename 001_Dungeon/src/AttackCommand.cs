@@ -72,7 +72,7 @@ namespace Dungeon
             {
                 // An overtaxed player fails the attack before any random move or confirmation
                 // prompt.
-                if (Monster.IsPlayer && Monster.EncumbranceState >= Encumbrance.States.Overtaxed)
+                if (Monster.IsPlayer && Monster.EncumbranceState >= Encumbrance.State.Overtaxed)
                 {
                     Util.ShowMessage("You strain under the weight of your own load.");
                     return CommandCompletedArgs.Failed;

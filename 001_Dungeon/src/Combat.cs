@@ -339,7 +339,7 @@ namespace Dungeon
                 hitrollmod += 4;
             }
 
-            if (weapon != null && weapon.BUC == BUC.Unknown && target.IsUndead)
+            if (weapon != null && weapon.BUC == BUC.Blessed && target.IsUndead)
             {
                 hitrollmod += 2;
             }

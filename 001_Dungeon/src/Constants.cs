@@ -373,7 +373,7 @@ namespace Dungeon
                 "Baby Crocodile", ETile.BabyCrocodile, 3, 28, MonsterSize.Medium, 7, 6, 200, new NutritionInfo(200, ComestibleFlags.Yummy), 
                 MonsterFlags.None, Resistance.None, Groups.None, Attack.BiteAttack(DmgFunc.D4), new MonCon(EnemyCon), 0, "", null));
             public static readonly MonsterInfo BlackNagaHatchling = MonsterInfoAdd(new MonsterInfo(4, GenerationRarity.VeryRare, 
-                                        "Black Naga Hatchling", ETile.BlackNagaHatchling, 3, 28, MonsterSize.Large, 
+                                        "Black Naga Hatchling", ETile.BabyBlackNaga, 3, 28, MonsterSize.Large, 
                                         6, MAX_TRIAL_DUNGEON_LEVEL, 500, new NutritionInfo(100, ComestibleFlags.None, 
                                         Monster.FoodEffects.PercentChanceGainResistance(Resistances.ERes.Poison, 100, 5)),
                                         MonsterFlags.UsesWeapons, Resistance.Poison | Resistance.Acid | Resistance.Stoning, Groups.None, 

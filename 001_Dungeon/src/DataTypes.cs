@@ -235,5 +235,6 @@ namespace Dungeon
         /*Green slime*/ NoAName = unchecked((int)0x80000000), // Ignores behaviour "a" so no random a names.
 
         FleeOnLowHP = 0x1,
+        Scavenger = 0x100000000,
     }
 }

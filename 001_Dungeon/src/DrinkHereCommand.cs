@@ -37,7 +37,7 @@ namespace Dungeon
 
         // The fountain check runs first, so the missing-fountain message wins over the load
         // message.
-        if (Monster.IsPlayer && Monster.EncumbranceState >= Encumbrance.Stressed)
+        if (Monster.IsPlayer && Monster.EncumbranceState >= Monsters.Encumbrance.State.Stressed)
         {
           Util.ShowMessage("You strain under the weight of your own load.");
           return CommandCompletedArgs.Failed;

@@ -412,9 +412,14 @@ namespace Dungeon
         CmdFountain,
         CmdPay,
         /// <summary>
-        /// Last follows every other member, so its value, 375, equals the number of members before
-        /// it. It must stay final for that to hold.
+        /// Last follows every member up to CmdPay, so its value, 375, equals the number of those
+        /// members. Later members are appended after it so every earlier value stays.
         /// </summary>
         Last,
+        PackRat,
+        GuardianNagaHatchling,
+        GiantBeetle,
+        Orc,
+        GuardianNaga,
     }
 }

@@ -29,13 +29,13 @@ namespace Dungeon
       {
         // The load check comes before the food check, so an overloaded player is told about the
         // weight even on an empty floor.
-        if (Monster.IsPlayer && Monster.EncumbranceState >= Encumbrance.Stressed)
+        if (Monster.IsPlayer && Monster.EncumbranceState >= Monsters.Encumbrance.State.Stressed)
         {
           Util.ShowMessage("You strain under the weight of your own load.");
           return CommandCompletedArgs.Failed;
         }
 
-        var foodItems = new ItemCollection();
+        var foodItems = new ItemCollection(false, null);
         foreach (var food in Monster.Square.Items.OfType<Comestible>())
         {
           foodItems.AddItem(food);

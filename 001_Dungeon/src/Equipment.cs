@@ -332,7 +332,7 @@ namespace Dungeon
 		{
 			base.GenerateUncursed(type);
 
-			if (type == ItemGenerationType.Normal)
+			if (type == ItemGenerationType.RandomBUCEnchant)
 			{		
 				// Two rolls are subtracted, so the result can be positive, negative or zero and
 				// spreads around zero; for example, 2 - 1 gives +1.

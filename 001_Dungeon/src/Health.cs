@@ -120,7 +120,7 @@ namespace Dungeon
                 }
                 heal = Math.Max(heal, 1);
                 // A player who is loaded down gets no heal, but the countdown still resets.
-                if (Monster.IsPlayer && ((Player)Monster).Encumbrance.Current >= Encumbrance.ENCUMBERED_LOADBEARING) {
+                if (Monster.IsPlayer && ((Player)Monster).Encumbrance.Current >= Monsters.Encumbrance.State.Stressed) {
                     heal = 0;
                 }
                 // Long rest stops when health reaches Max or falls below it, not on ordinary

@@ -1127,7 +1127,7 @@ namespace Dungeon
         // cannot affect are left unchanged, and a ThoroughlyEroded kind stays as it is.
         public void Erode(ErosionType type, Monster monster = null)
         {
-            if (!ErodeProof && type.IsErodable(Material))
+            if (!ErodeProof && Util.IsErodable(type, Material))
             {
                 bool show;
                 // Messages only concern the player: with a monster given, its IsPlayer decides;
@@ -1170,21 +1170,21 @@ namespace Dungeon
                         newEL = Erosion.Eroded;
                         if (show)
                         {
-                            Util.ShowMessage(String.Format("Your {0} {1}.", ItemName, type.ErosionTypeVerb()));
+                            Util.ShowMessage(String.Format("Your {0} {1}.", ItemName, Util.ErosionTypeVerb(type)));
                         }
                         break;
                     case Erosion.Eroded:
                         newEL = Erosion.VeryEroded;
                         if (show)
                         {
-                            Util.ShowMessage(String.Format("Your {0} {1} further.", ItemName, type.ErosionTypeVerb()));
+                            Util.ShowMessage(String.Format("Your {0} {1} further.", ItemName, Util.ErosionTypeVerb(type)));
                         }
                         break;
                     case Erosion.VeryEroded:
                         newEL = Erosion.ThoroughlyEroded;
                         if (show)
                         {
-                            Util.ShowMessage(String.Format("Your {0} is now thoroughly {1}.", ItemName, type.ErosionTypePastVerb()));
+                            Util.ShowMessage(String.Format("Your {0} is now thoroughly {1}.", ItemName, Util.ErosionTypePastVerb(type)));
                         }
                         break;
                     default:
@@ -1331,7 +1331,7 @@ namespace Dungeon
             // Unwielded first so the monster is not left wielding a removed item.
             if (monster.MainWeapon == this)
             {
-                monster.Wield(null, wasCursed: true);
+                monster.Wield(null, force: true);
             }
 
             ChargeUsageFee(monster);
@@ -1399,7 +1399,7 @@ namespace Dungeon
             
             // Level.Teleport is told the old coordinate before it changes, then the item is moved
             // from the old square to the new one.
-            Level.Teleport(Coord, sq.Coord);
+            Level.Teleport(Coord, sq.Coord, false);
             Level.GetExistingSquare(Coord).RemoveItem(this);
             Coord = sq.Coord;
             sq.AddItem(this);
@@ -1562,7 +1562,7 @@ namespace Dungeon
 
             if (WieldedMonster != null)
             {
-                WieldedMonster.Wield(null, wasCursed: true);
+                WieldedMonster.Wield(null, force: true);
             }
 
             if (sq.Monster != null)
@@ -1699,7 +1699,7 @@ namespace Dungeon
                 {
                     var hitMonster = square.Monster;
                     hitMonster.OnBeforeAttackedBy(thrower, null);
-                    if (Combat.HitRoll(thrower, hitMonster, thrownItem, hitMonsterForRegularItem: false))
+                    if (Combat.HitRoll(thrower, hitMonster, thrownItem, fMelee: false))
                     {
                         // This is handled differently than all the other items, because the item may be destroyed
                         // before it can be returned to the ground.
@@ -1719,7 +1719,7 @@ namespace Dungeon
                         {
                             break;
                         }
-                        hitMonster.OnAttackedBy(thrower);
+                        hitMonster.OnAttackedBy(thrower, false);
                         break;
                     }
                     else
@@ -1744,7 +1744,7 @@ namespace Dungeon
             if (arrow != null)
                 await Level.WaitForItemThrown(thrower.Coord, coord, arrow.ShotTile, repeatNum);
             else
-                await Level.WaitForItemThrown(thrower.Coord, coord, thrownItem.Tile, repeatNum, alwaysTile: true);
+                await Level.WaitForItemThrown(thrower.Coord, coord, thrownItem.Tile, repeatNum, spinning: true);
         }
 
         #region Console Interface

@@ -1566,7 +1566,7 @@ namespace Dungeon
                 GeneratorUtils.AddRandomlyPlacedMonsters(level, Constants.Monsters.Hobbit,
                     Monster.MonsterGenerationType.AllowGroups, Bottom ? 1 : 2);
                 
-                GeneratorUtils.LoadRandomMonsters(level, 1);
+                GeneratorUtils.LoadRandomMonsters(level, 1, null);
             }
 
             /// <summary>

@@ -35,7 +35,7 @@ namespace Dungeon
         {
             try
             {
-                if (Monster.IsPlayer && Monster.EncumbranceState >= Encumbrance.States.Overtaxed)
+                if (Monster.IsPlayer && Monster.EncumbranceState >= Monsters.Encumbrance.State.Overtaxed)
                 {
                     Util.ShowMessage("You strain under the weight of your own load.");
                     return CommandCompletedArgs.Failed;

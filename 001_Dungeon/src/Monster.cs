@@ -783,7 +783,7 @@ namespace Dungeon
         }
         public virtual void Init()
         {
-            this.Items = new ItemCollection(primary: true, level: this.Level);
+            this.Items = new ItemCollection(fCheckItemsHaveNullPos: true, level: this.Level);
             // Starts at -1, so the first gain brings the monster to level 0, and NextLevelExp
             // would index the chart at -1 until then.
             this.ExperienceLevel = -1;
@@ -1143,7 +1143,7 @@ namespace Dungeon
             }
             else if (item.Material.IsMetallic())
                 Dungeon.Platform.Platform.PlayRandomSound(ESoundSet.MetalInventory, Coord, this.Level.World.Player);
-            else if (item.Material == Material.None || item.Material == Material.Paper)
+            else if (item.Material == Material.Cloth || item.Material == Material.Paper)
             {
                 if (item.Weight <= 10)
                     Dungeon.Platform.Platform.PlaySound(ESound.ClothLight, Coord, this.Level.World.Player);
@@ -1367,7 +1367,7 @@ namespace Dungeon
 					args.AddEffect(String.Format("Ecch - that must have been poisonous! ({0} damage, -{1} strength)", damage, strdec));
 					args.Monster.Health.TakeDamage(damage, String.Format("poisonous {0}", args.Comestible.ItemName), null);
 					for (; strdec > 0; strdec--)
-						args.Monster.Attributes.Strength.DecreaseIntrinsic();
+						args.Monster.Attributes.Strength.DecreaseIntrinsic(false);
 				}
 			}
 			public static void DeadlyPoisonous(object sender, EatingEventArgs args)
@@ -1429,7 +1429,7 @@ namespace Dungeon
 			}
 			public static void GainStrength(object sender, EatingEventArgs args)
 			{
-				args.Monster.Attributes.Strength.IncreaseIntrinsic();
+				args.Monster.Attributes.Strength.IncreaseIntrinsic(true);
 			}
 			public static void GainEnergy(object sender, EatingEventArgs args)
 			{
@@ -1560,7 +1560,7 @@ namespace Dungeon
             return this.Items.DetachItem(item);
         }
 
-        public void Kill(string cause, Monster killedBy) //null if suicide/cause
+        public void Kill(string cause, Monster killedBy = null) //null if suicide/cause
         {
             if (IsAlive == false)
                 return;

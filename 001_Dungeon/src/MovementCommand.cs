@@ -179,7 +179,7 @@ namespace Dungeon
         {
             CommandCompletedArgs ret;
             // Only players are stopped by weight; immobile monsters move as usual.
-            if (monster.IsPlayer && monster.EncumbranceState >= EncumbranceState.Immobile)
+            if (monster.IsPlayer && monster.EncumbranceState >= Monsters.Encumbrance.State.Overloaded)
             {
                 Util.ShowMessage("You strain under the weight of your own load.");
                 return CommandCompletedArgs.Failed;

@@ -83,7 +83,7 @@ namespace Dungeon
             {
                 // A player who is very overburdened or worse cannot read; the command fails before
                 // anything is used.
-                if (this.Monster.IsPlayer && this.Monster.EncumbranceState >= Roguelike.EncumbranceState.VeryOverburdened)
+                if (this.Monster.IsPlayer && this.Monster.EncumbranceState >= Monsters.Encumbrance.State.Overtaxed)
                 {
                     Util.ShowMessage("You strain under the weight of your own load.");
                     return CommandCompletedArgs.Failed;

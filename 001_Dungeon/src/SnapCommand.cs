@@ -44,7 +44,7 @@ namespace Dungeon
 			try {
 				// Checks run in this order, so an overloaded player sees the load message even if
 				// also too weak.
-				if (Monster.IsPlayer && Monster.EncumbranceState >= Encumbrance.Deadlifting) {
+				if (Monster.IsPlayer && Monster.EncumbranceState >= Monsters.Encumbrance.State.Overtaxed) {
 					Util.ShowMessage ("You strain under the weight of your own load.");
 					return CommandCompletedArgs.Failed;
 				}

@@ -22,6 +22,8 @@ namespace Dungeon
 			if (PropertyChanged != null) PropertyChanged (this, new PropertyChangedEventArgs (propertyName));
 		}
 
+		public void PerformOnSquares(bool[,] pattern, Action<Square> a) { Patterns.PerformOnSquares(this, pattern, a); }
+
 
         #region Belongs in square class
         private ETile _tile;
@@ -426,7 +428,7 @@ namespace Dungeon
                         // reduces the player's debt when the player is standing on this very
                         // square; gold dropped from elsewhere, such as thrown, is lost without
                         // paying anything.
-                        if (!Level.World.Player.Coord.IsNil && Level.World.Player.Coord == Coord)
+                        if (!Level.World.Player.Coord.IsNil() && Level.World.Player.Coord == Coord)
                             shopOwner.PayDebt (item.Count);
                         item.Count = 0;
                     }

@@ -16,7 +16,7 @@ namespace Dungeon
     /// serialized and counted.
     /// </summary>
     [DataContract]
-    public class Squares : System.Collections.IList, INotifyPropertyChanged
+    public class Squares : System.Collections.IList, IEnumerable<Square>, INotifyPropertyChanged
     {
         Dictionary<int, Square> _EmptySquares;
         Dictionary<int, Square> _NonEmptySquares;
@@ -328,10 +328,11 @@ namespace Dungeon
         /// <summary>
         /// Enumerates only non-empty squares, in dictionary order.
         /// </summary>
-        public System.Collections.IEnumerator GetEnumerator()
+        public IEnumerator<Square> GetEnumerator()
         {
             return this.NonEmptySquares.Values.GetEnumerator();
         }
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() { return GetEnumerator(); }
 
         #endregion
     }

@@ -51,7 +51,7 @@ namespace Dungeon
 					return CommandCompletedArgs.Canceled;
 				}
 				// Only the player is blocked by load; monsters throw regardless.
-				if (Monster.IsPlayer && Monster.EncumbranceState >= Encumbrance.Deadlifting) {
+				if (Monster.IsPlayer && Monster.EncumbranceState >= Monsters.Encumbrance.State.Overtaxed) {
 					Util.ShowMessage ("You strain under the weight of your own load.");
 					return CommandCompletedArgs.Failed;
 				}

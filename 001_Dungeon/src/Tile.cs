@@ -1590,6 +1590,11 @@ namespace Dungeon
 				case ETile.Homunculus:
 				case ETile.Kitten:
 				case ETile.LittleDog:
+				case ETile.PackRat:
+				case ETile.GuardianNagaHatchling:
+				case ETile.GiantBeetle:
+				case ETile.Orc:
+				case ETile.GuardianNaga:
 					image = "Placeholder";
 					break;
 

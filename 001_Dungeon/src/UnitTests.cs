@@ -131,7 +131,7 @@ namespace Dungeon
             var pl = t.Monsters.First(mon => mon.IsPlayer);
             // Starts at 1, so the first spell type is skipped, and stops before Max. This gives
             // the player every other spell so that spell state is serialized too.
-            for (int i = 1; i < (int)Monsters.Spells.SpellType.Max; i++)
+            for (int i = 1; i < (int)Monsters.Spells.SpellType.End; i++)
             {
                 pl.Spells.LearnSpell((Monsters.Spells.SpellType)i);
             }
@@ -331,7 +331,7 @@ namespace Dungeon
 
         private static bool ShouldTryToEat(World world)
         {
-            return world.Player.Nutrition.Status != Monsters.Nutrition.HungerStatus.None &&
+            return world.Player.Nutrition.Status != Monsters.Nutrition.HungerStatus.NotHungry &&
                    world.Player.Nutrition.Status != Monsters.Nutrition.HungerStatus.Satiated;
         }
 
@@ -341,8 +341,8 @@ namespace Dungeon
             // Taking items off, unwielding and dropping are allowed only every 50th turn, so
             // equipping and removing don't cancel out turn after turn. The Overloaded override
             // forces dropping so movement can continue.
-            var canTakeOff = world.Turn % 50 == 0 && world.Player.Encumbrance.Current >= Monsters.Encumbrance.BurdenedState.Stressed;
-            if (world.Player.Encumbrance.Current >= Monsters.Encumbrance.BurdenedState.Overloaded)
+            var canTakeOff = world.Turn % 50 == 0 && world.Player.Encumbrance.Current >= Monsters.Encumbrance.State.Stressed;
+            if (world.Player.Encumbrance.Current >= Monsters.Encumbrance.State.Overloaded)
             {
                 canTakeOff = true;
             }

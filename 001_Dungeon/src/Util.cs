@@ -666,7 +666,7 @@ namespace Dungeon
         public static async Task<bool> ConfirmPickupIfStressed(IEnumerable<Item> items, Monster monster)
         {
             var weight = items.Sum(a => a.Weight);
-            if (monster.Encumbrance.StateForWeight(monster.Encumbrance.Weight + weight) >= EncumbranceState.Burdened)
+            if (monster.Encumbrance.StateForWeight(monster.Encumbrance.Weight + weight) >= Monsters.Encumbrance.State.Burdened)
             {
                 if (!await Platform.Platform.Instance.ShowYesNoMessageAsync(string.Format("You are having trouble lifting {0}.  Are you sure you wish to continue?", Util.ListToString(items.Select(a => a.FullItemName).ToArray()))))
                 {

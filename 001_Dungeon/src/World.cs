@@ -358,7 +358,7 @@ namespace Dungeon
 				// FireCommand tries the quiver first.
 				if (Player.FireSpell != SpellType.None)
 				{
-					return "Cast " + Player.FireSpell.GetSpellDescription();
+					return "Cast " + Spells.GetSpellDescription(Player.FireSpell);
 				}
 
                 if (Player.QuiveredWeapon == null)

@@ -98,7 +98,7 @@ namespace Dungeon
 
                 // A very overburdened player cannot zap; the command fails after the flag above
                 // was cleared.
-                if (this.Monster.IsPlayer && this.Monster.EncumbranceState >= Roguelike.EncumbranceState.VeryOverburdened)
+                if (this.Monster.IsPlayer && this.Monster.EncumbranceState >= Monsters.Encumbrance.State.Overtaxed)
                 {
                     Util.ShowMessage("You strain under the weight of your own load.");
                     return CommandCompletedArgs.Failed;

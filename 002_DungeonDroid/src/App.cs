@@ -21,6 +21,7 @@ using Dungeon.ViewModels;
 using DungeonUI;
 using Xamarin;
 using DungeonUI.Platform;
+using Activity = Android.App.Activity;
 
 namespace DungeonDroid
 {
@@ -55,8 +56,8 @@ namespace DungeonDroid
 
             Dungeon.Platform.Platform.InitPlatform(new DungeonUI.Platform.Platform() { });
             
-            Util.PerformActionOnUserChosenItemFunc = InventoryActivity.PerformActionOnUserChosenItem<Dungeon.Item>;
-            Util.PerformActionOnUserChosenItemsFunc = InventoryActivity.PerformActionOnUserChosenItems<Dungeon.Item>;
+            Util.PerformActionOnUserChosenItemFunc = InventoryActivity.PerformActionOnUserChosenItem;
+            Util.PerformActionOnUserChosenItemsFunc = InventoryActivity.PerformActionOnUserChosenItems;
 
             Util.ShowMessageFunc = (msg) =>
             {
@@ -214,7 +215,7 @@ namespace DungeonDroid
             await tcs.Task; // give it a second to let the UI Draw first.
 
             // Make sure the game is saved before we close
-            await world.Player.AddMoveAndWaitForAllMovesCompleted(new SaveCommand(world.Player));
+            await world.Player.AddMoveAndWaitForAllMovesCompleted(new SaveCommand(world.Player), null);
             
             // Flushed after the save command completes so the cache reflects the files just
             // written.
@@ -243,13 +244,13 @@ namespace DungeonDroid
 
         public static void SaveWorldNow()
         {
-            Logging.LogWithCrashInfo(Logging.Component.Storage,"Application_Closing");
+            Logging.LogWithCrashInfo(Logging.Component.LoadSave,"Application_Closing");
             if (CurrentWorld != null)
             {
                 SaveworldNowAsyncCore(false);
             }
 
-            Logging.Log(Logging.Component.Storage, "Application_Closing end");
+            Logging.Log(Logging.Component.LoadSave, "Application_Closing end");
         }
 
 
@@ -259,7 +260,7 @@ namespace DungeonDroid
         /// </summary>
         static void SaveworldNowAsyncCore(bool nullOutCurrentWorld)
         {
-            Logging.Log(Logging.Component.Storage, "Start SaveWorldNowAsync");
+            Logging.Log(Logging.Component.LoadSave, "Start SaveWorldNowAsync");
             var tcs = new TaskCompletionSource<bool>();
             var world = CurrentWorld;
 
@@ -271,9 +272,9 @@ namespace DungeonDroid
             Task.Factory.StartNew(
                 async () =>
                 {
-                    Logging.Log(Logging.Component.Storage,"Start SaveWorld Task");
+                    Logging.Log(Logging.Component.LoadSave,"Start SaveWorld Task");
                     await world.SaveWorldAsync();
-                    Logging.Log(Logging.Component.Storage,"Finished SaveWorld Task");
+                    Logging.Log(Logging.Component.LoadSave,"Finished SaveWorld Task");
                     // The outer task from StartNew finishes at the first await, so completion is
                     // signalled here instead of by waiting on that task.
                     tcs.SetResult(true);
@@ -294,7 +295,7 @@ namespace DungeonDroid
                 world.StopGameLoop();
             }
 
-            Logging.Log(Logging.Component.Storage, "Finished SaveWorldNowAsync");
+            Logging.Log(Logging.Component.LoadSave, "Finished SaveWorldNowAsync");
 
 
         }

@@ -41,9 +41,9 @@ namespace DungeonDroid
                 case Dungeon.Platform.FileMode.CreateNew:
                     return System.IO.FileMode.CreateNew;
 
-                // OpenOrCreateNew is mapped to Truncate, which needs an existing file and empties
-                // it, so it fails when the file is missing.
-                case Dungeon.Platform.FileMode.OpenOrCreateNew:
+                // Truncate needs an existing file and empties it, so it fails when the file is
+                // missing.
+                case Dungeon.Platform.FileMode.Truncate:
                     return System.IO.FileMode.Truncate;
 
      

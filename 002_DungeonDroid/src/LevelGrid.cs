@@ -16,7 +16,6 @@ using Android.Views.Animations;
 using Android.Widget;
 using Dungeon;
 using Dungeon.Platform;
-using Dungeon.SingletonObservable;
 using Dungeon.ViewModels;
 using Point = Android.Graphics.Point;
 using Log = Android.Util.Log;
@@ -138,7 +137,7 @@ public class LevelGrid : FrameLayout, GestureDetector.IOnGestureListener, ValueA
 
     void CurrentLevel_ExplosionEvent(Coord pos, ETile tile)
     {
-        if (tile == ETile.Explosion)
+        if (tile == ETile.GasSporeExposion)
         {
             // An explosion grows to 3x in place, and its fade starts 0.5 s late.
             SingleAnimation(pos, pos, tile, TimeSpan.FromSeconds(1.8), new AnimationOptions { ScaleUpTo = 3f, OpacityDelay = TimeSpan.FromSeconds(0.5) });
@@ -185,7 +184,7 @@ public class LevelGrid : FrameLayout, GestureDetector.IOnGestureListener, ValueA
     {
         // Only squares with a real tile are expected from ExploreEvent. The ContainsKey check
         // below skips squares already drawn.
-        Util.Assert(sq.Tile != ETile.Nil, "Adding empty tile to current level?");
+        Util.Assert(sq.Tile != ETile.Empty, "Adding empty tile to current level?");
         if (!SquaresInCanvas.ContainsKey(sq))
         {
             AddSquareToCanvas(sq);
@@ -451,7 +450,7 @@ public class LevelGrid : FrameLayout, GestureDetector.IOnGestureListener, ValueA
         {
             if (sq.IsExplored)
             {
-                Util.Assert(sq.Tile != ETile.Nil);
+                Util.Assert(sq.Tile != ETile.Empty);
                 AddSquareToCanvas(sq);
             }
         }
@@ -748,7 +747,7 @@ public class LevelGrid : FrameLayout, GestureDetector.IOnGestureListener, ValueA
     {
         // Checking the north-west and south-east neighbours keeps at least one tile of margin
         // around the player before the view recentres.
-        if (!PosVisibleInScrollViewport(pos.GetCoordInDir(Direction.NorthWest)) || !PosVisibleInScrollViewport(pos.GetCoordInDir(Direction.SouthEast)))
+        if (!PosVisibleInScrollViewport(pos.GetCoordInDir(Direction.UpLeft)) || !PosVisibleInScrollViewport(pos.GetCoordInDir(Direction.DownRight)))
         {
             CenterOnPos(pos);
         }

@@ -299,7 +299,7 @@ namespace DungeonDroid {
 		/// </summary>
 		private void Buffs_ActiveChanged(object sender, Dungeon.Buffs.Buffs.BuffActiveChangedEventArgs args) {
 			switch (args.EBuff) {
-				case Dungeon.Buffs.Buffs.EBuff.Sleeping:
+				case Dungeon.Buffs.Buffs.EBuff.Sleep:
 					UpdateSleepingEffect();
 					break;
 				case Dungeon.Buffs.Buffs.EBuff.Stunned:

@@ -1,5 +1,7 @@
 #pragma warning disable 1591
 
+[assembly: Android.Runtime.ResourceDesigner("DungeonDroid.Resource", IsApplication = true)]
+
 namespace DungeonDroid
 {
 	/// <summary>
@@ -2044,6 +2046,54 @@ namespace DungeonDroid
 			// aapt resource value: 0x7f020299
 			public const int xp_bar_states = 2130838169;
 			
+			// aapt resource value: 0x7f02029a
+			public const int UI_16x16_Circle_Border = 2130838170;
+			
+			// aapt resource value: 0x7f02029b
+			public const int ab_background = 2130838171;
+			
+			// aapt resource value: 0x7f02029c
+			public const int actbackground = 2130838172;
+			
+			// aapt resource value: 0x7f02029d
+			public const int arrowshoot2 = 2130838173;
+			
+			// aapt resource value: 0x7f02029e
+			public const int blank = 2130838174;
+			
+			// aapt resource value: 0x7f02029f
+			public const int commandbutton = 2130838175;
+			
+			// aapt resource value: 0x7f0202a0
+			public const int diary = 2130838176;
+			
+			// aapt resource value: 0x7f0202a1
+			public const int helpdiary = 2130838177;
+			
+			// aapt resource value: 0x7f0202a2
+			public const int ic_action_bar = 2130838178;
+			
+			// aapt resource value: 0x7f0202a3
+			public const int inventory = 2130838179;
+			
+			// aapt resource value: 0x7f0202a4
+			public const int letter_h = 2130838180;
+			
+			// aapt resource value: 0x7f0202a5
+			public const int letter_s = 2130838181;
+			
+			// aapt resource value: 0x7f0202a6
+			public const int map = 2130838182;
+			
+			// aapt resource value: 0x7f0202a7
+			public const int rest = 2130838183;
+			
+			// aapt resource value: 0x7f0202a8
+			public const int spell = 2130838184;
+			
+			// aapt resource value: 0x7f0202a9
+			public const int status_drip2 = 2130838185;
+			
 			/// <summary>
 			/// Reading a Drawable const does not trigger this initializer, because the value is
 			/// already inlined at the call site.
@@ -2581,6 +2631,426 @@ namespace DungeonDroid
 			// aapt resource value: 0x7f0a001d
 			public const int viewgroup = 2131230749;
 			
+			// aapt resource value: 0x7f08009f
+			public const int achievementDescription = 2131230879;
+			
+			// aapt resource value: 0x7f0800a0
+			public const int achievementName = 2131230880;
+			
+			// aapt resource value: 0x7f0800a1
+			public const int ArmorClass = 2131230881;
+			
+			// aapt resource value: 0x7f0800a2
+			public const int AttributesTitle = 2131230882;
+			
+			// aapt resource value: 0x7f0800a3
+			public const int changesText = 2131230883;
+			
+			// aapt resource value: 0x7f0800a4
+			public const int CharismaTitle = 2131230884;
+			
+			// aapt resource value: 0x7f0800a5
+			public const int CharismaValue = 2131230885;
+			
+			// aapt resource value: 0x7f0800a6
+			public const int CheckBox = 2131230886;
+			
+			// aapt resource value: 0x7f0800a7
+			public const int commandLayout = 2131230887;
+			
+			// aapt resource value: 0x7f0800a8
+			public const int ConstitutionTitle = 2131230888;
+			
+			// aapt resource value: 0x7f0800a9
+			public const int ConstitutionValue = 2131230889;
+			
+			// aapt resource value: 0x7f0800aa
+			public const int Cost = 2131230890;
+			
+			// aapt resource value: 0x7f0800ab
+			public const int Desc = 2131230891;
+			
+			// aapt resource value: 0x7f0800ac
+			public const int DexterityTitle = 2131230892;
+			
+			// aapt resource value: 0x7f0800ad
+			public const int DexterityValue = 2131230893;
+			
+			// aapt resource value: 0x7f0800ae
+			public const int Encumbrance = 2131230894;
+			
+			// aapt resource value: 0x7f0800af
+			public const int EncumbranceTitle = 2131230895;
+			
+			// aapt resource value: 0x7f0800b0
+			public const int executingCommandLayout = 2131230896;
+			
+			// aapt resource value: 0x7f0800b1
+			public const int executingCommandText = 2131230897;
+			
+			// aapt resource value: 0x7f0800b2
+			public const int Experience = 2131230898;
+			
+			// aapt resource value: 0x7f0800b3
+			public const int ExperienceTitle = 2131230899;
+			
+			// aapt resource value: 0x7f0800b4
+			public const int gameOverView = 2131230900;
+			
+			// aapt resource value: 0x7f0800b5
+			public const int GenericImage = 2131230901;
+			
+			// aapt resource value: 0x7f0800b6
+			public const int imgNpc = 2131230902;
+			
+			// aapt resource value: 0x7f0800b7
+			public const int IntelligenceTitle = 2131230903;
+			
+			// aapt resource value: 0x7f0800b8
+			public const int IntelligenceValue = 2131230904;
+			
+			// aapt resource value: 0x7f0800b9
+			public const int interestList = 2131230905;
+			
+			// aapt resource value: 0x7f0800ba
+			public const int inventory = 2131230906;
+			
+			// aapt resource value: 0x7f0800bb
+			public const int ItemName = 2131230907;
+			
+			// aapt resource value: 0x7f0800bc
+			public const int ItemStatus = 2131230908;
+			
+			// aapt resource value: 0x7f0800bd
+			public const int ItemTile = 2131230909;
+			
+			// aapt resource value: 0x7f0800be
+			public const int KillXp = 2131230910;
+			
+			// aapt resource value: 0x7f0800bf
+			public const int KillXpTitle = 2131230911;
+			
+			// aapt resource value: 0x7f0800c0
+			public const int layControls = 2131230912;
+			
+			// aapt resource value: 0x7f0800c1
+			public const int layMonsters = 2131230913;
+			
+			// aapt resource value: 0x7f0800c2
+			public const int lblAC = 2131230914;
+			
+			// aapt resource value: 0x7f0800c3
+			public const int lblAchievements = 2131230915;
+			
+			// aapt resource value: 0x7f0800c4
+			public const int lblChangelog = 2131230916;
+			
+			// aapt resource value: 0x7f0800c5
+			public const int lblDam = 2131230917;
+			
+			// aapt resource value: 0x7f0800c6
+			public const int lblDamLarge = 2131230918;
+			
+			// aapt resource value: 0x7f0800c7
+			public const int lblDeathInfo = 2131230919;
+			
+			// aapt resource value: 0x7f0800c8
+			public const int lblHelp = 2131230920;
+			
+			// aapt resource value: 0x7f0800c9
+			public const int lblHit = 2131230921;
+			
+			// aapt resource value: 0x7f0800ca
+			public const int lblKills = 2131230922;
+			
+			// aapt resource value: 0x7f0800cb
+			public const int lblNewGame = 2131230923;
+			
+			// aapt resource value: 0x7f0800cc
+			public const int lblNum = 2131230924;
+			
+			// aapt resource value: 0x7f0800cd
+			public const int lblPoints = 2131230925;
+			
+			// aapt resource value: 0x7f0800ce
+			public const int lblProgress = 2131230926;
+			
+			// aapt resource value: 0x7f0800cf
+			public const int lblReddit = 2131230927;
+			
+			// aapt resource value: 0x7f0800d0
+			public const int lblResume = 2131230928;
+			
+			// aapt resource value: 0x7f0800d1
+			public const int lblScoreboard = 2131230929;
+			
+			// aapt resource value: 0x7f0800d2
+			public const int lblTitle = 2131230930;
+			
+			// aapt resource value: 0x7f0800d3
+			public const int lblUpgradeToHD = 2131230931;
+			
+			// aapt resource value: 0x7f0800d4
+			public const int lblVersion = 2131230932;
+			
+			// aapt resource value: 0x7f0800d5
+			public const int Level = 2131230933;
+			
+			// aapt resource value: 0x7f0800d6
+			public const int levelGrid = 2131230934;
+			
+			// aapt resource value: 0x7f0800d7
+			public const int LevelNext = 2131230935;
+			
+			// aapt resource value: 0x7f0800d8
+			public const int list = 2131230936;
+			
+			// aapt resource value: 0x7f0800d9
+			public const int listMessages = 2131230937;
+			
+			// aapt resource value: 0x7f0800da
+			public const int ListView = 2131230938;
+			
+			// aapt resource value: 0x7f0800db
+			public const int listView = 2131230939;
+			
+			// aapt resource value: 0x7f0800dc
+			public const int loading_container = 2131230940;
+			
+			// aapt resource value: 0x7f0800dd
+			public const int loading_message = 2131230941;
+			
+			// aapt resource value: 0x7f0800de
+			public const int MagicResistance = 2131230942;
+			
+			// aapt resource value: 0x7f0800df
+			public const int MagicResistanceTitle = 2131230943;
+			
+			// aapt resource value: 0x7f0800e0
+			public const int MaxHP = 2131230944;
+			
+			// aapt resource value: 0x7f0800e1
+			public const int menuScoreAll = 2131230945;
+			
+			// aapt resource value: 0x7f0800e2
+			public const int menuScoreFastest = 2131230946;
+			
+			// aapt resource value: 0x7f0800e3
+			public const int menuScoreFighter = 2131230947;
+			
+			// aapt resource value: 0x7f0800e4
+			public const int menuScoreKnight = 2131230948;
+			
+			// aapt resource value: 0x7f0800e5
+			public const int menuScoreLocal = 2131230949;
+			
+			// aapt resource value: 0x7f0800e6
+			public const int menuScoreMage = 2131230950;
+			
+			// aapt resource value: 0x7f0800e7
+			public const int menuScoreMain = 2131230951;
+			
+			// aapt resource value: 0x7f0800e8
+			public const int menuScorePriest = 2131230952;
+			
+			// aapt resource value: 0x7f0800e9
+			public const int menuScoreRanger = 2131230953;
+			
+			// aapt resource value: 0x7f0800ea
+			public const int messagelog_button = 2131230954;
+			
+			// aapt resource value: 0x7f0800eb
+			public const int messagelog_text = 2131230955;
+			
+			// aapt resource value: 0x7f0800ec
+			public const int messagelogLayout = 2131230956;
+			
+			// aapt resource value: 0x7f0800ed
+			public const int messageTextView = 2131230957;
+			
+			// aapt resource value: 0x7f0800ee
+			public const int Name = 2131230958;
+			
+			// aapt resource value: 0x7f0800ef
+			public const int Nutrition = 2131230959;
+			
+			// aapt resource value: 0x7f0800f0
+			public const int NutritionTitle = 2131230960;
+			
+			// aapt resource value: 0x7f0800f1
+			public const int PlayerClasses = 2131230961;
+			
+			// aapt resource value: 0x7f0800f2
+			public const int playerimg = 2131230962;
+			
+			// aapt resource value: 0x7f0800f3
+			public const int points_textview = 2131230963;
+			
+			// aapt resource value: 0x7f0800f4
+			public const int Premium = 2131230964;
+			
+			// aapt resource value: 0x7f0800f5
+			public const int Progress = 2131230965;
+			
+			// aapt resource value: 0x7f0800f6
+			public const int progressView = 2131230966;
+			
+			// aapt resource value: 0x7f0800f7
+			public const int relProgress = 2131230967;
+			
+			// aapt resource value: 0x7f0800f8
+			public const int Resistances = 2131230968;
+			
+			// aapt resource value: 0x7f0800f9
+			public const int scoreboarddesc = 2131230969;
+			
+			// aapt resource value: 0x7f0800fa
+			public const int scoreboardview = 2131230970;
+			
+			// aapt resource value: 0x7f0800fb
+			public const int Selection = 2131230971;
+			
+			// aapt resource value: 0x7f0800fc
+			public const int settings = 2131230972;
+			
+			// aapt resource value: 0x7f0800fd
+			public const int settingsanimations = 2131230973;
+			
+			// aapt resource value: 0x7f0800fe
+			public const int settingsautolootarrows = 2131230974;
+			
+			// aapt resource value: 0x7f0800ff
+			public const int settingsautolootbooks = 2131230975;
+			
+			// aapt resource value: 0x7f080100
+			public const int settingsautolootgold = 2131230976;
+			
+			// aapt resource value: 0x7f080101
+			public const int settingsautolootpotions = 2131230977;
+			
+			// aapt resource value: 0x7f080102
+			public const int settingsautolootscrolls = 2131230978;
+			
+			// aapt resource value: 0x7f080103
+			public const int settingsautolootwands = 2131230979;
+			
+			// aapt resource value: 0x7f080104
+			public const int settingshighcontrast = 2131230980;
+			
+			// aapt resource value: 0x7f080105
+			public const int settingssingletapmove = 2131230981;
+			
+			// aapt resource value: 0x7f080106
+			public const int settingssound = 2131230982;
+			
+			// aapt resource value: 0x7f080107
+			public const int Size = 2131230983;
+			
+			// aapt resource value: 0x7f080108
+			public const int SizeTitle = 2131230984;
+			
+			// aapt resource value: 0x7f080109
+			public const int SkillList = 2131230985;
+			
+			// aapt resource value: 0x7f08010a
+			public const int SkillsTitle = 2131230986;
+			
+			// aapt resource value: 0x7f08010b
+			public const int Speed = 2131230987;
+			
+			// aapt resource value: 0x7f08010c
+			public const int SpellsView = 2131230988;
+			
+			// aapt resource value: 0x7f08010d
+			public const int statsView = 2131230989;
+			
+			// aapt resource value: 0x7f08010e
+			public const int statusAcView = 2131230990;
+			
+			// aapt resource value: 0x7f08010f
+			public const int statusBarBuffs = 2131230991;
+			
+			// aapt resource value: 0x7f080110
+			public const int statusBarControls = 2131230992;
+			
+			// aapt resource value: 0x7f080111
+			public const int statusCurrentHealthView = 2131230993;
+			
+			// aapt resource value: 0x7f080112
+			public const int statusCurrentMagicView = 2131230994;
+			
+			// aapt resource value: 0x7f080113
+			public const int statusExperienceBar = 2131230995;
+			
+			// aapt resource value: 0x7f080114
+			public const int statusExpView = 2131230996;
+			
+			// aapt resource value: 0x7f080115
+			public const int statusLevelView = 2131230997;
+			
+			// aapt resource value: 0x7f080116
+			public const int statusMaxHealthView = 2131230998;
+			
+			// aapt resource value: 0x7f080117
+			public const int statusMaxMagicView = 2131230999;
+			
+			// aapt resource value: 0x7f080118
+			public const int statusTurnView = 2131231000;
+			
+			// aapt resource value: 0x7f080119
+			public const int StrengthTitle = 2131231001;
+			
+			// aapt resource value: 0x7f08011a
+			public const int StrengthValue = 2131231002;
+			
+			// aapt resource value: 0x7f08011b
+			public const int Success = 2131231003;
+			
+			// aapt resource value: 0x7f08011c
+			public const int txtDamLarge = 2131231004;
+			
+			// aapt resource value: 0x7f08011d
+			public const int txtDamSmall = 2131231005;
+			
+			// aapt resource value: 0x7f08011e
+			public const int txtExtra = 2131231006;
+			
+			// aapt resource value: 0x7f08011f
+			public const int txtFeed = 2131231007;
+			
+			// aapt resource value: 0x7f080120
+			public const int txtHit = 2131231008;
+			
+			// aapt resource value: 0x7f080121
+			public const int txtNameShadow = 2131231009;
+			
+			// aapt resource value: 0x7f080122
+			public const int txtPassword = 2131231010;
+			
+			// aapt resource value: 0x7f080123
+			public const int txtPlayerClass = 2131231011;
+			
+			// aapt resource value: 0x7f080124
+			public const int txtPlayerClassDesc = 2131231012;
+			
+			// aapt resource value: 0x7f080125
+			public const int txtShadowBottomView = 2131231013;
+			
+			// aapt resource value: 0x7f080126
+			public const int txtShadowTopView = 2131231014;
+			
+			// aapt resource value: 0x7f080127
+			public const int Type = 2131231015;
+			
+			// aapt resource value: 0x7f080128
+			public const int versionText = 2131231016;
+			
+			// aapt resource value: 0x7f080129
+			public const int WisdomTitle = 2131231017;
+			
+			// aapt resource value: 0x7f08012a
+			public const int WisdomValue = 2131231018;
+			
 			/// <summary>
 			/// This initializer is not triggered by reading the const view ids.
 			/// </summary>
@@ -2687,6 +3157,66 @@ namespace DungeonDroid
 			// aapt resource value: 0x7f03001a
 			public const int StatusBar = 2130903066;
 			
+			// aapt resource value: 0x7f03001b
+			public const int AchievementListItem = 2130903067;
+			
+			// aapt resource value: 0x7f03001c
+			public const int Achievements = 2130903068;
+			
+			// aapt resource value: 0x7f03001d
+			public const int GameLayout = 2130903069;
+			
+			// aapt resource value: 0x7f03001e
+			public const int InventoryListItem = 2130903070;
+			
+			// aapt resource value: 0x7f03001f
+			public const int InventoryListView = 2130903071;
+			
+			// aapt resource value: 0x7f030020
+			public const int ItemInfoLayout = 2130903072;
+			
+			// aapt resource value: 0x7f030021
+			public const int KillInfoLayout = 2130903073;
+			
+			// aapt resource value: 0x7f030022
+			public const int KillLogLayout = 2130903074;
+			
+			// aapt resource value: 0x7f030023
+			public const int MainMenu = 2130903075;
+			
+			// aapt resource value: 0x7f030024
+			public const int MapListItem = 2130903076;
+			
+			// aapt resource value: 0x7f030025
+			public const int MessagelogLayout = 2130903077;
+			
+			// aapt resource value: 0x7f030026
+			public const int MessagelogView = 2130903078;
+			
+			// aapt resource value: 0x7f030027
+			public const int MonsterSkill = 2130903079;
+			
+			// aapt resource value: 0x7f030028
+			public const int PlayerClassPicker = 2130903080;
+			
+			// aapt resource value: 0x7f030029
+			public const int ScoreboardViewItem = 2130903081;
+			
+			// aapt resource value: 0x7f03002a
+			public const int ShadowTextView = 2130903082;
+			
+			// aapt resource value: 0x7f03002b
+			public const int SpellView = 2130903083;
+			
+			// aapt resource value: 0x7f03002c
+			public const int SpellsView = 2130903084;
+			
+			// aapt resource value: 0x7f03002d
+			public const int changelog_entry = 2130903085;
+			
+			// aapt resource value: 0x7f03002e
+			public const int statusBar = 2130903086;
+			
 			/// <summary>
 			/// This initializer is not triggered by reading the const layout ids.
 			/// </summary>
@@ -2715,6 +3245,12 @@ namespace DungeonDroid
 			
 			// aapt resource value: 0x7f070001
 			public const int Scores = 2131165185;
+			
+			// aapt resource value: 0x7f070002
+			public const int Scoreboard = 2131165186;
+			
+			// aapt resource value: 0x7f070003
+			public const int settings_menu = 2131165187;
 			
 			/// <summary>
 			/// This initializer is not triggered by reading the const menu ids.
@@ -2902,6 +3438,9 @@ namespace DungeonDroid
 			
 			// aapt resource value: 0x7f040035
 			public const int Wood = 2130968629;
+			
+			// aapt resource value: 0x7f040036
+			public const int bracelet = 2130968630;
 			
 			/// <summary>
 			/// This initializer is not triggered by reading the const raw ids.

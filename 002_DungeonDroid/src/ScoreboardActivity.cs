@@ -10,9 +10,9 @@ using Android.Widget;
 
 using Dungeon;
 using Dungeon.Model;
-using Dungeon.Constants;
+using static Dungeon.Constants;
 
-using Dungeon.RestService;
+using static Dungeon.RestService;
 using Dungeon.ViewModels;
 
 namespace DungeonDroid
@@ -44,38 +44,38 @@ namespace DungeonDroid
         {
             switch (args.PropertyName)
             {
-                case "RecentScores":
+                case "RecentState":
                     // Each property change is applied only when its list is the one on display.
                     // Results that arrive later for other lists are ignored.
-                    if (ScoresType == ScoresType.RecentScores)
+                    if (ScoresType == ScoresType.ScoresRecent)
                         m_adapter.Scores = m_scoreClient.RecentScores;
                     break;
-                case "MainScores":
-                    if (ScoresType == ScoresType.MainScores)
+                case "MainState":
+                    if (ScoresType == ScoresType.All)
                         m_adapter.Scores = m_scoreClient.MainScores;
                     break;
-                case "FighterScores":
-                    if (ScoresType == ScoresType.FighterScores)
+                case "FighterState":
+                    if (ScoresType == ScoresType.Fighter)
                         m_adapter.Scores = m_scoreClient.FighterScores;
                     break;
-                case "MageScores":
-                    if (ScoresType == ScoresType.MageScores)
+                case "MageState":
+                    if (ScoresType == ScoresType.Mage)
                         m_adapter.Scores = m_scoreClient.MageScores;
                     break;
-                case "KnightScores":
-                    if (ScoresType == ScoresType.KnightScores)
+                case "KnightState":
+                    if (ScoresType == ScoresType.Paladin)
                         m_adapter.Scores = m_scoreClient.KnightScores;
                     break;
-                case "PriestScores":
-                    if (ScoresType == ScoresType.PriestScores)
+                case "PriestState":
+                    if (ScoresType == ScoresType.Priest)
                         m_adapter.Scores = m_scoreClient.PriestScores;
                     break;
-                case "RangerScores":
-                    if (ScoresType == ScoresType.RangerScores)
+                case "RangerState":
+                    if (ScoresType == ScoresType.Ranger)
                         m_adapter.Scores = m_scoreClient.RangerScores;
                     break;
-                case "FastestScores":
-                    if (ScoresType == ScoresType.FastestScores)
+                case "FastestState":
+                    if (ScoresType == ScoresType.Fastest)
                         m_adapter.Scores = m_scoreClient.FastestScores;
                     break;
             }
@@ -105,35 +105,35 @@ namespace DungeonDroid
                     m_adapter.Scores = ScoreBoard.Instance;
                     break;
                 case Resource.Id.menuScoreAll:
-                    ScoresType = ScoresType.RecentScores;
+                    ScoresType = ScoresType.ScoresRecent;
                     m_adapter.Scores = m_scoreClient.RecentScores;
                     break;
                 case Resource.Id.menuScoreMain:
-                    ScoresType = ScoresType.MainScores;
+                    ScoresType = ScoresType.All;
                     m_adapter.Scores = m_scoreClient.MainScores;
                     break;
                  case Resource.Id.menuScoreFighter:
-                    ScoresType = ScoresType.FighterScores;
+                    ScoresType = ScoresType.Fighter;
                     m_adapter.Scores = m_scoreClient.FighterScores;
                     break;
                  case Resource.Id.menuScoreMage:
-                    ScoresType = ScoresType.MageScores;
+                    ScoresType = ScoresType.Mage;
                     m_adapter.Scores = m_scoreClient.MageScores;
                     break;
                  case Resource.Id.menuScoreKnight:
-                    ScoresType = ScoresType.KnightScores;
+                    ScoresType = ScoresType.Paladin;
                     m_adapter.Scores = m_scoreClient.KnightScores;
                     break;
                  case Resource.Id.menuScorePriest:
-                    ScoresType = ScoresType.PriestScores;
+                    ScoresType = ScoresType.Priest;
                     m_adapter.Scores = m_scoreClient.PriestScores;
                     break;
                  case Resource.Id.menuScoreRanger:
-                    ScoresType = ScoresType.RangerScores;
+                    ScoresType = ScoresType.Ranger;
                     m_adapter.Scores = m_scoreClient.RangerScores;
                     break;
                 case Resource.Id.menuScoreFastest:
-                    ScoresType = ScoresType.FastestScores;
+                    ScoresType = ScoresType.Fastest;
                     m_adapter.Scores = m_scoreClient.FastestScores;
                     break;
             }

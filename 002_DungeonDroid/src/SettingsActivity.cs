@@ -11,8 +11,7 @@ using Android.Widget;
 using Dungeon;
 using Dungeon.Platform;
 using AndroidPlatform = Dungeon.Platform.Platform;
-using Dungeon.Constants;
-using Dungeon.Model.Extensions;
+using static Dungeon.Constants;
 using Dungeon.ViewModels;
 
 namespace DungeonDroid
@@ -154,7 +153,7 @@ namespace DungeonDroid
 
                 foreach (var setting in GlobalSettingsVM.Settings)
                 {
-                    if (setting.Type == SettingDataType.Boolean)
+                    if (setting.Type == SettingDataType.BoolSetting)
                     {
                         menu.Add(id, id, id, setting.Name);
                         IMenuItem item = menu.GetItem(id);

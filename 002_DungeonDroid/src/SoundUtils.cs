@@ -9,64 +9,63 @@ namespace DungeonDroid
 	{
 		public static int ResourceId(this ESound sound)
 		{
-			// Every ESound that can be played needs a case here. Resource file names do not always
-			// follow the enum names, since some carry an sfx_ prefix and one uses mon_. Match each
-			// case by hand rather than by pattern.
+			// Every ESound that can be played needs a case here. Each plays the raw resource of the
+			// same name.
 			switch (sound) {
-			case ESound.AnnounceHighStealth: return Resource.Raw.ann_high_stealth;
-			case ESound.Ann1_Highlight1: return Resource.Raw.ann1_highlight1;
-			case ESound.Ann1_Highlight2: return Resource.Raw.ann1_highlight2;
-			case ESound.Ann1_Highlight3: return Resource.Raw.ann1_highlight3;
-			case ESound.Ann1_Highlight4: return Resource.Raw.ann1_highlight4;
-			case ESound.Ann1_Highlight5: return Resource.Raw.ann1_highlight5;
-			case ESound.Ann1_Highlight6: return Resource.Raw.ann1_highlight6;
-			case ESound.Ann1_Highlight7: return Resource.Raw.ann1_highlight7;
-			case ESound.Ann1_Startup1: return Resource.Raw.ann1_startup1;
-			case ESound.Ann1_Startup2: return Resource.Raw.ann1_startup2;
-			case ESound.Ann1_Startup3: return Resource.Raw.ann1_startup3;
-			case ESound.Ann2_Highlight1: return Resource.Raw.ann2_highlight1;
-			case ESound.Ann2_Highlight2: return Resource.Raw.ann2_highlight2;
-			case ESound.Ann2_Highlight3: return Resource.Raw.ann2_highlight3;
-			case ESound.Ann2_Highlight4: return Resource.Raw.ann2_highlight4;
-			case ESound.Ann2_Highlight5: return Resource.Raw.ann2_highlight5;
-			case ESound.AnnStrTest: return Resource.Raw.ann_str_test;
-			case ESound.Bracelet: return Resource.Raw.bracelet;
-			case ESound.Change: return Resource.Raw.change;
-			case ESound.DogAttackEnables: return Resource.Raw.dog_attack_enables;
-			case ESound.DogIdle: return Resource.Raw.dog_idle;
-			case ESound.DogIdle2: return Resource.Raw.dog_idle2;
-			case ESound.DogOpenDoor: return Resource.Raw.dog_open_door;
-			case ESound.Door_Open: return Resource.Raw.door_open;
-			case ESound.Door_Opening: return Resource.Raw.door_opening;
-			case ESound.DrinkPotion1: return Resource.Raw.drink_potion1;
-			case ESound.DrinkPotion2: return Resource.Raw.drink_potion2;
-			case ESound.DrinkPotion3: return Resource.Raw.drink_potion3;
-			case ESound.DrinkPotion4: return Resource.Raw.drink_potion4;
-			case ESound.Eat_Food: return Resource.Raw.sfx_eat_food;
-			case ESound.Eek: return Resource.Raw.sfx_eek;
-			case ESound.Hit: return Resource.Raw.hit;
-			case ESound.MakeSurvey: return Resource.Raw.make_survey;
-			case ESound.Miss: return Resource.Raw.miss;
-			case ESound.MonsterCloseDoor: return Resource.Raw.sfx_monster_close_door;
-			case ESound.Monster_Smash_Door: return Resource.Raw.mon_smash_door;
-			case ESound.MultiSpawn: return Resource.Raw.multi_spawn;
-			case ESound.OpenDoor: return Resource.Raw.open_door;
-			case ESound.OText_Countdown: return Resource.Raw.o_text_countdown;
-			case ESound.OText_Dark_Room: return Resource.Raw.o_text_dark_room;
-			case ESound.OText_Inv_2hands: return Resource.Raw.o_text_inv_2hands;
-			case ESound.OText_Rope_Dropping: return Resource.Raw.o_text_rope_dropping;
-			case ESound.OText_Rope_Start: return Resource.Raw.o_text_rope_start;
-			case ESound.OText_Rope_Stop: return Resource.Raw.o_text_rope_stop;
-			case ESound.Open_Can: return Resource.Raw.sfx_open_can;
-			case ESound.Open_Separate: return Resource.Raw.open_separate;
-			case ESound.Pen_Add_Point: return Resource.Raw.sfx_pen_add_point;
-			case ESound.PickupGem1: return Resource.Raw.pickup_gem1;
-			case ESound.PickupGem2: return Resource.Raw.pickup_gem2;
-			case ESound.PickupGem3: return Resource.Raw.pickup_gem3;
-			case ESound.PlayerLavaBurn: return Resource.Raw.player_lava_burn;
-			case ESound.Potion: return Resource.Raw.potion;
-			case ESound.Potion_Splash: return Resource.Raw.potion_splash;
-			case ESound.Projectile_Blade: return Resource.Raw.sfx_projectile_blade;
+			case ESound.WeaponSwing: return Resource.Raw.WeaponSwing;
+			case ESound.WeaponSwing2: return Resource.Raw.WeaponSwing2;
+			case ESound.WeaponSwing3: return Resource.Raw.WeaponSwing3;
+			case ESound.Beast1: return Resource.Raw.Beast1;
+			case ESound.Beast2: return Resource.Raw.Beast2;
+			case ESound.Beast3: return Resource.Raw.Beast3;
+			case ESound.Beast4: return Resource.Raw.Beast4;
+			case ESound.Bite1: return Resource.Raw.Bite1;
+			case ESound.Bite2: return Resource.Raw.Bite2;
+			case ESound.Bite3: return Resource.Raw.Bite3;
+			case ESound.Metal1: return Resource.Raw.Metal1;
+			case ESound.Metal2: return Resource.Raw.Metal2;
+			case ESound.Metal3: return Resource.Raw.Metal3;
+			case ESound.Metal4: return Resource.Raw.Metal4;
+			case ESound.Metal5: return Resource.Raw.Metal5;
+			case ESound.Wood: return Resource.Raw.Wood;
+			case ESound.ArmorLight: return Resource.Raw.ArmorLight;
+			case ESound.MetalInventory1: return Resource.Raw.MetalInventory1;
+			case ESound.MetalInventory2: return Resource.Raw.MetalInventory2;
+			case ESound.MetalInventory3: return Resource.Raw.MetalInventory3;
+			case ESound.ClothLight: return Resource.Raw.ClothLight;
+			case ESound.ClothHeavy: return Resource.Raw.ClothHeavy;
+			case ESound.Coins1: return Resource.Raw.Coins1;
+			case ESound.Coins2: return Resource.Raw.Coins2;
+			case ESound.Coins3: return Resource.Raw.Coins3;
+			case ESound.Potions1: return Resource.Raw.Potions1;
+			case ESound.Potions2: return Resource.Raw.Potions2;
+			case ESound.Potions3: return Resource.Raw.Potions3;
+			case ESound.Potions4: return Resource.Raw.Potions4;
+			case ESound.MetalArmor1: return Resource.Raw.MetalArmor1;
+			case ESound.MetalArmor2: return Resource.Raw.MetalArmor2;
+			case ESound.Move1: return Resource.Raw.Move1;
+			case ESound.Move2: return Resource.Raw.Move2;
+			case ESound.Atmosphere1: return Resource.Raw.Atmosphere1;
+			case ESound.Atmosphere2: return Resource.Raw.Atmosphere2;
+			case ESound.Atmosphere3: return Resource.Raw.Atmosphere3;
+			case ESound.Splat1: return Resource.Raw.Splat1;
+			case ESound.Splat2: return Resource.Raw.Splat2;
+			case ESound.Splat3: return Resource.Raw.Splat3;
+			case ESound.Splat4: return Resource.Raw.Splat4;
+			case ESound.LevelUp: return Resource.Raw.LevelUp;
+			case ESound.GasSporeExplosion1: return Resource.Raw.GasSporeExplosion1;
+			case ESound.Hit1: return Resource.Raw.Hit1;
+			case ESound.DogAttack1: return Resource.Raw.DogAttack1;
+			case ESound.UndeadAttack1: return Resource.Raw.UndeadAttack1;
+			case ESound.UndeadAttack2: return Resource.Raw.UndeadAttack2;
+			case ESound.UndeadAttack3: return Resource.Raw.UndeadAttack3;
+			case ESound.InventoryOther: return Resource.Raw.InventoryOther;
+			case ESound.Throw1: return Resource.Raw.Throw1;
+			case ESound.Rat1: return Resource.Raw.Rat1;
+			case ESound.Spell1: return Resource.Raw.Spell1;
+			case ESound.Death1: return Resource.Raw.Death1;
+			case ESound.Stairs: return Resource.Raw.Stairs;
+			case ESound.ElectricAttack: return Resource.Raw.ElectricAttack;
 			}
 			// Unmapped values raise an assertion. The method still returns a valid resource id, so
 			// callers always get something they can play.

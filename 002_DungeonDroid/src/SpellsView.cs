@@ -14,7 +14,7 @@ namespace DungeonDroid
 		
 		public bool OnMenuItemClick (IMenuItem item)
 		{
-			var spell = Spells[item.ItemId];
+			var spell = (Spell)Spells[item.ItemId];
 			
 			// Group 0 is "Move to top"; every other group is treated as "Ready Spell".
 			if (item.GroupId==0)
@@ -43,7 +43,7 @@ namespace DungeonDroid
 		{
 			// With no subscriber the tap is ignored.
 			if (SpellChosen != null)
-				SpellChosen (Spells[position]);
+				SpellChosen ((Spell)Spells[position]);
 			}
 
 			public event Action<Spell> SpellChosen;

@@ -118,7 +118,7 @@ namespace DungeonDroid
 				{
 					if (player.FireSpell != Dungeon.Monsters.Spells.SpellType.None)
 					{
-						var t = World.UnknownDescriptionTable.GetDescriptionInfo(Dungeon.Items.UnknownDescriptionTable.RandomGroup.Spell_Description, player.FireSpell.ToString());
+						var t = World.UnknownDescriptionTable.GetDescriptionInfo(Dungeon.Items.UnknownDescriptionTable.RandomGroup.Book, player.FireSpell.ToString(), Dungeon.Monsters.Spells.Spells.GetSpellDescription(player.FireSpell) + " Spellbook");
 						m_fireBtn.Button.SetImageResource(TileUtils.DrawableIdFromTile(t.Tile));
 					}
 					else
@@ -364,7 +364,7 @@ namespace DungeonDroid
 			case "ExperiencePercentage":
 				UpdateExpPercent();
 				break;
-			case "FiewSpell":
+			case "FireSpell":
 				UpdateFireButton();
 				break;
 			}

@@ -27,7 +27,7 @@ namespace Dungeon.Attacks
 				// square. The blindness applies either way.
 				if (target.IsPlayer || target.Level.World.Player.CanSee(target.Coord))
 				{
-					Util.ShowMessage("The {0} {1} at {2} eyes.", Attacker.Description, Message, target.your());
+					Util.ShowMessage("The {0} {1} at {2} eyes.", Attacker.Description, Message, Util.your(target));
 				}
 				target.Buffs.Blind.Activate(Util.D6());
 			}

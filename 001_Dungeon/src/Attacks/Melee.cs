@@ -48,9 +48,9 @@ namespace Dungeon.Attacks
 
 		public override bool HitRoll(Monster target)
 		{
-			// SilentSound turns off the swing sound, which plays before the roll whether or not
+			// ESoundSet.None turns off the swing sound, which plays before the roll whether or not
 			// the attack hits.
-			if (SwingSound != ESoundSet.SilentSound)
+			if (SwingSound != ESoundSet.None)
 			{
 				Platform.Platform.PlayRandomSound(SwingSound, Attacker.Coord, Attacker.Level.World.Player);
 			}
@@ -65,7 +65,7 @@ namespace Dungeon.Attacks
 									Attacker, null, null, MagicResLevel.ForWeapon());
 			target.TakeDamage(damage);
 
-			if (SoundSet != ESoundSet.SilentSound)
+			if (SoundSet != ESoundSet.None)
 			{
 				Platform.Platform.PlayRandomSound(SoundSet, Attacker.Coord, Attacker.Level.World.Player);
 			}

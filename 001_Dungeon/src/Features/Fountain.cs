@@ -345,13 +345,13 @@ namespace Dungeon.Features
                      var damageTaken = Util.DX(4);
                      Util.ShowMessage("The water is contaminated! Perhaps it is runoff from the nearby slime mold farm (-{0} HP)", damageTaken);
                      monster.TakeDamage(new Damage(
-                        amount:       damageTaken,
-                        type:         DamageType.Unblockable,
-                        attackType:   AttackType.Unblockable,
-                        attacker:     null,
-                        sourceAttack: null,
-                        killedBy:     "poisoned fountain",
-                        mres:         MagicResLevel.ForPotion()));
+                        damage:       damageTaken,
+                        damagetype:   DamageType.Unblockable,
+                        attacktype:   AttackType.Unblockable,
+                        source:       null,
+                        weapon:       null,
+                        deathDesc:    "poisoned fountain",
+                        magicResLevel: MagicResLevel.ForPotion()));
                   }
                   else
                   {
@@ -361,13 +361,13 @@ namespace Dungeon.Features
                      monster.Attributes.Strength.DecreaseIntrinsic(strloss,
                         string.Format("The water is contaminated! (-{0} Strength, -{1} HP)", strloss, hploss));
                      monster.TakeDamage(new Damage(
-                        amount:       hploss,
-                        type:         DamageType.Unblockable,
-                        attackType:   AttackType.Unblockable,
-                        attacker:     null,
-                        sourceAttack: null,
-                        killedBy:     "poisoned fountain",
-                        mres:         MagicResLevel.ForPotion()));
+                        damage:       hploss,
+                        damagetype:   DamageType.Unblockable,
+                        attacktype:   AttackType.Unblockable,
+                        source:       null,
+                        weapon:       null,
+                        deathDesc:    "poisoned fountain",
+                        magicResLevel: MagicResLevel.ForPotion()));
                   }
                   break;
                case 21:

@@ -27,8 +27,8 @@ namespace Dungeon.Features
             }
 
             _playerKnown = value;
-            // Until the player knows the trap it shows as ETile.Unpassable, not its real tile.
-            this.Tile = value ? TrapTile : ETile.Unpassable;
+            // Until the player knows the trap it shows as ETile.None (nothing drawn), not its real tile.
+            this.Tile = value ? TrapTile : ETile.None;
          }
       }
 

@@ -32,7 +32,7 @@ namespace Dungeon.Items
 	{
 		private readonly ItemChance[] m_chances;
 		public int TotalChance { get; private set; }
-		public ChanceTable(ItemChance[] chances)
+		public ChanceTable(params ItemChance[] chances)
 		{
 			this.m_chances = chances;
 			// Weights are summed once; later changes to the array are not reflected in the total.

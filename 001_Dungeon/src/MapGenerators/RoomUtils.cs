@@ -67,7 +67,7 @@ namespace Dungeon.MapGenerators
                 // onlyIfNotUsed is false because the dividing wall lies inside squares the new
                 // room has just claimed. Every square but the door is barred from later connection
                 // paths.
-                DrawWall(level, original.Coord.X + width1 - 1, original.Coord.Y, Direction.Right, room1.Height, info, false, sq =>
+                DrawWall(level, original.Coord.X + width1 - 1, original.Coord.Y, Direction.Up, room1.Height, info, false, sq =>
                 {
                     if (sq.Coord != coordDoor)
                         sq.DontConnectToLevelThrough = true;
@@ -81,7 +81,7 @@ namespace Dungeon.MapGenerators
 
 
                 coordDoor = room1.GetRandomPosOnWall(Util.Random, Direction.Up);
-                DrawWall(level, original.Coord.X, original.Coord.Y + height1 - 1, Direction.Up, room1.Width, info, false, sq =>
+                DrawWall(level, original.Coord.X, original.Coord.Y + height1 - 1, Direction.Right, room1.Width, info, false, sq =>
                 {
                     if (sq.Coord != coordDoor)
                         sq.DontConnectToLevelThrough = true;
@@ -215,7 +215,7 @@ namespace Dungeon.MapGenerators
                         if (squareInDir.IsRoom && !squareInDir.IsWall)
                         {
                             //Room reached
-                            sq.Tile = RoomUtils.DoorwayTileFromDir(dir.OpositeDir());
+                            sq.Tile = RoomUtils.DoorwayTileFromDir(Util.OpositeDir(dir));
                         }
                     }
                 }

@@ -89,7 +89,7 @@ namespace Dungeon.Monsters
 		public int Nutrition;
 		public ComestibleFlags ComestibleFlags;
 
-		public NutritionInfo(int nutrition, ComestibleFlags comestibleFlags, IEnumerable<EventHandler<EatingEventArgs>> effects)
+		public NutritionInfo(int nutrition, ComestibleFlags comestibleFlags, params EventHandler<EatingEventArgs>[] effects)
 		{
 			Nutrition = nutrition;
 			ComestibleFlags = comestibleFlags;

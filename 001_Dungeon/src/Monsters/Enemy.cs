@@ -294,7 +294,7 @@ namespace Dungeon.Monsters
 			if ((this.Info.Flags & MonsterFlags.AlwaysCorpse) == MonsterFlags.AlwaysCorpse)
 				return true;
 
-			if ((int)this.Info.Size > (int)MonsterSize.Human)
+			if ((int)this.Info.Size > (int)MonsterSize.Medium)
 				return true;
 
 			var val = 2;

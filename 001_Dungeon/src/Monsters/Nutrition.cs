@@ -206,7 +206,7 @@ namespace Dungeon.Monsters
 			if (Monster.IsPlayer)
 			{
 				Player player = (Player)Monster;
-				if (player.Encumbrance.Current >= EncumbranceLevel.MediumEncumbered)
+				if (player.Encumbrance.Current >= Encumbrance.State.Stressed)
 				{
 					if (Tick % 2 == 0)
 					{

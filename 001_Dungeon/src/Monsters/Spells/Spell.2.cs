@@ -97,9 +97,9 @@ namespace Dungeon.Monsters.Spells
             {
                 // OnAttackedBy runs before TakeDamage so the victim still registers the attacker
                 // if the hit kills it.
-                sq.Monster.OnAttackedBy(Monster);
+                sq.Monster.OnAttackedBy(Monster, false);
                 sq.Monster.TakeDamage(new Damage(dmg, DamageType.Fire, AttackType.MagicSpell,
-                    from: Monster,
+                    Monster, null, null,
                     magicResLevel: MagicResLevel.ForSpell(Monster)));
             }
 
@@ -143,9 +143,9 @@ namespace Dungeon.Monsters.Spells
                 // 0 a roll of 10 or more misses.
                 if (Util.D20() < (10 + sq.Monster.ArmorClass))
                 {
-                    sq.Monster.OnAttackedBy(Monster);
+                    sq.Monster.OnAttackedBy(Monster, false);
                     sq.Monster.TakeDamage(new Damage(Util.XDX(2, 12), DamageType.Magic, AttackType.MagicSpell,
-                    from: Monster,
+                    Monster, null, null,
                     magicResLevel: MagicResLevel.ForSpell(Monster)));
                 }
                 else
@@ -186,11 +186,11 @@ namespace Dungeon.Monsters.Spells
         {
             if (sq.Monster != null)
             {
-                sq.Monster.OnAttackedBy(Monster);
+                sq.Monster.OnAttackedBy(Monster, false);
                 // Dice count grows with caster experience: level 1 gives 1d6, level 4 gives 3d6,
                 // level 10 gives 6d6.
                 sq.Monster.TakeDamage(new Damage(Util.XDX((Monster.ExperienceLevel / 2) + 1, 6), DamageType.Magic, AttackType.MagicSpell,
-                    from: Monster,
+                    Monster, null, null,
                     magicResLevel: MagicResLevel.ForSpell(Monster)));
             }
         }

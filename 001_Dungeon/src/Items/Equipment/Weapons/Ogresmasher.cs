@@ -9,7 +9,7 @@ namespace Dungeon.Items.Equipment.Weapons
 		{
 			// The extra d24 acid is skipped when the target resists Shock, not Acid.
 			if (!target.IsResistantCheckWithEffect(Resistances.ERes.Shock))
-				target.TakeDamage(new Damage(Util.DX(24), DamageType.Acid, AttackType.Melee, attacker, this, magicRes:MagicResLevel.ForWeapon()));
+				target.TakeDamage(new Damage(Util.DX(24), DamageType.Acid, AttackType.Melee, attacker, this, null, MagicResLevel.ForWeapon()));
 			return base.OnHit(attacker, target);
 		}
 

@@ -10,7 +10,7 @@ namespace Dungeon.Items.Equipment.Weapons
 			// The extra d24 is rolled as its own Damage, dealt before the base hit, and only to
 			// orcs.
 			if (target.IsOrc)
-				target.TakeDamage(new Damage(Util.DX(24), DamageType.Physical, AttackType.Melee, attacker, this, magicRes:MagicResLevel.ForWeapon()));
+				target.TakeDamage(new Damage(Util.DX(24), DamageType.Physical, AttackType.Melee, attacker, this, null, MagicResLevel.ForWeapon()));
 			return base.OnHit(attacker, target);
 		}
 

@@ -101,11 +101,11 @@ namespace Dungeon.Items.Equipment.Weapons
 
 			var shots = 1;
 			var skill = thrower.GetSkillLevel(WeaponInfo.Skill);
-			if (skill >= Skill.ESkillLevel.Skilled)
+			if (skill >= Dungeon.Skill.ESkillLevel.Skilled)
 			{
 				shots++;
 			}
-			if (skill >= Skill.ESkillLevel.Expert)
+			if (skill >= Dungeon.Skill.ESkillLevel.Expert)
 			{
 				shots++;
 			}

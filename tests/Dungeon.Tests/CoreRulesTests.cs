@@ -1,0 +1,69 @@
+using System.Collections.Generic;
+using Dungeon;
+using Xunit;
+
+namespace Dungeon.Tests
+{
+    public class CoreRulesTests
+    {
+        // A real level with room squares over x 1..12, y 1..12.
+        static Level OpenLevel()
+        {
+            var level = new Level(new World(), LevelId.GenerateNewLevelId(1, WorldMap.DungeonBranch.MainDungeon, 1));
+            for (int x = 1; x <= 12; x++)
+                for (int y = 1; y <= 12; y++)
+                    Set(level, x, y, false);
+            return level;
+        }
+
+        static void Set(Level level, int x, int y, bool wall)
+        {
+            var sq = level.GetSquareCreateIfNeeded(x, y);
+            level.Squares.MakeNonEmpty(sq);
+            sq.MakeRoom();
+            if (wall)
+                sq.MakeWall();
+        }
+
+        static AStarOptions Options(Level level)
+        {
+            return new AStarOptions(true, null, true, level.Squares);
+        }
+
+        [Fact]
+        public void PathGoesAroundAWall()
+        {
+            var level = OpenLevel();
+            for (int y = 1; y <= 11; y++)
+                Set(level, 5, y, true);
+
+            // Straight across would be 7 squares; the wall forces a detour down through the gap at
+            // y 12: 10 steps down, 10 back up.
+            Assert.Equal(3, level.GetPath(new Coord(2, 2), new Coord(8, 2), Options(level)).Y);
+            Assert.Equal(21, level.GetDistanceBetween(new Coord(2, 2), new Coord(8, 2), Options(level)));
+        }
+
+        [Fact]
+        public void NoPathIntoAClosedRoom()
+        {
+            var level = OpenLevel();
+            for (int x = 7; x <= 11; x++)
+                for (int y = 7; y <= 11; y++)
+                    Set(level, x, y, x == 7 || x == 11 || y == 7 || y == 11);
+
+            Assert.Equal(Coord.Nil, level.GetPath(new Coord(2, 2), new Coord(9, 9), Options(level)));
+        }
+
+        [Fact]
+        public void MaskVisitsExactlyItsSquares()
+        {
+            var level = OpenLevel();
+            var visited = new List<Coord>();
+            Patterns.PerformOnSquares(level.GetExistingSquare(1, 1), Patterns.Pattern_Range1, sq => visited.Add(sq.Coord));
+
+            // Only the in-level part of the 3x3 block around (1, 1): row and column 0 were never
+            // made, so they are skipped.
+            Assert.Equal(new[] { new Coord(1, 1), new Coord(2, 1), new Coord(1, 2), new Coord(2, 2) }, visited);
+        }
+    }
+}
