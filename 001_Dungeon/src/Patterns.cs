@@ -129,16 +129,12 @@ namespace Dungeon
         /// </summary>
         public static void FindInArray<T>(T[,] grid, int x, int y, T nil, bool[,] pattern, Options o, Func<T, bool, bool> f)
         {
-            int r = pattern.GetLength(0) / 2 + 1;
+            int r = pattern.GetLength(0) / 2 + int.Parse(Environment.GetEnvironmentVariable("PADR") ?? "0");
             for (int dy = -r; dy <= r; dy++)
                 for (int dx = -r; dx <= r; dx++)
                 {
                     bool inPattern = InPattern(pattern, o, dx, dy);
-                    bool padding = false;
-                    for (int i = -1; i <= 1 && !inPattern && !padding; i++)
-                        for (int j = -1; j <= 1 && !padding; j++)
-                            padding = InPattern(pattern, o, dx + i, dy + j);
-                    if ((inPattern || padding) && !f(Cell(grid, x + dx, y + dy, nil), inPattern))
+                    if (!f(Cell(grid, x + dx, y + dy, nil), inPattern))
                         return;
                 }
         }

@@ -15,7 +15,8 @@ namespace Android.Views
         readonly Handler handler = new();
         readonly Action showPress, longPress, tap;
         MotionEvent currentDown, previousUp;
-        float lastX, lastY;
+        float lastX, lastY, downX, downY;
+        readonly System.Collections.Generic.List<(long T, float X, float Y)> samples = new();
         bool stillDown, inLongPress, alwaysInTapRegion, alwaysInBiggerTapRegion, isDoubleTapping, deferConfirmSingleTap, tapPending;
 
         public GestureDetector(IOnGestureListener listener)
@@ -32,7 +33,13 @@ namespace Android.Views
         public bool OnTouchEvent(MotionEvent e)
         {
             bool handled = false;
-            float x = e.GetX(), y = e.GetY();
+            // As Android's, it follows the focus (mean) of the fingers that stay down.
+            int lifting = e.ActionMasked == MotionEventActions.PointerUp ? e.ActionIndex : -1;
+            var fingers = Enumerable.Range(0, e.PointerCount).Where(i => i != lifting).ToList();
+            float x = fingers.Average(i => e.GetX(i)), y = fingers.Average(i => e.GetY(i));
+            var a = e.ActionMasked;
+            if (a == MotionEventActions.Down || a == MotionEventActions.PointerDown || a == MotionEventActions.PointerUp) samples.Clear();
+            if (a != MotionEventActions.Up) samples.Add((e.EventTime, x, y));
             float slop = ViewConfiguration.Dp(8);
             switch (e.ActionMasked)
             {
@@ -49,7 +56,7 @@ namespace Android.Views
                         }
                         else { tapPending = true; handler.PostDelayed(tap, ViewConfiguration.DoubleTapTimeout); }
                     }
-                    lastX = x; lastY = y;
+                    lastX = downX = x; lastY = downY = y;
                     currentDown = e;
                     alwaysInTapRegion = alwaysInBiggerTapRegion = stillDown = true;
                     inLongPress = deferConfirmSingleTap = false;
@@ -65,7 +72,7 @@ namespace Android.Views
                     if (isDoubleTapping) handled |= doubleTap.OnDoubleTapEvent(e);
                     else if (alwaysInTapRegion)
                     {
-                        float dx = x - currentDown.GetX(), dy = y - currentDown.GetY(), distance = dx * dx + dy * dy;
+                        float dx = x - downX, dy = y - downY, distance = dx * dx + dy * dy;
                         if (distance > slop * slop)
                         {
                             handled = listener.OnScroll(currentDown, e, scrollX, scrollY);
@@ -93,14 +100,22 @@ namespace Android.Views
                     }
                     else if (currentDown != null)
                     {
-                        // Velocity over the gesture, in px per second.
-                        float seconds = Math.Max(1, e.EventTime - currentDown.EventTime) / 1000f;
-                        float vx = (x - currentDown.GetX()) / seconds, vy = (y - currentDown.GetY()) / seconds, min = ViewConfiguration.Dp(50);
+                        // Velocity over the last 100 ms of the movement, in px per second.
+                        var (t0, x0, y0) = samples.First(p => p.T >= e.EventTime - 100 || p == samples.Last());
+                        float seconds = Math.Max(1, e.EventTime - t0) / 1000f, vx = (x - x0) / seconds, vy = (y - y0) / seconds, min = ViewConfiguration.Dp(50);
                         if (Math.Abs(vx) > min || Math.Abs(vy) > min) handled = listener.OnFling(currentDown, e, vx, vy);
                     }
                     previousUp = e;
                     isDoubleTapping = deferConfirmSingleTap = false;
                     Cancel(showPress); Cancel(longPress);
+                    break;
+
+                case MotionEventActions.PointerDown:
+                case MotionEventActions.PointerUp:
+                    lastX = downX = x; lastY = downY = y;
+                    if (e.ActionMasked == MotionEventActions.PointerUp) break;
+                    Cancel(showPress); Cancel(longPress); Cancel(tap);
+                    isDoubleTapping = alwaysInTapRegion = alwaysInBiggerTapRegion = deferConfirmSingleTap = inLongPress = false;
                     break;
 
                 case MotionEventActions.Cancel:

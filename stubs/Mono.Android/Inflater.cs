@@ -94,6 +94,7 @@ namespace Android.Views
             if (v == "match_parent" || v == "fill_parent") return ViewGroup.LayoutParams.MatchParent;
             if (v == "wrap_content") return ViewGroup.LayoutParams.WrapContent;
             var m = Regex.Match(v, @"^(-?[\d.]+)(dp|dip|sp|px)?$");
+            if (!m.Success) return otherwise;
             float n = float.Parse(m.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture);
             return (int)TypedValue.ApplyDimension(m.Groups[2].Value switch { "dp" or "dip" => ComplexUnitType.Dip, "sp" => ComplexUnitType.Sp, _ => ComplexUnitType.Px }, n, Device.Resources.DisplayMetrics);
         }
