@@ -124,19 +124,16 @@ namespace Dungeon
         }
 
         /// <summary>
-        /// Calls f(cell, inPattern) on the cells of the pattern around grid[x, y] and on the padding,
-        /// the cells next to them (diagonals too), until f returns false.
+        /// Calls f(cell, inPattern) on every cell of the mask's square around grid[x, y], the pattern
+        /// and its padding (the cells the mask or the quadrant leaves out), until f returns false.
         /// </summary>
         public static void FindInArray<T>(T[,] grid, int x, int y, T nil, bool[,] pattern, Options o, Func<T, bool, bool> f)
         {
-            int r = pattern.GetLength(0) / 2 + int.Parse(Environment.GetEnvironmentVariable("PADR") ?? "0");
+            int r = pattern.GetLength(0) / 2;
             for (int dy = -r; dy <= r; dy++)
                 for (int dx = -r; dx <= r; dx++)
-                {
-                    bool inPattern = InPattern(pattern, o, dx, dy);
-                    if (!f(Cell(grid, x + dx, y + dy, nil), inPattern))
+                    if (!f(Cell(grid, x + dx, y + dy, nil), InPattern(pattern, o, dx, dy)))
                         return;
-                }
         }
 
         public static void PerformOnArray<T>(T[,] grid, int x, int y, T nil, bool[,] pattern, Options o, Action<T> a)

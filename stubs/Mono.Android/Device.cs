@@ -141,7 +141,7 @@ namespace Xamarin
             if (decor == null) return;
             var m = Resources.DisplayMetrics;
             decor.Measure(View.MeasureSpec.MakeMeasureSpec(m.WidthPixels, MeasureSpecMode.Exactly), View.MeasureSpec.MakeMeasureSpec(m.HeightPixels, MeasureSpecMode.Exactly));
-            decor.Layout();
+            decor.Layout(0, 0);
         }
 
         // ---- The application and its activities ----
@@ -252,14 +252,38 @@ namespace Xamarin
             (T)(Top?.FindViewById(IdOf(idName)) ?? throw new ArgumentException("no view " + idName + " on " + Top?.GetType().Name));
 
         static View touchTarget;
+        static float touchDx, touchDy;
+        /// <summary>As Android's dispatchTouchEvent: the Down goes to the deepest visible child under the
+        /// point that handles it, else to the view, else up its parents; that view takes the rest of the
+        /// gesture, each event in its own coordinates.</summary>
         static void Dispatch(View view, MotionEvent e)
         {
             if (e.ActionMasked == MotionEventActions.Down)
             {
                 touchTarget = null;
-                for (var v = view; v != null && touchTarget == null; v = v.ParentGroup) if (v.OnTouchEvent(e)) touchTarget = v;
+                float dx = 0, dy = 0;
+                if (!Hit(view, e, 0, 0))
+                    for (var v = view; v.ParentGroup != null && touchTarget == null; v = v.ParentGroup)
+                    {
+                        dx += v.Left - v.ParentGroup.ScrollX; dy += v.Top - v.ParentGroup.ScrollY;
+                        if (v.ParentGroup.OnTouchEvent(e.Offset(dx, dy))) (touchTarget, touchDx, touchDy) = (v.ParentGroup, dx, dy);
+                    }
             }
-            else touchTarget?.OnTouchEvent(e);
+            else touchTarget?.OnTouchEvent(e.Offset(touchDx, touchDy));
+        }
+
+        static bool Hit(View v, MotionEvent e, float dx, float dy)
+        {
+            var g = v as ViewGroup;
+            for (int i = (g?.ChildCount ?? 0) - 1; i >= 0; i--)
+            {
+                var c = g.Children[i];
+                float cdx = dx + g.ScrollX - c.Left, cdy = dy + g.ScrollY - c.Top, x = e.GetX() + cdx, y = e.GetY() + cdy;
+                if (c.Visibility == ViewStates.Visible && x >= 0 && y >= 0 && x < c.Width && y < c.Height && Hit(c, e, cdx, cdy)) return true;
+            }
+            if (!v.OnTouchEvent(e.Offset(dx, dy))) return false;
+            (touchTarget, touchDx, touchDy) = (v, dx, dy);
+            return true;
         }
 
         /// <summary>Plays touches on a view: each step at ms after now, an action, and one x,y per finger.</summary>
@@ -379,7 +403,7 @@ namespace Xamarin
 
         // ---- What the user sees ----
         /// <summary>The top activity and its visible views (or those under the view idName) as an
-        /// indented tree, then the open dialog and menu.</summary>
+        /// indented tree, each at its x,y in its parent with its size, then the open dialog and menu.</summary>
         public static string Screen(string idName = null)
         {
             var sb = new StringBuilder();
@@ -412,8 +436,9 @@ namespace Xamarin
             else if (textProp != null) line.Add("\"" + ((string)textProp.GetValue(v))?.Replace("\n", "\\n") + "\"");
             if (v is ImageView i && i.ImageResource != 0) line.Add("image=" + ResourceIdManager.NameOf("Drawable", i.ImageResource));
             if (v.BackgroundResource != 0) line.Add("background=" + ResourceIdManager.NameOf("Drawable", v.BackgroundResource));
-            if (v.LayoutParameters is ViewGroup.MarginLayoutParams m && (m.LeftMargin != 0 || m.TopMargin != 0)) line.Add("at " + m.LeftMargin + "," + m.TopMargin);
+            line.Add("at " + v.Left + "," + v.Top + " " + v.Width + "x" + v.Height);
             if (v.ScrollX != 0 || v.ScrollY != 0) line.Add("scrolled " + v.ScrollX + "," + v.ScrollY);
+            if (v.PaddingLeft != 0) line.Add("padded " + v.PaddingLeft);
             if (v.ScaleX != 1f) line.Add("scale=" + v.ScaleX.ToString("0.###", System.Globalization.CultureInfo.InvariantCulture));
             if (v is ProgressBar p) line.Add(p.Progress + "/" + p.Max);
             if (v is ICheckable c && c.Checked) line.Add("checked");

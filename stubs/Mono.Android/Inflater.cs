@@ -127,6 +127,7 @@ namespace Android.Views
                 m.SetMargins(Dimension(this["layout_marginLeft"] ?? this["layout_marginStart"], all), Dimension(this["layout_marginTop"], all),
                              Dimension(this["layout_marginRight"] ?? this["layout_marginEnd"], all), Dimension(this["layout_marginBottom"], all));
             }
+            if (lp is FrameLayout.LayoutParams f && this["layout_gravity"] != null) f.Gravity = Enum.Parse<GravityFlags>(this["layout_gravity"].Replace("_", "").Replace('|', ','), true);
             if (lp is LinearLayout.LayoutParams w && this["layout_weight"] != null) w.Weight = float.Parse(this["layout_weight"], System.Globalization.CultureInfo.InvariantCulture);
             return lp;
         }

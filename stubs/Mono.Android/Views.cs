@@ -59,7 +59,8 @@ namespace Android.Views
         public void ScrollBy(int x, int y) { ScrollX += x; ScrollY += y; }
         public int MeasuredWidth { get; private set; }
         public int MeasuredHeight { get; private set; }
-        /// <summary>The size given by the device's last layout pass.</summary>
+        /// <summary>The position in the parent and the size given by the device's last layout pass.</summary>
+        internal int Left, Top;
         public int Width { get; private set; }
         public int Height { get; private set; }
         public int PaddingLeft { get; private set; }
@@ -130,7 +131,7 @@ namespace Android.Views
         };
         /// <summary>The natural size of what the view shows, without padding.</summary>
         internal virtual (int, int) MeasureContent(int widthSpec, int heightSpec) => (0, 0);
-        internal virtual void Layout() { Width = MeasuredWidth; Height = MeasuredHeight; }
+        internal virtual void Layout(int left, int top) { Left = left; Top = top; Width = MeasuredWidth; Height = MeasuredHeight; }
 
         // Touches
         EventHandler click;
@@ -289,7 +290,22 @@ namespace Android.Views
             return MeasureSpec.MakeMeasureSpec(size, childDimension == LayoutParams.MatchParent ? mode : MeasureSpecMode.AtMost);
         }
 
-        internal override void Layout() { base.Layout(); foreach (var c in Children) if (c.Visibility != ViewStates.Gone) c.Layout(); }
+        /// <summary>Places the children at their margins: one after another in a row or column, else by their gravity.</summary>
+        internal override void Layout(int left, int top)
+        {
+            base.Layout(left, top);
+            int x = PaddingLeft, y = PaddingTop;
+            foreach (var c in Children.Where(c => c.Visibility != ViewStates.Gone))
+            {
+                var m = c.LayoutParameters as MarginLayoutParams ?? new MarginLayoutParams(0, 0);
+                int g = (int)((c.LayoutParameters as Android.Widget.FrameLayout.LayoutParams)?.Gravity ?? 0);
+                c.Layout(Place(g & 7, PaddingLeft, Width - PaddingRight, c.MeasuredWidth, m.LeftMargin, m.RightMargin, x), Place(g >> 4 & 7, PaddingTop, Height - PaddingBottom, c.MeasuredHeight, m.TopMargin, m.BottomMargin, y));
+                if (Stacking == 0) x = c.Left + c.MeasuredWidth + m.RightMargin;
+                if (Stacking == 1) y = c.Top + c.MeasuredHeight + m.BottomMargin;
+            }
+        }
+        static int Place(int gravity, int start, int end, int size, int margin1, int margin2, int at) =>
+            gravity == 5 ? end - margin2 - size : gravity == 1 ? start + (end - start - size) / 2 + margin1 - margin2 : at + margin1;
 
         public class LayoutParams : Java.Lang.Object
         {
@@ -327,6 +343,8 @@ namespace Android.Views
         public float GetX(int pointerIndex) => xs[pointerIndex];
         public float GetY(int pointerIndex) => ys[pointerIndex];
         public void Recycle() { }
+        /// <summary>A copy moved by dx, dy (Android's offsetLocation, on a copy).</summary>
+        internal MotionEvent Offset(float dx, float dy) => new(DownTime, EventTime, Action, xs.Select(x => x + dx).ToArray(), ys.Select(y => y + dy).ToArray());
     }
 
     public static class ViewConfiguration

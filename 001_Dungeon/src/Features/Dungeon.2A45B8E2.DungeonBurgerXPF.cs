@@ -100,13 +100,13 @@ namespace Dungeon.Features
         }
 
         /// <summary>
-        /// Records the same interest as OnExplored, passing the same arguments.
+        /// Removes the interest OnExplored recorded.
         /// </summary>
         public void OnForgot()
         {
             if (Interest != WorldMap.Interest.None)
             {
-                Level.World.WorldMap.RecordInterest(Level, Interest);
+                Level.World.WorldMap.RemoveInterest(Level, Interest);
             }
         }
 

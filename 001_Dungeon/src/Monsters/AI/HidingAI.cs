@@ -31,9 +31,9 @@ namespace Dungeon.Monsters.AI
 			if (farAndUnseen)
 			{
 				Square sqTarget = null;
-				// The predicate records the first square with items and returns true, which
-				// presumably stops the search at that square.
-				Patterns.FindInSquares(this.Monster.Square, Patterns.Pattern_Circle3, Patterns.Options.Default, (Square sq) => sq.HasItems && (sqTarget = sq) != null);
+				// The predicate records the first square with items and returns false, which
+				// stops the search at that square.
+				Patterns.FindInSquares(this.Monster.Square, Patterns.Pattern_Circle3, Patterns.Options.Default, (Square sq) => !(sq.HasItems && (sqTarget = sq) != null));
 				if (sqTarget != null)
 				{
 					CommandCompletedArgs commandCompletedArgs = await this.Monster.MoveCommand.MoveTowardsAsync(sqTarget.Coord);

@@ -1,0 +1,111 @@
+using System;
+using System.Linq;
+using Android.Views;
+using Android.Widget;
+using Dungeon.Items.Comestibles;
+using DungeonDroid;
+using Xamarin;
+using Xunit;
+
+namespace Dungeon.Tests
+{
+    /// <summary>The inventory, Item Info and its commands, multi-select drop and choose mode.</summary>
+    public class InventoryTests : AppTest
+    {
+        // App.CurrentWorld outlives a launch in this process, as it would not on a phone.
+        public override void Dispose()
+        {
+            Device.Run(App.SaveAndQuitGame);
+            base.Dispose();
+        }
+
+        static Item Ration => Player.Items.FlatList.OfType<Comestible>().First();
+        static void OpenInventory() => Device.Tap(((ViewGroup)Device.Find("statusBarControls")).GetChildAt(0));
+        static View RowOf(Item item) => Enumerable.Range(0, Device.Find<ListView>("listView").ChildCount).Select(i => Device.Row("listView", i))
+            .First(r => ((InventoryItemController)r.Tag).Item == item);
+        static void OpenItem(Item item) { OpenInventory(); Device.Tap(RowOf(item)); Assert.Equal("ItemInfoActivity", TopName); }
+        static void Press(string command)
+        {
+            var buttons = Device.Find<ViewGroup>("layControls");
+            Device.Tap(Enumerable.Range(0, buttons.ChildCount).Select(buttons.GetChildAt).First(b => ((Button)b).Text == command));
+        }
+
+        [Fact]
+        public void DropFromItemInfoPutsTheItemOnTheFloor()
+        {
+            StartNewGame();
+            var ration = Ration;
+            OpenItem(ration);
+            Press("Drop");
+            Assert.Equal("GameActivity", TopName);
+            Assert.Contains(ration, Player.Square.Items);
+            Assert.DoesNotContain(ration, Player.Items.FlatList);
+        }
+
+        [Fact]
+        public void ThrowWaitsForASquareThenFliesTowardIt()
+        {
+            StartNewGame();
+            var ration = Ration;
+            int turn = World.Turn;
+            OpenItem(ration);
+            Press("Throw");
+            Assert.Equal("GameActivity", TopName);
+            Assert.Equal("Throw Food Ration", Device.Find<TextView>("executingCommandText").Text);
+            Assert.Equal(turn, World.Turn);
+            Assert.Contains(ration, Player.Items.FlatList);
+
+            var grid = Device.Find<LevelGrid>("levelGrid");
+            var inner = grid.GetChildAt(0);
+            int tile = LevelGrid.TileSizeDP;
+            var (x, y, dir) = Enum.GetValues<Direction>().Where(d => d != Direction.None)
+                .Select(d => (to: Player.Coord.GetCoordInDir(d).GetCoordInDir(d), d))
+                .Where(p => Player.ActiveCommand.IsValidTarget(World.CurrentLevel.GetExistingSquare(p.to.X, p.to.Y)))
+                .Select(p => ((p.to.X * tile + tile / 2 - inner.ScrollX) * inner.ScaleX, (p.to.Y * tile + tile / 2 - inner.ScrollY) * inner.ScaleY, p.d))
+                .First(p => p.Item1 > 0 && p.Item2 > 0 && p.Item1 < grid.Width && p.Item2 < grid.Height);
+            Device.Tap(grid, x, y);
+            Assert.DoesNotContain(ration, Player.Items.FlatList);
+            Assert.True(Util.IsDirectionFromPos(Player.Coord, ration.Coord, out var flown));
+            Assert.Equal(dir, flown);
+            Assert.False(Device.Find("executingCommandLayout").Visibility == ViewStates.Visible);
+        }
+
+        [Fact]
+        public void SelectAllThenUntickOneDropsTheRestInOneMove()
+        {
+            StartNewGame();
+            var armor = Player.Items.FlatList.First(i => i is Dungeon.Items.Armor.Armor);
+            int turn = World.Turn;
+            OpenInventory();
+            Device.ShowMenu();
+            Device.Choose("Select All");
+            Assert.All(Enumerable.Range(0, 3), i => Assert.True(Device.Row("listView", i).FindViewById<CheckBox>(Resource.Id.CheckBox).Checked));
+            Device.Tap(RowOf(armor).FindViewById<CheckBox>(Resource.Id.CheckBox));
+            Device.ShowMenu();
+            Device.Choose("Drop");
+            Assert.Equal("GameActivity", TopName);
+            Assert.Equal(new[] { armor }, Player.Items.FlatList);
+            Assert.Equal(2, Player.Square.Items.Count());
+            Assert.Equal(turn + 1, World.Turn);
+        }
+
+        [Fact]
+        public void BackWhenAskedWhatToDipCancelsWithoutATurn()
+        {
+            StartNewGame();
+            Item potion = null;
+            Device.Run(() => potion = Player.Items.AddItem(Item.CreateItem(Constants.Items.Potions.Water, Player.Level, Item.ItemGenerationType.UncursedZeroEnchant)));
+            int turn = World.Turn;
+            OpenItem(potion);
+            Press("Dip");
+            Assert.Equal("InventoryActivity", TopName);
+            Device.Back();
+            Assert.Equal("GameActivity", TopName);
+            Assert.Equal(turn, World.Turn);
+            Assert.Contains(potion, Player.Items.FlatList);
+            OpenItem(Ration);
+            Press("Drop");
+            Assert.Equal(turn + 1, World.Turn);
+        }
+    }
+}
