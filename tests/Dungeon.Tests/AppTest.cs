@@ -32,6 +32,8 @@ namespace Dungeon.Tests
 
         public virtual void Dispose()
         {
+            // The app's current world outlives a launch in this process, as it would not on a phone.
+            Device.Run(DungeonDroid.App.SaveAndQuitGame);
             Device.Stop();
             Exception[] crashes;
             lock (Device.Crashes) crashes = Device.Crashes.ToArray();
@@ -50,6 +52,15 @@ namespace Dungeon.Tests
             Device.Tap(((ViewGroup)Device.Find("PlayerClasses")).GetChildAt(playerClass));
             Device.Tap("btnNewGame");
             Assert.Equal("GameActivity", TopName);
+        }
+
+        /// <summary>A tap on the square's centre, where the level grid shows it.</summary>
+        protected static void TapSquare(Coord c)
+        {
+            var grid = Device.Find<DungeonDroid.LevelGrid>("levelGrid");
+            var inner = grid.GetChildAt(0);
+            int tile = DungeonDroid.LevelGrid.TileSizeDP;
+            Device.Tap(grid, (c.X * tile + tile / 2 - inner.ScrollX) * inner.ScaleX, (c.Y * tile + tile / 2 - inner.ScrollY) * inner.ScaleY);
         }
 
         protected static World World => World.CurrentWorld;

@@ -1,0 +1,83 @@
+using System.Linq;
+using Android.Views;
+using Android.Widget;
+using Xamarin;
+using Xunit;
+
+namespace Dungeon.Tests
+{
+    /// <summary>Play on the level grid: taps on squares, contextual buttons, the status bar.</summary>
+    public class PlayTests : AppTest
+    {
+        static Square FreeNeighbour() => new[] { Direction.Up, Direction.Right, Direction.Down, Direction.Left }.Select(d => Player.Coord.GetCoordInDir(d))
+            .Select(c => Player.Level.GetExistingSquare(c)).First(sq => sq.CanMoveInto);
+
+        [Fact]
+        public void TapBesideThePlayerMovesItOneStep()
+        {
+            StartNewGame();
+            var to = FreeNeighbour().Coord;
+            TapSquare(to);
+            Assert.Equal(to, Player.Coord);
+            Assert.Equal("1", Device.Find<TextView>("statusTurnView").Text);
+        }
+
+        [Fact]
+        public void TapOnAnAdjacentMonsterAttacksIt()
+        {
+            StartNewGame();
+            Monster newt = null;
+            Device.Run(() =>
+            {
+                newt = Monster.CreateMonster(Constants.Monsters.Newt, Player.Level);
+                newt.Create(FreeNeighbour().Coord, Player.Level, Monster.MonsterGenerationType.NoGroups);
+            });
+            var at = Player.Coord;
+            TapSquare(newt.Coord);
+            Assert.Equal(at, Player.Coord);
+            Assert.Contains(Util.GameLog, l => l == "You miss " + newt.Description || l.StartsWith("You deal ") && l.Contains(" damage to " + newt.Description));
+        }
+
+        [Fact]
+        public void UseStairsOnTheDownStairsGoesToLevelTwo()
+        {
+            StartNewGame();
+            Device.Run(() => Player.TeleportToSquare(Player.Level.FindDownStairs().Square));
+            TapSquare(Player.Coord); // rest a turn: the buttons follow the new square
+            var buttons = Device.Find<ViewGroup>("commandLayout");
+            int i = Enumerable.Range(1, buttons.ChildCount - 1).First(n => ((TextView)buttons.GetChildAt(n)).Text == "Use stairs");
+            Device.Tap(buttons.GetChildAt(i - 1));
+            Assert.Equal(2, World.CurrentLevelID.Depth);
+            Assert.Equal("D2", Device.Find<TextView>("statusLevelView").Text);
+        }
+
+        [Fact]
+        public void SettingsSubmenuTogglesItsSetting()
+        {
+            StartNewGame();
+            bool before = GlobalSettings.HighContrast;
+            Device.Tap("btnoverflow");
+            Device.Choose("Settings");
+            Device.Choose("High Contrast");
+            Assert.Equal(!before, GlobalSettings.HighContrast);
+            Device.Tap("btnoverflow");
+            Device.Choose("Settings");
+            Assert.Equal(!before, Device.OpenMenu.FindItem(Device.IdOf("settingshighcontrast")).IsChecked);
+            Device.Back();
+        }
+
+        [Fact]
+        public void BackCancelsAWaitingTargetedCommand()
+        {
+            StartNewGame();
+            Device.Tap("btnoverflow");
+            Device.Choose("What is?");
+            Assert.Equal(Player.ActiveCommand.FullCommandDescription, Device.Find<TextView>("executingCommandText").Text);
+            Device.Back();
+            Assert.Null(Player.ActiveCommand);
+            Assert.Equal(ViewStates.Gone, Device.Find("executingCommandLayout").Visibility);
+            Assert.Null(Device.Dialog);
+            Assert.Equal("GameActivity", TopName);
+        }
+    }
+}
