@@ -38,12 +38,17 @@ namespace DungeonDroid
 
             m_scoreClient = new ScoreClient();
             m_scoreClient.PropertyChanged += OnScoreBoardPropChanged;
+            // The local board loads in the background on first use; its State change redraws the rows.
+            ScoreBoard.Instance.PropertyChanged += OnScoreBoardPropChanged;
         }
 
         private void OnScoreBoardPropChanged(object sender, System.ComponentModel.PropertyChangedEventArgs args)
         {
             switch (args.PropertyName)
             {
+                case "State":
+                    m_adapter.NotifyDataSetChanged();
+                    break;
                 case "RecentState":
                     // Each property change is applied only when its list is the one on display.
                     // Results that arrive later for other lists are ignored.

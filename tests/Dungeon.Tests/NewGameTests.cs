@@ -7,13 +7,6 @@ namespace Dungeon.Tests
 {
     public class NewGameTests : AppTest
     {
-        // App.CurrentWorld outlives a launch in this process, as it would not on a phone.
-        public override void Dispose()
-        {
-            Device.Run(DungeonDroid.App.SaveAndQuitGame);
-            base.Dispose();
-        }
-
         [Fact]
         public void NewGameOpensTheGameScreenOnLevelOne()
         {

@@ -9,11 +9,10 @@ namespace Dungeon.Tests
 {
     public class PurchaseTests : AppTest
     {
-        // App.CurrentWorld and the cached Premium setting outlive a launch in this process, as
-        // they would not on a phone.
+        // The cached Premium setting outlives a launch in this process, as it would not on a phone.
         public override void Dispose()
         {
-            Device.Run(() => { DungeonDroid.App.SaveAndQuitGame(); GlobalSettings.Premium = false; });
+            Device.Run(() => GlobalSettings.Premium = false);
             base.Dispose();
         }
 

@@ -12,13 +12,6 @@ namespace Dungeon.Tests
     /// <summary>The Spells screen of a Mage: casting, Ready Spell and Fire, Move to top, too little power.</summary>
     public class SpellTests : AppTest
     {
-        // App.CurrentWorld outlives a launch in this process, as it would not on a phone.
-        public override void Dispose()
-        {
-            Device.Run(App.SaveAndQuitGame);
-            base.Dispose();
-        }
-
         static ViewGroup Controls => Device.Find<ViewGroup>("statusBarControls");
         static string RowName(int n) => ((ShadowTextView)Device.Row("ListView", n).FindViewById(Resource.Id.Name)).Text;
 
@@ -31,12 +24,8 @@ namespace Dungeon.Tests
         /// <summary>Taps the first square next to the player that the active command may target.</summary>
         static void TapNextSquare()
         {
-            var grid = Device.Find<LevelGrid>("levelGrid");
-            var inner = grid.GetChildAt(0);
-            int tile = LevelGrid.TileSizeDP;
-            var to = Enum.GetValues<Direction>().Where(d => d != Direction.None).Select(d => Player.Coord.GetCoordInDir(d))
-                .First(c => Player.ActiveCommand.IsValidTarget(World.CurrentLevel.GetExistingSquare(c)));
-            Device.Tap(grid, (to.X * tile + tile / 2 - inner.ScrollX) * inner.ScaleX, (to.Y * tile + tile / 2 - inner.ScrollY) * inner.ScaleY);
+            TapSquare(Enum.GetValues<Direction>().Where(d => d != Direction.None).Select(d => Player.Coord.GetCoordInDir(d))
+                .First(c => Player.ActiveCommand.IsValidTarget(World.CurrentLevel.GetExistingSquare(c))));
         }
 
         [Fact]
