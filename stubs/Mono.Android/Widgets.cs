@@ -140,6 +140,13 @@ namespace Android.Widget
         public void Toggle() => Checked = !Checked;
         public void SetOnCheckedChangeListener(IOnCheckedChangeListener listener) => this.listener = listener;
         public override bool PerformClick() { Toggle(); return base.PerformClick(); }
+        /// <summary>The box before the text is taken as 32dp square.</summary>
+        internal override (int, int) MeasureContent(int widthSpec, int heightSpec)
+        {
+            var (w, h) = base.MeasureContent(widthSpec, heightSpec);
+            int box = (int)(32 * Device.Resources.DisplayMetrics.Density);
+            return (w + box, Math.Max(h, box));
+        }
 
         public interface IOnCheckedChangeListener { void OnCheckedChanged(CompoundButton buttonView, bool isChecked); }
     }

@@ -11,21 +11,6 @@ namespace Dungeon.Tests
     /// <summary>Game over: the overlay, Game Results, the save gone; the final score's sums.</summary>
     public class GameOverTests : AppTest
     {
-        // App.CurrentWorld outlives a launch in this process, as it would not on a phone.
-        public override void Dispose()
-        {
-            Device.Run(App.SaveAndQuitGame);
-            base.Dispose();
-        }
-
-        static void TapSquare(Coord c)
-        {
-            var grid = Device.Find<LevelGrid>("levelGrid");
-            var inner = grid.GetChildAt(0);
-            int tile = LevelGrid.TileSizeDP;
-            Device.Tap(grid, (c.X * tile + tile / 2 - inner.ScrollX) * inner.ScaleX, (c.Y * tile + tile / 2 - inner.ScrollY) * inner.ScaleY);
-        }
-
         static Monster Beside(MonsterInfo info)
         {
             Device.Run(() => Affects.CreateMonster.CreateMonsters(1, Player.Square, info));

@@ -12,13 +12,6 @@ namespace Dungeon.Tests
     /// <summary>The inventory, Item Info and its commands, multi-select drop and choose mode.</summary>
     public class InventoryTests : AppTest
     {
-        // App.CurrentWorld outlives a launch in this process, as it would not on a phone.
-        public override void Dispose()
-        {
-            Device.Run(App.SaveAndQuitGame);
-            base.Dispose();
-        }
-
         static Item Ration => Player.Items.FlatList.OfType<Comestible>().First();
         static void OpenInventory() => Device.Tap(((ViewGroup)Device.Find("statusBarControls")).GetChildAt(0));
         static View RowOf(Item item) => Enumerable.Range(0, Device.Find<ListView>("listView").ChildCount).Select(i => Device.Row("listView", i))
@@ -59,7 +52,7 @@ namespace Dungeon.Tests
             var inner = grid.GetChildAt(0);
             int tile = LevelGrid.TileSizeDP;
             var (x, y, dir) = Enum.GetValues<Direction>().Where(d => d != Direction.None)
-                .Select(d => (to: Player.Coord.GetCoordInDir(d).GetCoordInDir(d), d))
+                .SelectMany(d => new[] { (to: Player.Coord.GetCoordInDir(d).GetCoordInDir(d), d), (to: Player.Coord.GetCoordInDir(d), d) })
                 .Where(p => Player.ActiveCommand.IsValidTarget(World.CurrentLevel.GetExistingSquare(p.to.X, p.to.Y)))
                 .Select(p => ((p.to.X * tile + tile / 2 - inner.ScrollX) * inner.ScaleX, (p.to.Y * tile + tile / 2 - inner.ScrollY) * inner.ScaleY, p.d))
                 .First(p => p.Item1 > 0 && p.Item2 > 0 && p.Item1 < grid.Width && p.Item2 < grid.Height);
@@ -67,7 +60,7 @@ namespace Dungeon.Tests
             Assert.DoesNotContain(ration, Player.Items.FlatList);
             Assert.True(Util.IsDirectionFromPos(Player.Coord, ration.Coord, out var flown));
             Assert.Equal(dir, flown);
-            Assert.False(Device.Find("executingCommandLayout").Visibility == ViewStates.Visible);
+            Assert.NotEqual(ViewStates.Visible, Device.Find("executingCommandLayout").Visibility);
         }
 
         [Fact]
@@ -75,6 +68,7 @@ namespace Dungeon.Tests
         {
             StartNewGame();
             var armor = Player.Items.FlatList.First(i => i is Dungeon.Items.Armor.Armor);
+            var others = Player.Items.FlatList.Where(i => i != armor).ToList();
             int turn = World.Turn;
             OpenInventory();
             Device.ShowMenu();
@@ -85,7 +79,7 @@ namespace Dungeon.Tests
             Device.Choose("Drop");
             Assert.Equal("GameActivity", TopName);
             Assert.Equal(new[] { armor }, Player.Items.FlatList);
-            Assert.Equal(2, Player.Square.Items.Count());
+            Assert.All(others, i => Assert.Contains(i, Player.Square.Items));
             Assert.Equal(turn + 1, World.Turn);
         }
 
