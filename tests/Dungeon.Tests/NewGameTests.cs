@@ -8,6 +8,16 @@ namespace Dungeon.Tests
     public class NewGameTests : AppTest
     {
         [Fact]
+        public void TheAppStartsToItsMainMenu()
+        {
+            Assert.Equal("MainActivity", TopName);
+            var screen = Device.Screen();
+            Assert.Equal(0.3f, Device.Find("lblResume").Alpha);
+            foreach (var label in new[] { "Resume", "New Game", "Help", "Changelog", "Achievements", "Scoreboard", "Upgrade to HD", Constants.Version })
+                Assert.Contains("\"" + label + "\"", screen);
+        }
+
+        [Fact]
         public void NewGameOpensTheGameScreenOnLevelOne()
         {
             StartNewGame();
