@@ -39,7 +39,8 @@ namespace DungeonDroid
             m_scoreClient = new ScoreClient();
             m_scoreClient.PropertyChanged += OnScoreBoardPropChanged;
             // The local board loads in the background on first use; its State change redraws the rows.
-            ScoreBoard.Instance.PropertyChanged += OnScoreBoardPropChanged;
+            // The board outlives the screen, so it holds the screen only weakly.
+            WeakPropChangedEventHandler.Register(ScoreBoard.Instance, this, (me, s, a) => me.OnScoreBoardPropChanged(s, a));
         }
 
         private void OnScoreBoardPropChanged(object sender, System.ComponentModel.PropertyChangedEventArgs args)

@@ -24,7 +24,6 @@ var app = builder.Build();
 string dataPath = app.Configuration["data"];
 var scores = dataPath != null && File.Exists(dataPath) ? Wire.Read<List<Score>>(File.ReadAllBytes(dataPath)) : new List<Score>();
 var reports = new List<ReportErrorParams>();
-var dumps = new Dictionary<string, DumpSaveParams>();
 var api = app.MapGroup("/DungeonAPI.svc");
 
 api.MapPost("/SaveScore", async (HttpRequest req) => {
@@ -67,21 +66,6 @@ api.MapPost("/ReportError", async (HttpRequest req) => {
 // The unlock check: no code unlocks anything here.
 api.MapPost("/UseCode", () => Wire.Result(RestService.UnlockCodeType.None.ToString()));
 
-api.MapPost("/DumpSave", async (HttpRequest req) => {
-    var p = await Wire.Read<DumpSaveParams>(req);
-    lock (dumps) dumps[p.prefix] = p;
-    return Results.Ok();
-});
-
-// Gives back what DumpSave kept under the prefix, each name N as "/N.xml", as the client's LoadSaveAsync reads it.
-api.MapPost("/LoadSave", async (HttpRequest req) => {
-    var p = await Wire.Read<LoadSaveParams>(req);
-    DumpSaveParams dump;
-    lock (dumps) dumps.TryGetValue(p.prefix ?? "", out dump);
-    return Wire.Result(new LoadSaveResult { Result = new RestService.LoadSavePayload {
-        Names = dump?.names.Select(n => "/" + n + ".xml").ToList() ?? new List<string>(), Data = dump?.data ?? new List<string>() } });
-});
-
 app.Run();
 
 static class Wire {
@@ -109,14 +93,6 @@ public class ReportErrorParams {
     public int minorversion;
     public bool premium, trial;
 }
-public class DumpSaveParams {
-    public string prefix;
-    public List<string> names, data;
-}
-public class LoadSaveParams {
-    public string prefix;
-}
 
-// The wrapped results, named as the client's GetScoresResult and LoadSaveResult read them.
+// The wrapped result, named as the client's GetScoresResult reads it.
 [DataContract] class GetScoresResult { [DataMember(Name = "GetScoresResult")] public List<Score> Scores; }
-[DataContract] class LoadSaveResult { [DataMember(Name = "LoadSaveResult")] public RestService.LoadSavePayload Result; }

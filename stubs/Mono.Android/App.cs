@@ -13,7 +13,7 @@ using Xamarin;
 
 namespace Android.App
 {
-    public enum Result { Canceled = 0, Ok = -1, FirstUser = 1 }
+    public enum Result { Canceled = 0, Ok = -1 }
 
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class ActivityAttribute : Attribute
@@ -62,7 +62,6 @@ namespace Android.App
         public MenuInflater MenuInflater => new MenuInflater();
         public LayoutInflater LayoutInflater => new LayoutInflater(this);
         public IWindowManager WindowManager => Device.WindowManager;
-        public Application Application => Device.Application;
         public bool IsFinishing { get; private set; }
 
         protected virtual void OnCreate(Bundle savedInstanceState) { }
@@ -98,7 +97,6 @@ namespace Android.App
         internal bool CreateOptionsMenu(IMenu menu) => OnCreateOptionsMenu(menu);
 
         public void SetContentView(int layoutResID) { var decor = (ViewGroup)Window.DecorView; decor.RemoveAllViews(); LayoutInflater.Inflate(layoutResID, decor); }
-        public void SetContentView(View view) { var decor = (ViewGroup)Window.DecorView; decor.RemoveAllViews(); decor.AddView(view, new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent)); }
         public View FindViewById(int id) => Window.DecorView.FindViewById(id);
         public T FindViewById<T>(int id) where T : View => Window.DecorView.FindViewById<T>(id);
 
@@ -108,25 +106,15 @@ namespace Android.App
         public void SetResult(Result resultCode, Intent data) { ResultCode = resultCode; ResultData = data; }
         /// <summary>OnCreateOptionsMenu is asked again on the next turn of the queue.</summary>
         public void InvalidateOptionsMenu() => new Handler().Post(() => Device.CreateOptionsMenu(this));
-        public void RunOnUiThread(Action action) { if (Device.OnUiThread) action(); else new Handler().Post(action); }
     }
 
-    public class DialogClickEventArgs : EventArgs
-    {
-        public DialogClickEventArgs(int which) { Which = which; }
-        /// <summary>-1 positive, -2 negative, -3 neutral.</summary>
-        public int Which { get; }
-    }
+    public class DialogClickEventArgs : EventArgs { }
 
     public class Dialog : Java.Lang.Object
     {
         internal readonly Context Owner;
-        internal bool Cancelable = true;
-        internal string Title;
         public Dialog(Context context) { Owner = context; }
         public bool IsShowing { get; private set; }
-        public void SetCancelable(bool flag) => Cancelable = flag;
-        public void SetTitle(string title) => Title = title;
         public void Show() { if (IsShowing) return; IsShowing = true; lock (Device.Dialogs) Device.Dialogs.Add(this); }
         public void Dismiss()
         {
@@ -146,12 +134,11 @@ namespace Android.App
         internal string Message;
         internal readonly List<(int Which, string Text, EventHandler<DialogClickEventArgs> Handler)> Buttons = new();
         protected AlertDialog(Context context) : base(context) { }
-        public void SetMessage(string message) => Message = message;
 
         internal void Press(int which)
         {
             var b = Buttons.First(x => x.Which == which);
-            b.Handler?.Invoke(this, new DialogClickEventArgs(which));
+            b.Handler?.Invoke(this, new DialogClickEventArgs());
             Dismiss();
         }
 
@@ -159,19 +146,15 @@ namespace Android.App
         {
             readonly AlertDialog dialog;
             public Builder(Context context) { dialog = new AlertDialog(context); }
-            public Builder SetTitle(string title) { dialog.Title = title; return this; }
             public Builder SetMessage(string message) { dialog.Message = message; return this; }
-            public Builder SetCancelable(bool cancelable) { dialog.Cancelable = cancelable; return this; }
             public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) => Button(-1, text, handler);
             public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) => Button(-2, text, handler);
-            public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) => Button(-3, text, handler);
             Builder Button(int which, string text, EventHandler<DialogClickEventArgs> handler)
             {
                 dialog.Buttons.RemoveAll(b => b.Which == which);
                 dialog.Buttons.Add((which, text, handler));
                 return this;
             }
-            public AlertDialog Create() => dialog;
             public AlertDialog Show() { dialog.Show(); return dialog; }
         }
     }

@@ -22,14 +22,8 @@ namespace Android.Content
     public abstract class Context : Java.Lang.Object
     {
         public const string LayoutInflaterService = "layout_inflater";
-        public const string WindowService = "window";
 
-        public virtual Java.Lang.Object GetSystemService(string name) => name switch
-        {
-            LayoutInflaterService => new LayoutInflater(this),
-            WindowService => (Java.Lang.Object)Device.WindowManager,
-            _ => null,
-        };
+        public virtual Java.Lang.Object GetSystemService(string name) => name == LayoutInflaterService ? new LayoutInflater(this) : null;
 
         public void StartActivity(Type type) => StartActivity(new Intent(this, type));
         public virtual void StartActivity(Intent intent) => Device.StartActivity(intent, this as Activity, -1);
@@ -38,7 +32,6 @@ namespace Android.Content
         public AssetManager Assets { get; } = new AssetManager();
         public Resources.Theme Theme => Device.Resources.AppTheme;
         public Looper MainLooper => Looper.MainLooper;
-        public Context ApplicationContext => Device.Application;
         public ApplicationInfo ApplicationInfo => Device.ApplicationInfo;
         public Java.IO.JavaFile FilesDir { get { var d = Path.Combine(Device.DataDir, "files"); Directory.CreateDirectory(d); return new Java.IO.JavaFile(d); } }
         public ISharedPreferences GetSharedPreferences(string name, FileCreationMode mode) => SharedPreferences.Get(name);
@@ -56,7 +49,6 @@ namespace Android.Content
     public class Intent : Java.Lang.Object
     {
         public const string ActionView = "android.intent.action.VIEW";
-        public Intent() { }
         public Intent(string action, Android.Net.Uri uri) { Action = action; Data = uri; }
         public Intent(Context packageContext, Type type) { Component = type; }
         public string Action { get; set; }
@@ -67,11 +59,9 @@ namespace Android.Content
     public interface ISharedPreferences : IDisposable
     {
         bool Contains(string key);
-        IDictionary<string, object> All { get; }
         string GetString(string key, string defValue);
         bool GetBoolean(string key, bool defValue);
         int GetInt(string key, int defValue);
-        long GetLong(string key, long defValue);
         float GetFloat(string key, float defValue);
         ISharedPreferencesEditor Edit();
     }
@@ -81,12 +71,8 @@ namespace Android.Content
         ISharedPreferencesEditor PutString(string key, string value);
         ISharedPreferencesEditor PutBoolean(string key, bool value);
         ISharedPreferencesEditor PutInt(string key, int value);
-        ISharedPreferencesEditor PutLong(string key, long value);
         ISharedPreferencesEditor PutFloat(string key, float value);
-        ISharedPreferencesEditor Remove(string key);
-        ISharedPreferencesEditor Clear();
         bool Commit();
-        void Apply();
     }
 
     /// <summary>A preferences file, DATA/shared_prefs/NAME.xml, in Android's own format.</summary>
@@ -117,7 +103,6 @@ namespace Android.Content
                 {
                     "boolean" => bool.Parse(v),
                     "int" => int.Parse(v, CultureInfo.InvariantCulture),
-                    "long" => long.Parse(v, CultureInfo.InvariantCulture),
                     "float" => float.Parse(v, CultureInfo.InvariantCulture),
                     _ => e.Value,
                 };
@@ -126,11 +111,9 @@ namespace Android.Content
 
         T Get<T>(string key, T defValue) { lock (map) return map.TryGetValue(key, out var v) && v is T t ? t : defValue; }
         public bool Contains(string key) { lock (map) return map.ContainsKey(key); }
-        public IDictionary<string, object> All { get { lock (map) return new Dictionary<string, object>(map); } }
         public string GetString(string key, string defValue) => Get(key, defValue);
         public bool GetBoolean(string key, bool defValue) => Get(key, defValue);
         public int GetInt(string key, int defValue) => Get(key, defValue);
-        public long GetLong(string key, long defValue) => Get(key, defValue);
         public float GetFloat(string key, float defValue) => Get(key, defValue);
         public ISharedPreferencesEditor Edit() => new Editor(this);
 
@@ -140,7 +123,7 @@ namespace Android.Content
             lock (map)
                 root = new XElement("map", map.OrderBy(p => p.Key, StringComparer.Ordinal).Select(p => p.Value is string s
                     ? new XElement("string", new XAttribute("name", p.Key), s)
-                    : new XElement(p.Value switch { bool => "boolean", int => "int", long => "long", _ => "float" }, new XAttribute("name", p.Key),
+                    : new XElement(p.Value switch { bool => "boolean", int => "int", _ => "float" }, new XAttribute("name", p.Key),
                         new XAttribute("value", Convert.ToString(p.Value, CultureInfo.InvariantCulture).ToLowerInvariant()))));
             Directory.CreateDirectory(Path.GetDirectoryName(file));
             lock (this) new XDocument(root).Save(file);
@@ -150,26 +133,17 @@ namespace Android.Content
         {
             readonly SharedPreferences prefs;
             readonly Dictionary<string, object> changes = new();
-            bool clear;
             public Editor(SharedPreferences prefs) { this.prefs = prefs; }
             ISharedPreferencesEditor Put(string key, object value) { changes[key] = value; return this; }
             public ISharedPreferencesEditor PutString(string key, string value) => Put(key, value);
             public ISharedPreferencesEditor PutBoolean(string key, bool value) => Put(key, value);
             public ISharedPreferencesEditor PutInt(string key, int value) => Put(key, value);
-            public ISharedPreferencesEditor PutLong(string key, long value) => Put(key, value);
             public ISharedPreferencesEditor PutFloat(string key, float value) => Put(key, value);
-            public ISharedPreferencesEditor Remove(string key) => Put(key, null);
-            public ISharedPreferencesEditor Clear() { clear = true; return this; }
-            public void Apply() => Commit();
             public bool Commit()
             {
                 lock (prefs.map)
-                {
-                    if (clear) prefs.map.Clear();
-                    foreach (var c in changes)
-                        if (c.Value == null) prefs.map.Remove(c.Key); else prefs.map[c.Key] = c.Value;
-                }
-                changes.Clear(); clear = false;
+                    foreach (var c in changes) prefs.map[c.Key] = c.Value;
+                changes.Clear();
                 prefs.Write();
                 return true;
             }
@@ -177,24 +151,15 @@ namespace Android.Content
     }
 }
 
-namespace Android.Preferences
-{
-    public static class PreferenceManager
-    {
-        public static Android.Content.ISharedPreferences GetDefaultSharedPreferences(Android.Content.Context context) =>
-            Android.Content.SharedPreferences.Get("default_preferences");
-    }
-}
-
 namespace Android.Content.PM
 {
     [Flags] public enum ConfigChanges { Keyboard = 0x10, KeyboardHidden = 0x20, Orientation = 0x80, ScreenSize = 0x400 }
-    [Flags] public enum ApplicationInfoFlags { Debuggable = 0x2, HasCode = 0x4, AllowBackup = 0x8000 }
+    [Flags] public enum ApplicationInfoFlags { Debuggable = 0x2 }
 
     public class ApplicationInfo : Java.Lang.Object
     {
         /// <summary>A release build: not debuggable.</summary>
-        public ApplicationInfoFlags Flags { get; set; } = ApplicationInfoFlags.HasCode | ApplicationInfoFlags.AllowBackup;
+        public ApplicationInfoFlags Flags { get; }
     }
 }
 
@@ -207,7 +172,7 @@ namespace Android.Content.Res
         internal readonly Theme AppTheme = new Theme();
         public DisplayMetrics DisplayMetrics { get; } = new DisplayMetrics();
         /// <summary>There is no art: any id gives a blank drawable.</summary>
-        public Drawable GetDrawable(int id) => new Drawable { ResourceId = id };
+        public Drawable GetDrawable(int id) => new Drawable();
 
         public sealed class Theme : Java.Lang.Object
         {
@@ -222,7 +187,7 @@ namespace Android.Content.Res
         internal TypedArray(IAttributeSet set, int[] attrs) =>
             values = attrs.Select(a => (set as XmlAttributes)?.Custom(Android.Runtime.ResourceIdManager.NameOf("Attribute", a))).ToArray();
         public string GetString(int index) => values[index];
-        public Drawable GetDrawable(int index) => new Drawable { ResourceId = XmlAttributes.Ref(values[index], "Drawable") };
+        public Drawable GetDrawable(int index) => new Drawable();
         public void Recycle() { }
     }
 }

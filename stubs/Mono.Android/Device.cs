@@ -39,7 +39,6 @@ namespace Xamarin
 
         public static Application Application { get; internal set; }
         static readonly List<Activity> stack = new();
-        public static IReadOnlyList<Activity> Activities => stack;
         public static Activity Top => stack.LastOrDefault();
         public static AlertDialog Dialog { get { lock (Dialogs) return Dialogs.OfType<AlertDialog>().LastOrDefault(); } }
         /// <summary>The options, popup or context menu (or submenu) now open.</summary>
@@ -65,7 +64,7 @@ namespace Xamarin
         static bool layoutRequested;
         static int busyBase;
         static long timerBase;
-        public static bool OnUiThread => Environment.CurrentManagedThreadId == uiThread;
+        static bool OnUiThread => Environment.CurrentManagedThreadId == uiThread;
         internal static void Wake() => posted.Set();
         internal static void RequestLayout() => layoutRequested = true;
 
@@ -323,31 +322,6 @@ namespace Xamarin
             Gesture(v, (0, MotionEventActions.Down, xs, ys), (800, MotionEventActions.Up, xs, ys));
         }
 
-        /// <summary>A finger drawn from one point to another over ms (a quick one is a fling).</summary>
-        public static void Drag(View v, float x1, float y1, float x2, float y2, long ms = 300)
-        {
-            var steps = new List<(long, MotionEventActions, float[], float[])> { (0, MotionEventActions.Down, new[] { x1 }, new[] { y1 }) };
-            for (int i = 1; i <= 10; i++) steps.Add((ms * i / 10, MotionEventActions.Move, new[] { x1 + (x2 - x1) * i / 10 }, new[] { y1 + (y2 - y1) * i / 10 }));
-            steps.Add((ms, MotionEventActions.Up, new[] { x2 }, new[] { y2 }));
-            Gesture(v, steps.ToArray());
-        }
-
-        /// <summary>Two fingers about (cx, cy), their distance going from span1 to span2.</summary>
-        public static void Pinch(View v, float cx, float cy, float span1, float span2)
-        {
-            float[] Xs(float s) => new[] { cx - s / 2, cx + s / 2 };
-            var ys = new[] { cy, cy };
-            var steps = new List<(long, MotionEventActions, float[], float[])>
-            {
-                (0, MotionEventActions.Down, new[] { cx - span1 / 2 }, new[] { cy }),
-                (10, MotionEventActions.PointerDown | (MotionEventActions)(1 << 8), Xs(span1), ys),
-            };
-            for (int i = 1; i <= 10; i++) steps.Add((10 + 20 * i, MotionEventActions.Move, Xs(span1 + (span2 - span1) * i / 10), ys));
-            steps.Add((230, MotionEventActions.PointerUp | (MotionEventActions)(1 << 8), Xs(span2), ys));
-            steps.Add((240, MotionEventActions.Up, new[] { cx - span2 / 2 }, new[] { cy }));
-            Gesture(v, steps.ToArray());
-        }
-
         public static void Tap(string idName, float? x = null, float? y = null) => Tap(Find(idName), x, y);
         public static void LongTap(string idName, float? x = null, float? y = null) => LongTap(Find(idName), x, y);
         public static void DoubleTap(string idName, float? x = null, float? y = null) => DoubleTap(Find(idName), x, y);
@@ -364,7 +338,7 @@ namespace Xamarin
             if (OpenMenu != null) { OpenMenu = null; return; }
             Dialog d;
             lock (Dialogs) d = Dialogs.LastOrDefault();
-            if (d != null) { if (d.Cancelable) d.Cancel(); return; }
+            if (d != null) { d.Cancel(); return; }
             Top?.OnBackPressed();
         });
 
@@ -377,7 +351,7 @@ namespace Xamarin
                 if (top == null) return;
                 if (top.OptionsMenu == null) CreateOptionsMenu(top);
                 var menu = top.OptionsMenu;
-                if (top.OnPrepareOptionsMenu(menu) && menu.Size() > 0) OpenMenu = menu;
+                if (top.OnPrepareOptionsMenu(menu) && menu.Items.Count > 0) OpenMenu = menu;
             });
             return MenuTitles();
         }
@@ -418,7 +392,7 @@ namespace Xamarin
         }
 
         static string DialogText(AlertDialog d) =>
-            "dialog" + (d.Title == null ? "" : " \"" + d.Title + "\"") + ": " + d.Message + " " + string.Join(" ", d.Buttons.Select(b => "[" + b.Text + "]"));
+            "dialog: " + d.Message + " " + string.Join(" ", d.Buttons.Select(b => "[" + b.Text + "]"));
 
         static string MenuText(Android.Views.Menu menu, string indent) => string.Concat(menu.Items.Select(i =>
             indent + i.Title + (i.IsCheckable ? (i.IsChecked ? " [x]" : " [ ]") : "") + "\n" + (i.Sub == null ? "" : MenuText(i.Sub, indent + "  "))));

@@ -9,33 +9,16 @@ using Android.Views;
 
 namespace Android.Graphics
 {
+    /// <summary>Nothing is painted, so a colour holds no value.</summary>
     public readonly struct Color
     {
-        public Color(int r, int g, int b) : this(r, g, b, 255) { }
-        public Color(int r, int g, int b, int a) { R = (byte)r; G = (byte)g; B = (byte)b; A = (byte)a; }
-        public byte A { get; }
-        public byte R { get; }
-        public byte G { get; }
-        public byte B { get; }
-        public static Color Black => new(0, 0, 0);
-        public static Color White => new(255, 255, 255);
-        public static Color Red => new(255, 0, 0);
-        public static Color DarkRed => new(139, 0, 0);
-        public static Color Green => new(0, 128, 0);
-        public static Color LawnGreen => new(124, 252, 0);
-        public static Color Blue => new(0, 0, 255);
-        public static Color Yellow => new(255, 255, 0);
-        public static Color Orange => new(255, 165, 0);
-        public static Color Brown => new(165, 42, 42);
-        public static Color Aquamarine => new(127, 255, 212);
-        public override string ToString() => $"#{A:x2}{R:x2}{G:x2}{B:x2}";
+        public static readonly Color Black, White, Red, DarkRed, Green, LawnGreen, Blue, Yellow, Orange, Brown, Aquamarine;
     }
 
     public class Point : Java.Lang.Object
     {
         public int X, Y;
         public Point() { }
-        public Point(int x, int y) { X = x; Y = y; }
     }
 
     public sealed class Canvas : Java.Lang.Object { }
@@ -52,10 +35,9 @@ namespace Android.Graphics
 
 namespace Android.Graphics.Drawables
 {
-    /// <summary>A blank drawable: only its Resource.Drawable id and its state.</summary>
+    /// <summary>A blank drawable: only its state.</summary>
     public class Drawable : Java.Lang.Object
     {
-        internal int ResourceId;
         int[] state = Array.Empty<int>();
         public void SetCallback(ICallback cb) { }
         public bool SetVisible(bool visible, bool restart) => false;
@@ -63,25 +45,21 @@ namespace Android.Graphics.Drawables
         public void SetBounds(int left, int top, int right, int bottom) { }
         public void Draw(Canvas canvas) { }
 
-        public interface ICallback { void InvalidateDrawable(Drawable who); }
+        public interface ICallback { }
     }
 }
 
 namespace Android.Views.Animations
 {
     public enum RepeatMode { Restart = 1, Reverse = 2 }
-    public enum Dimension { Absolute = 0, RelativeToSelf = 1, RelativeToParent = 2 }
+    public enum Dimension { RelativeToSelf = 1 }
 
-    public interface IInterpolator { float GetInterpolation(float input); }
-    public class LinearInterpolator : Java.Lang.Object, IInterpolator { public float GetInterpolation(float t) => t; }
-    public class AccelerateInterpolator : Java.Lang.Object, IInterpolator { public float GetInterpolation(float t) => t * t; }
-    public class DecelerateInterpolator : Java.Lang.Object, IInterpolator { public float GetInterpolation(float t) => 1 - (1 - t) * (1 - t); }
-    public class CycleInterpolator : Java.Lang.Object, IInterpolator
-    {
-        readonly float cycles;
-        public CycleInterpolator(float cycles) { this.cycles = cycles; }
-        public float GetInterpolation(float t) => (float)Math.Sin(2 * Math.PI * cycles * t);
-    }
+    /// <summary>Nothing is drawn between an animation's start and end, so its pace is not worked out.</summary>
+    public interface IInterpolator { }
+    public class LinearInterpolator : Java.Lang.Object, IInterpolator { }
+    public class AccelerateInterpolator : Java.Lang.Object, IInterpolator { }
+    public class DecelerateInterpolator : Java.Lang.Object, IInterpolator { }
+    public class CycleInterpolator : Java.Lang.Object, IInterpolator { public CycleInterpolator(float cycles) { } }
 
     /// <summary>A view animation: nothing is drawn, but it runs its time on the device clock and
     /// then raises AnimationEnd (one that repeats forever never ends).</summary>

@@ -26,7 +26,6 @@ namespace Android.Views
         public View Inflate(int resource, ViewGroup root, bool attachToRoot)
         {
             var x = XmlAttributes.Load("layout", resource).Root;
-            if (x.Name.LocalName == "merge") { InflateChildren(root, x); return root; }
             var view = Create(x);
             var lp = root == null ? null : new XmlAttributes(x).ParamsFor(root);
             if (root != null && attachToRoot) { root.AddView(view, lp); return root; }
@@ -47,17 +46,9 @@ namespace Android.Views
             View view;
             try { view = (View)Activator.CreateInstance(type, context, new XmlAttributes(e)); }
             catch (System.Reflection.TargetInvocationException ex) { ExceptionDispatchInfo.Capture(ex.InnerException).Throw(); throw; }
-            if (view is ViewGroup g) InflateChildren(g, e);
+            if (view is ViewGroup g)
+                foreach (var c in e.Elements()) g.AddView(Create(c), new XmlAttributes(c).ParamsFor(g));
             return view;
-        }
-
-        void InflateChildren(ViewGroup parent, XElement e)
-        {
-            foreach (var c in e.Elements())
-            {
-                if (c.Name.LocalName == "include") { Inflate(XmlAttributes.Ref((string)c.Attribute("layout"), "Layout"), parent, true); continue; }
-                parent.AddView(Create(c), new XmlAttributes(c).ParamsFor(parent));
-            }
         }
     }
 
@@ -83,7 +74,6 @@ namespace Android.Views
         /// <summary>A custom attribute (app:NAME), else android:NAME.</summary>
         internal string Custom(string name) => name == null ? null : (string)e.Attributes().FirstOrDefault(a => a.Name.LocalName == name && a.Name.NamespaceName != AndroidNs) ?? this[name];
         internal int Id => this["id"] == null ? View.NoId : Ref(this["id"], "Id");
-        internal string Text(string name) => this[name] == null ? null : Regex.Replace(this[name], @"\\(.)", m => m.Groups[1].Value == "n" ? "\n" : m.Groups[1].Value);
 
         /// <summary>@+id/x, @id/x, @drawable/x ... as the value of Resource.KIND.x (0 when unknown).</summary>
         internal static int Ref(string value, string kind) => value == null || !value.StartsWith("@") ? 0 : ResourceIdManager.IdOf(kind, value.Substring(value.IndexOf('/') + 1));
@@ -91,42 +81,26 @@ namespace Android.Views
         internal static int Dimension(string v, int otherwise)
         {
             if (v == null) return otherwise;
-            if (v == "match_parent" || v == "fill_parent") return ViewGroup.LayoutParams.MatchParent;
+            if (v == "match_parent") return ViewGroup.LayoutParams.MatchParent;
             if (v == "wrap_content") return ViewGroup.LayoutParams.WrapContent;
-            var m = Regex.Match(v, @"^(-?[\d.]+)(dp|dip|sp|px)?$");
+            var m = Regex.Match(v, @"^(-?[\d.]+)dp$");
             if (!m.Success) return otherwise;
-            float n = float.Parse(m.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture);
-            return (int)TypedValue.ApplyDimension(m.Groups[2].Value switch { "dp" or "dip" => ComplexUnitType.Dip, "sp" => ComplexUnitType.Sp, _ => ComplexUnitType.Px }, n, Device.Resources.DisplayMetrics);
+            return (int)TypedValue.ApplyDimension(ComplexUnitType.Dip, float.Parse(m.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture), Device.Resources.DisplayMetrics);
         }
 
         /// <summary>What View's constructor reads from its XML.</summary>
         internal void ApplyTo(View v)
         {
             v.Id = Id;
-            v.Visibility = this["visibility"] switch { "invisible" => ViewStates.Invisible, "gone" => ViewStates.Gone, _ => ViewStates.Visible };
-            int pad = Dimension(this["padding"], 0);
-            v.SetPadding(Dimension(this["paddingLeft"], pad), Dimension(this["paddingTop"], pad), Dimension(this["paddingRight"], pad), Dimension(this["paddingBottom"], pad));
-            if (this["enabled"] == "false") v.Enabled = false;
-            if (this["clickable"] != null) v.Clickable = this["clickable"] == "true";
-            if (this["alpha"] != null) v.Alpha = float.Parse(this["alpha"], System.Globalization.CultureInfo.InvariantCulture);
-            v.BackgroundResource = Ref(this["background"], "Drawable");
-            if (v is TextView t) { t.Text = Text("text") ?? ""; if (this["textSize"] != null) t.TextSize = Dimension(this["textSize"], 0) / Device.Resources.DisplayMetrics.ScaledDensity; }
-            if (v is ImageView i && this["src"] != null) i.SetImageResource(Ref(this["src"], "Drawable"));
+            v.Visibility = this["visibility"] == "gone" ? ViewStates.Gone : ViewStates.Visible;
+            if (v is TextView t) t.Text = this["text"] ?? "";
             if (v is LinearLayout l) l.Orientation = this["orientation"] == "vertical" ? Orientation.Vertical : Orientation.Horizontal;
-            if (v is ProgressBar p) { p.Max = int.Parse(this["max"] ?? "100"); p.Progress = int.Parse(this["progress"] ?? "0"); }
-            if (v is CompoundButton c) c.Checked = this["checked"] == "true";
         }
 
         /// <summary>The layout_* attributes, as params of the parent's kind.</summary>
         internal ViewGroup.LayoutParams ParamsFor(ViewGroup parent)
         {
             var lp = parent.NewParams(Dimension(this["layout_width"], ViewGroup.LayoutParams.WrapContent), Dimension(this["layout_height"], ViewGroup.LayoutParams.WrapContent));
-            if (lp is ViewGroup.MarginLayoutParams m)
-            {
-                int all = Dimension(this["layout_margin"], 0);
-                m.SetMargins(Dimension(this["layout_marginLeft"] ?? this["layout_marginStart"], all), Dimension(this["layout_marginTop"], all),
-                             Dimension(this["layout_marginRight"] ?? this["layout_marginEnd"], all), Dimension(this["layout_marginBottom"], all));
-            }
             if (lp is FrameLayout.LayoutParams f && this["layout_gravity"] != null) f.Gravity = Enum.Parse<GravityFlags>(this["layout_gravity"].Replace("_", "").Replace('|', ','), true);
             if (lp is LinearLayout.LayoutParams w && this["layout_weight"] != null) w.Weight = float.Parse(this["layout_weight"], System.Globalization.CultureInfo.InvariantCulture);
             return lp;

@@ -15,8 +15,6 @@ namespace Java.Lang
     {
         internal object Value;
         public Object() { }
-        public Object(IntPtr handle, JniHandleOwnership transfer) { }
-        public IntPtr Handle => IntPtr.Zero;
         public void Dispose() { Dispose(true); }
         protected virtual void Dispose(bool disposing) { }
         public override string ToString() => Value?.ToString() ?? base.ToString();
@@ -66,24 +64,19 @@ namespace Java.Lang.Reflect
 
 namespace Java.IO
 {
-    /// <summary>java.io.Serializable (the namespace holds no type named like a .NET one).</summary>
-    public interface ISerializable { }
-
     /// <summary>A folder of the device (Context.FilesDir).</summary>
     public class JavaFile : Java.Lang.Object
     {
-        public JavaFile(string path) { Path = path; }
-        public string Path { get; }
-        public string AbsolutePath => System.IO.Path.GetFullPath(Path);
-        public override string ToString() => Path;
+        public JavaFile(string path) { AbsolutePath = System.IO.Path.GetFullPath(path); }
+        public string AbsolutePath { get; }
     }
 }
 
 namespace Android.Runtime
 {
-    public enum JniHandleOwnership { DoNotTransfer = 0, TransferLocalRef = 1, TransferGlobalRef = 2 }
+    public enum JniHandleOwnership { DoNotTransfer = 0 }
 
-    public interface IJavaObject : IDisposable { IntPtr Handle { get; } }
+    public interface IJavaObject : IDisposable { }
 
     public static class Extensions
     {

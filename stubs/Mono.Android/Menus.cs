@@ -8,16 +8,13 @@ using Android.Widget;
 
 namespace Android.Views
 {
-    public enum ShowAsAction { Never = 0, IfRoom = 1, Always = 2, WithText = 4 }
+    public enum ShowAsAction { Always = 2 }
 
     public interface IMenu
     {
         IMenuItem Add(int groupId, int itemId, int order, string title);
-        IMenuItem Add(string title);
         IMenuItem GetItem(int index);
         IMenuItem FindItem(int id);
-        int Size();
-        void Clear();
     }
     public interface ISubMenu : IMenu { }
     public interface IContextMenu : IMenu { }
@@ -28,8 +25,6 @@ namespace Android.Views
         int GroupId { get; }
         Java.Lang.ICharSequence TitleFormatted { get; }
         ISubMenu SubMenu { get; }
-        bool HasSubMenu { get; }
-        bool IsCheckable { get; }
         bool IsChecked { get; }
         IMenuItem SetTitle(string title);
         IMenuItem SetCheckable(bool checkable);
@@ -54,12 +49,11 @@ namespace Android.Views
 
         public IMenuItem Add(int groupId, int itemId, int order, string title)
         {
-            var item = new Item(this) { ItemId = itemId, GroupId = groupId, Order = order, Title = title };
+            var item = new Item { ItemId = itemId, GroupId = groupId, Order = order, Title = title };
             int at = Items.FindIndex(i => i.Order > order);
             Items.Insert(at < 0 ? Items.Count : at, item);
             return item;
         }
-        public IMenuItem Add(string title) => Add(0, 0, 0, title);
         public IMenuItem GetItem(int index) => Items[index];
         public IMenuItem FindItem(int id)
         {
@@ -71,8 +65,6 @@ namespace Android.Views
             }
             return null;
         }
-        public int Size() => Items.Count;
-        public void Clear() => Items.Clear();
 
         /// <summary>Choosing an item: its own listener, else whoever owns the menu.</summary>
         internal bool Perform(Item item)
@@ -90,17 +82,14 @@ namespace Android.Views
 
         internal sealed class Item : Java.Lang.Object, IMenuItem
         {
-            internal readonly Menu Owner;
             internal string Title;
             internal int Order;
             internal Menu Sub;
             internal IMenuItemOnMenuItemClickListener Listener;
-            internal Item(Menu owner) { Owner = owner; }
             public int ItemId { get; internal set; }
             public int GroupId { get; internal set; }
             public Java.Lang.ICharSequence TitleFormatted => new Java.Lang.String(Title);
             public ISubMenu SubMenu => Sub;
-            public bool HasSubMenu => Sub != null;
             public bool IsCheckable { get; private set; }
             public bool IsChecked { get; private set; }
             public IMenuItem SetTitle(string title) { Title = title; return this; }
@@ -115,19 +104,17 @@ namespace Android.Views
     public class MenuInflater : Java.Lang.Object
     {
         internal MenuInflater() { }
-        public void Inflate(int menuRes, IMenu menu) => Fill((Menu)menu, XmlAttributes.Load("menu", menuRes).Root, 0);
+        public void Inflate(int menuRes, IMenu menu) => Fill((Menu)menu, XmlAttributes.Load("menu", menuRes).Root);
 
-        static void Fill(Menu menu, System.Xml.Linq.XElement parent, int groupId)
+        static void Fill(Menu menu, System.Xml.Linq.XElement parent)
         {
             foreach (var e in parent.Elements())
             {
                 var a = new XmlAttributes(e);
-                if (e.Name.LocalName == "group") { Fill(menu, e, a.Id); continue; }
-                var item = (Menu.Item)menu.Add(groupId, a.Id, int.TryParse(a["orderInCategory"], out var o) ? o : 0, a.Text("title"));
-                var behavior = (e.Parent.Name.LocalName == "group" ? new XmlAttributes(e.Parent)["checkableBehavior"] : null) ?? "none";
-                item.SetCheckable(a["checkable"] == "true" || behavior != "none").SetChecked(a["checked"] == "true");
+                var item = (Menu.Item)menu.Add(0, a.Id, 0, a["title"]);
+                item.SetCheckable(a["checkable"] == "true");
                 var sub = e.Elements().FirstOrDefault(x => x.Name.LocalName == "menu");
-                if (sub != null) { item.Sub = new Menu(Menu.Kind.Sub, menu.Activity) { Parent = menu, Popup = menu.Popup }; Fill(item.Sub, sub, 0); }
+                if (sub != null) { item.Sub = new Menu(Menu.Kind.Sub, menu.Activity) { Parent = menu, Popup = menu.Popup }; Fill(item.Sub, sub); }
             }
         }
     }

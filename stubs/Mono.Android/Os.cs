@@ -25,7 +25,6 @@ namespace Android.OS
 
         Looper() { }
         public static Looper MainLooper { get; } = new Looper();
-        public static Looper MyLooper() => MainLooper;
 
         internal void Enqueue(Action run, long when)
         {
@@ -65,7 +64,7 @@ namespace Android.Util
 {
     public interface IAttributeSet { }
 
-    public enum ComplexUnitType { Px = 0, Dip = 1, Sp = 2, Pt = 3, In = 4, Mm = 5 }
+    public enum ComplexUnitType { Dip = 1 }
 
     public class DisplayMetrics : Java.Lang.Object
     {
@@ -73,30 +72,19 @@ namespace Android.Util
         public int HeightPixels { get; set; } = 720;
         public float Density { get; set; } = 2f;
         public float ScaledDensity { get; set; } = 2f;
-        public float Xdpi { get; set; } = 320f;
     }
 
     public static class TypedValue
     {
-        public static float ApplyDimension(ComplexUnitType unit, float value, DisplayMetrics metrics) => unit switch
-        {
-            ComplexUnitType.Dip => value * metrics.Density,
-            ComplexUnitType.Sp => value * metrics.ScaledDensity,
-            ComplexUnitType.Pt => value * metrics.Xdpi / 72f,
-            ComplexUnitType.In => value * metrics.Xdpi,
-            ComplexUnitType.Mm => value * metrics.Xdpi / 25.4f,
-            _ => value,
-        };
+        /// <summary>Dip, the one unit there is here, is scaled by the density.</summary>
+        public static float ApplyDimension(ComplexUnitType unit, float value, DisplayMetrics metrics) => value * metrics.Density;
     }
 
     /// <summary>The device log; the lines are kept in Device.Log.</summary>
     public static class Log
     {
         static int Write(char level, string tag, string msg) { lock (Device.Log) Device.Log.Add(level + "/" + tag + ": " + msg); return 0; }
-        public static int Verbose(string tag, string msg) => Write('V', tag, msg);
-        public static int Debug(string tag, string msg) => Write('D', tag, msg);
         public static int Info(string tag, string msg) => Write('I', tag, msg);
-        public static int Warn(string tag, string msg) => Write('W', tag, msg);
         public static int Error(string tag, string msg) => Write('E', tag, msg);
     }
 }
@@ -116,12 +104,9 @@ namespace Android.Text
 {
     public class TextChangedEventArgs : EventArgs
     {
-        public TextChangedEventArgs(IEnumerable<char> text, int start, int before, int after) { Text = text; Start = start; BeforeCount = before; AfterCount = after; }
+        public TextChangedEventArgs(IEnumerable<char> text) { Text = text; }
         /// <summary>The whole new text; its ToString() is the text itself.</summary>
         public IEnumerable<char> Text { get; }
-        public int Start { get; }
-        public int BeforeCount { get; }
-        public int AfterCount { get; }
     }
 }
 
@@ -132,8 +117,6 @@ namespace Android.Media
     {
         public static MediaPlayer Create(Android.Content.Context context, int resid) => new MediaPlayer();
         public void Start() { }
-        public void Stop() { }
-        public void Release() { }
     }
 }
 

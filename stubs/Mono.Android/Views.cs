@@ -14,12 +14,12 @@ using Xamarin;
 namespace Android.Views
 {
     public enum ViewStates { Visible = 0, Invisible = 4, Gone = 8 }
-    public enum LayerType { None = 0, Software = 1, Hardware = 2 }
+    public enum LayerType { Software = 1, Hardware = 2 }
     public enum MeasureSpecMode { Unspecified = 0, Exactly = 0x40000000, AtMost = unchecked((int)0x80000000) }
-    [Flags] public enum GravityFlags { NoGravity = 0, CenterHorizontal = 1, Left = 3, Right = 5, CenterVertical = 16, Center = 17, Top = 48, Bottom = 80 }
-    [Flags] public enum WindowManagerFlags { KeepScreenOn = 0x80, Fullscreen = 0x400 }
-    public enum Keycode { Back = 4, Menu = 82 }
-    public enum MotionEventActions { Down = 0, Up = 1, Move = 2, Cancel = 3, Outside = 4, PointerDown = 5, PointerUp = 6, Mask = 0xff, PointerIndexMask = 0xff00, PointerIndexShift = 8 }
+    [Flags] public enum GravityFlags { CenterHorizontal = 1, Left = 3, Right = 5, CenterVertical = 16, Center = 17, Top = 48, Bottom = 80 }
+    [Flags] public enum WindowManagerFlags { Fullscreen = 0x400 }
+    public enum Keycode { }
+    public enum MotionEventActions { Down = 0, Up = 1, Move = 2, Cancel = 3, PointerDown = 5, PointerUp = 6, Mask = 0xff }
 
     public class View : Java.Lang.Object, Drawable.ICallback
     {
@@ -74,7 +74,6 @@ namespace Android.Views
         public void SetLayerType(LayerType layerType, Paint paint) { }
         public void SetWillNotDraw(bool willNotDraw) { }
         public void Invalidate() { }
-        public void InvalidateDrawable(Drawable drawable) => Invalidate();
         protected virtual void OnDraw(Canvas canvas) { }
 
         public View FindViewById(int id) => Find(id);
@@ -103,7 +102,6 @@ namespace Android.Views
         }
 
         // Animations run on the device clock (Graphics.cs)
-        public Animations.Animation Animation => animation;
         public void StartAnimation(Animations.Animation a) { animation?.Drop(); animation = a; a.Start(this); }
         public void ClearAnimation() { var a = animation; animation = null; a?.Detach(); }
         internal void AnimationEnded(Animations.Animation a) { if (animation == a) animation = null; }
@@ -153,8 +151,8 @@ namespace Android.Views
         public bool ShowContextMenu()
         {
             var menu = new Menu(Menu.Kind.Context, Context as Android.App.Activity);
-            contextMenuCreated?.Invoke(this, new CreateContextMenuEventArgs(menu, this));
-            if (menu.Size() == 0) return false;
+            contextMenuCreated?.Invoke(this, new CreateContextMenuEventArgs(menu));
+            if (menu.Items.Count == 0) return false;
             Device.OpenMenu = menu;
             return true;
         }
@@ -195,9 +193,8 @@ namespace Android.Views
 
         public class CreateContextMenuEventArgs : EventArgs
         {
-            public CreateContextMenuEventArgs(IContextMenu menu, View view) { Menu = menu; View = view; }
+            public CreateContextMenuEventArgs(IContextMenu menu) { Menu = menu; }
             public IContextMenu Menu { get; }
-            public View View { get; }
         }
     }
 
@@ -309,7 +306,7 @@ namespace Android.Views
 
         public class LayoutParams : Java.Lang.Object
         {
-            public const int MatchParent = -1, FillParent = -1, WrapContent = -2;
+            public const int MatchParent = -1, WrapContent = -2;
             public LayoutParams(int width, int height) { Width = width; Height = height; }
             public int Width { get; set; }
             public int Height { get; set; }
@@ -322,7 +319,6 @@ namespace Android.Views
             public int TopMargin { get; set; }
             public int RightMargin { get; set; }
             public int BottomMargin { get; set; }
-            public void SetMargins(int left, int top, int right, int bottom) { LeftMargin = left; TopMargin = top; RightMargin = right; BottomMargin = bottom; }
         }
     }
 
@@ -330,7 +326,6 @@ namespace Android.Views
     {
         readonly float[] xs, ys;
         internal MotionEvent(long downTime, long eventTime, MotionEventActions action, float[] xs, float[] ys) { DownTime = downTime; EventTime = eventTime; Action = action; this.xs = xs; this.ys = ys; }
-        public static MotionEvent Obtain(long downTime, long eventTime, MotionEventActions action, float x, float y, int metaState) => new(downTime, eventTime, action, new[] { x }, new[] { y });
         /// <summary>The action with the pointer index bits, as Android gives it.</summary>
         public MotionEventActions Action { get; }
         public MotionEventActions ActionMasked => Action & MotionEventActions.Mask;
@@ -342,7 +337,6 @@ namespace Android.Views
         public float GetY() => ys[0];
         public float GetX(int pointerIndex) => xs[pointerIndex];
         public float GetY(int pointerIndex) => ys[pointerIndex];
-        public void Recycle() { }
         /// <summary>A copy moved by dx, dy (Android's offsetLocation, on a copy).</summary>
         internal MotionEvent Offset(float dx, float dy) => new(DownTime, EventTime, Action, xs.Select(x => x + dx).ToArray(), ys.Select(y => y + dy).ToArray());
     }
@@ -377,8 +371,7 @@ namespace Android.Views
     {
         internal Window(Context context) { DecorView = new Android.Widget.FrameLayout(context); }
         public View DecorView { get; }
-        internal WindowManagerFlags Flags;
-        public void AddFlags(WindowManagerFlags flags) => Flags |= flags;
+        public void AddFlags(WindowManagerFlags flags) { }
     }
 
     public interface IWindowManager { Display DefaultDisplay { get; } }

@@ -16,8 +16,8 @@ namespace Android.Widget
 {
     public enum Orientation { Horizontal = 0, Vertical = 1 }
     public enum LayoutRules { AlignBaseline = 4 }
-    public enum ChoiceMode { None = 0, Single = 1, Multiple = 2 }
-    public enum ToastLength { Short = 0, Long = 1 }
+    public enum ChoiceMode { Multiple = 2 }
+    public enum ToastLength { Long = 1 }
 
     public class FrameLayout : ViewGroup
     {
@@ -36,14 +36,12 @@ namespace Android.Widget
 
     public class ScrollView : FrameLayout
     {
-        public ScrollView(Context context) : base(context) { }
         public ScrollView(Context context, IAttributeSet attrs) : base(context, attrs) { }
         internal override bool ScrollsVertically => true;
     }
 
     public class LinearLayout : ViewGroup
     {
-        public LinearLayout(Context context) : base(context) { }
         public LinearLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public Orientation Orientation { get; set; }
         internal override int Stacking => (int)Orientation;
@@ -54,7 +52,6 @@ namespace Android.Widget
         public new class LayoutParams : MarginLayoutParams
         {
             public LayoutParams(int width, int height) : base(width, height) { }
-            public LayoutParams(int width, int height, float weight) : base(width, height) { Weight = weight; }
             public float Weight { get; set; }
         }
     }
@@ -67,9 +64,9 @@ namespace Android.Widget
 
         public new class LayoutParams : MarginLayoutParams
         {
-            internal readonly Dictionary<LayoutRules, int> Rules = new();
             public LayoutParams(int w, int h) : base(w, h) { }
-            public void AddRule(LayoutRules verb, int subject) => Rules[verb] = subject;
+            /// <summary>RelativeLayout's rules are not followed here: its children are placed as in a frame.</summary>
+            public void AddRule(LayoutRules verb, int subject) { }
         }
     }
 
@@ -78,17 +75,15 @@ namespace Android.Widget
         string text = "";
         public TextView(Context context) : base(context) { }
         public TextView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        public TextView(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle) { }
 
         public string Text
         {
             get => text;
             set
             {
-                var old = text;
                 text = value ?? "";
                 Device.RequestLayout();
-                TextChanged?.Invoke(this, new TextChangedEventArgs(text, 0, old.Length, text.Length));
+                TextChanged?.Invoke(this, new TextChangedEventArgs(text));
             }
         }
         public event EventHandler<TextChangedEventArgs> TextChanged;
@@ -96,8 +91,7 @@ namespace Android.Widget
         public float TextSize { get; set; } = 14f;
         public Typeface Typeface { get; set; }
         public GravityFlags Gravity { get; set; }
-        internal Color TextColor = Color.Black;
-        public void SetTextColor(Color color) => TextColor = color;
+        public void SetTextColor(Color color) { }
 
         internal override (int, int) MeasureContent(int widthSpec, int heightSpec)
         {
@@ -109,7 +103,6 @@ namespace Android.Widget
 
     public class EditText : TextView
     {
-        public EditText(Context context) : base(context) { }
         public EditText(Context context, IAttributeSet attrs) : base(context, attrs) { Clickable = true; }
     }
 
@@ -117,7 +110,6 @@ namespace Android.Widget
     {
         public Button(Context context) : base(context) { Clickable = true; }
         public Button(Context context, IAttributeSet attrs) : base(context, attrs) { Clickable = true; }
-        public Button(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle) { Clickable = true; }
     }
 
     public interface ICheckable
@@ -130,7 +122,6 @@ namespace Android.Widget
     {
         bool isChecked;
         IOnCheckedChangeListener listener;
-        protected CompoundButton(Context context) : base(context) { }
         protected CompoundButton(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public bool Checked
         {
@@ -153,7 +144,6 @@ namespace Android.Widget
 
     public class CheckBox : CompoundButton
     {
-        public CheckBox(Context context) : base(context) { }
         public CheckBox(Context context, IAttributeSet attrs) : base(context, attrs) { }
     }
 
@@ -181,7 +171,7 @@ namespace Android.Widget
         public sealed class ScaleType : Java.Lang.Object
         {
             ScaleType() { }
-            public static readonly ScaleType FitCenter = new(), Center = new(), CenterCrop = new(), FitXy = new();
+            public static readonly ScaleType FitCenter = new();
         }
     }
 
@@ -194,7 +184,6 @@ namespace Android.Widget
     public class ProgressBar : View
     {
         int progress, max = 100;
-        public ProgressBar(Context context) : base(context) { }
         public ProgressBar(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public int Max { get => max; set { max = Math.Max(0, value); Progress = progress; } }
         public int Progress { get => progress; set => progress = Math.Clamp(value, 0, max); }
@@ -204,12 +193,7 @@ namespace Android.Widget
     public interface IListAdapter
     {
         int Count { get; }
-        Java.Lang.Object GetItem(int position);
-        long GetItemId(int position);
         View GetView(int position, View convertView, ViewGroup parent);
-        bool HasStableIds { get; }
-        bool AreAllItemsEnabled();
-        bool IsEnabled(int position);
     }
 
     public abstract class BaseAdapter : Java.Lang.Object, IListAdapter
@@ -223,7 +207,6 @@ namespace Android.Widget
         public virtual bool AreAllItemsEnabled() => true;
         public virtual bool IsEnabled(int position) => true;
         public void NotifyDataSetChanged() => Changed?.Invoke();
-        public void NotifyDataSetInvalidated() => Changed?.Invoke();
     }
 
     public abstract class BaseAdapter<T> : BaseAdapter
@@ -237,7 +220,6 @@ namespace Android.Widget
     {
         IListAdapter adapter;
         bool stale;
-        protected AbsListView(Context context) : base(context) { }
         protected AbsListView(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
         public ChoiceMode ChoiceMode { get; set; }
@@ -290,7 +272,6 @@ namespace Android.Widget
 
     public class ListView : AbsListView
     {
-        public ListView(Context context) : base(context) { }
         public ListView(Context context, IAttributeSet attrs) : base(context, attrs) { }
     }
 
@@ -301,7 +282,6 @@ namespace Android.Widget
         public IMenu Menu => menu;
         public MenuInflater MenuInflater { get; } = new MenuInflater();
         public void Show() => Device.OpenMenu = menu;
-        public void Dismiss() { if (Device.OpenMenu == menu) Device.OpenMenu = null; }
         public event EventHandler<MenuItemClickEventArgs> MenuItemClick;
         internal bool Raise(IMenuItem item) { var a = new MenuItemClickEventArgs(true, item); MenuItemClick?.Invoke(this, a); return MenuItemClick != null && a.Handled; }
 

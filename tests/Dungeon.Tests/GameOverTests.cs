@@ -11,7 +11,7 @@ namespace Dungeon.Tests
     /// <summary>Game over: the overlay, Game Results, the save gone; the final score's sums.</summary>
     public class GameOverTests : AppTest
     {
-        static Monster Beside(MonsterInfo info)
+        internal static Monster Beside(MonsterInfo info)
         {
             Device.Run(() => Affects.CreateMonster.CreateMonsters(1, Player.Square, info));
             return Util.AllDirections.Select(d => World.CurrentLevel.GetExistingSquare(Player.Coord.GetCoordInDir(d))?.Monster).First(m => m?.Info == info);
@@ -62,9 +62,11 @@ namespace Dungeon.Tests
         public void FinalScoreCountsGoldDepthAndEscape()
         {
             StartNewGame("unittest");
-            var gold = Item.CreateItem(Constants.Items.Gold, World.CurrentLevel, Item.ItemGenerationType.UncursedZeroEnchant);
-            gold.Count = 450;
-            Player.PickupNoRemoveFromSquare(gold);
+            Device.Run(() =>
+            {
+                Player.PickupNoRemoveFromSquare(Item.CreateItem(Constants.Items.Gold, World.CurrentLevel, Item.ItemGenerationType.UncursedZeroEnchant));
+                Player.Items.FlatList.OfType<Gold>().Single().Count = 450; // with any gold looted on the start square
+            });
             int Final(GameEndReason reason, int maxLevel, bool alive)
             {
                 var score = Player.Score;

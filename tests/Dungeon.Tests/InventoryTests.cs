@@ -48,15 +48,11 @@ namespace Dungeon.Tests
             Assert.Equal(turn, World.Turn);
             Assert.Contains(ration, Player.Items.FlatList);
 
-            var grid = Device.Find<LevelGrid>("levelGrid");
-            var inner = grid.GetChildAt(0);
-            int tile = LevelGrid.TileSizeDP;
-            var (x, y, dir) = Enum.GetValues<Direction>().Where(d => d != Direction.None)
+            // The game screen centres the player, so squares two away are on it.
+            var (to, dir) = Enum.GetValues<Direction>().Where(d => d != Direction.None)
                 .SelectMany(d => new[] { (to: Player.Coord.GetCoordInDir(d).GetCoordInDir(d), d), (to: Player.Coord.GetCoordInDir(d), d) })
-                .Where(p => Player.ActiveCommand.IsValidTarget(World.CurrentLevel.GetExistingSquare(p.to.X, p.to.Y)))
-                .Select(p => ((p.to.X * tile + tile / 2 - inner.ScrollX) * inner.ScaleX, (p.to.Y * tile + tile / 2 - inner.ScrollY) * inner.ScaleY, p.d))
-                .First(p => p.Item1 > 0 && p.Item2 > 0 && p.Item1 < grid.Width && p.Item2 < grid.Height);
-            Device.Tap(grid, x, y);
+                .First(p => Player.ActiveCommand.IsValidTarget(World.CurrentLevel.GetExistingSquare(p.to.X, p.to.Y)));
+            TapSquare(to);
             Assert.DoesNotContain(ration, Player.Items.FlatList);
             Assert.True(Util.IsDirectionFromPos(Player.Coord, ration.Coord, out var flown));
             Assert.Equal(dir, flown);

@@ -9,7 +9,7 @@ namespace Dungeon.Tests
     /// <summary>Play on the level grid: taps on squares, contextual buttons, the status bar.</summary>
     public class PlayTests : AppTest
     {
-        static Square FreeNeighbour() => new[] { Direction.Up, Direction.Right, Direction.Down, Direction.Left }.Select(d => Player.Coord.GetCoordInDir(d))
+        internal static Square FreeNeighbour() => new[] { Direction.Up, Direction.Right, Direction.Down, Direction.Left }.Select(d => Player.Coord.GetCoordInDir(d))
             .Select(c => Player.Level.GetExistingSquare(c)).First(sq => sq.CanMoveInto);
 
         [Fact]
@@ -26,12 +26,7 @@ namespace Dungeon.Tests
         public void TapOnAnAdjacentMonsterAttacksIt()
         {
             StartNewGame();
-            Monster newt = null;
-            Device.Run(() =>
-            {
-                newt = Monster.CreateMonster(Constants.Monsters.Newt, Player.Level);
-                newt.Create(FreeNeighbour().Coord, Player.Level, Monster.MonsterGenerationType.NoGroups);
-            });
+            var newt = GameOverTests.Beside(Constants.Monsters.Newt);
             var at = Player.Coord;
             TapSquare(newt.Coord);
             Assert.Equal(at, Player.Coord);
@@ -63,7 +58,7 @@ namespace Dungeon.Tests
             Device.Tap("btnoverflow");
             Device.Choose("Settings");
             Assert.Equal(!before, Device.OpenMenu.FindItem(Device.IdOf("settingshighcontrast")).IsChecked);
-            Device.Back();
+            Device.Choose("High Contrast"); // back as it was, for the later tests
         }
 
         [Fact]

@@ -29,8 +29,7 @@ namespace Dungeon.Tests
         public void SaveAndQuitThenResumeAfterARelaunchRestoresTheGame()
         {
             StartNewGame();
-            var to = new[] { Direction.Up, Direction.Down, Direction.Left, Direction.Right }.Select(d => Player.Coord.GetCoordInDir(d))
-                .First(c => World.CurrentLevel.GetExistingSquare(c)?.CanMoveInto == true);
+            var to = PlayTests.FreeNeighbour().Coord;
             TapSquare(to);
             Assert.Equal(to, Player.Coord);
             var (old, turn, hp, items) = (World, World.Turn, Player.Health.Current, string.Join(",", Player.Items.FlatList.Select(i => i.FullItemName)));

@@ -43,7 +43,6 @@ namespace Dungeon.Tests
         {
             Environment.SetEnvironmentVariable("DUNGEON_SERVICE_URI", null);
             if (server != null) { server.Kill(); server.WaitForExit(); }
-            Device.Run(DungeonDroid.App.SaveAndQuitGame);
             base.Dispose();
         }
 

@@ -17,13 +17,6 @@ namespace Dungeon.Tests
 {
     public class ScreenTests : AppTest
     {
-        // App.CurrentWorld outlives a launch in this process, as it would not on a phone.
-        public override void Dispose()
-        {
-            Device.Run(DungeonDroid.App.SaveAndQuitGame);
-            base.Dispose();
-        }
-
         static string Text(View row, string idName) => row.FindViewById(Device.IdOf(idName)) is TextView t ? t.Text : ((DungeonDroid.ShadowTextView)row.FindViewById(Device.IdOf(idName))).Text;
 
         static void StatusBar(string title)
@@ -36,6 +29,7 @@ namespace Dungeon.Tests
         /// by stairs put under the player.</summary>
         static void GoDown(int levels)
         {
+            Device.Run(() => Player.Health.Init(1000)); // a new player would not live through monster turns ten levels down
             for (int i = 0; i < levels; i++)
                 Device.Run(() =>
                 {
@@ -67,7 +61,7 @@ namespace Dungeon.Tests
             Assert.Equal("Gnomish mines: 1", Text(Device.Row("listView", 6), "txtName"));
             Assert.Equal(0, Device.Row("listView", 5).FindViewById(Device.IdOf("txtName")).PaddingLeft);
             Assert.True(Device.Row("listView", 6).FindViewById(Device.IdOf("txtName")).PaddingLeft > 0);
-            Assert.Equal(fountains + 1, Device.Screen("interestList").Split("image=dungeon_Fountain").Length - 1); // row 0's
+            Assert.Equal(fountains + 1, Device.Screen("interestList").Split("_Fountain").Length - 1); // row 0's, high contrast or not
         }
 
         [Fact]
