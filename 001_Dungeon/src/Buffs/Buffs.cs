@@ -48,7 +48,8 @@ namespace Dungeon.Buffs
             {
                 if (value != null)
                 {
-                    _buffs = value.ToArray();
+                    _buffs = new Buff[Math.Max(value.Count, (int)EBuff.Count)];
+                    value.CopyTo(_buffs);
                 }
 
             }
