@@ -83,7 +83,7 @@ namespace Dungeon.Buffs {
 			// The divisor stays between 1 and 4 and reduces the gain as protection already stacked
 			// grows.
 			int nBonusProtection = currentProtection / (4 - Math.Min(3, (target.ArmorClass - currentProtection) / 10));
-			int nIncrease = nIncreaseProtection - nBonusProtection;
+			int nIncrease = Math.Max(0, nIncreaseProtection - nBonusProtection);
 			if (caster.IsPlayer && caster == target) {
 				if (nIncrease == 0) {
 					Util.ShowMessage("Your skin feels warm for a moment. [0 additional armor]");
@@ -95,7 +95,7 @@ namespace Dungeon.Buffs {
 			}
 			target.ArmorClass += nIncrease;
 			currentProtection += nIncrease;
-			// Duration scales with the gain; a zero or negative increase adds no positive turns.
+			// Duration scales with the gain; a zero increase adds no turns.
 			this.Activate(nIncrease * TurnsToProtectionDecay(caster));
 		}
 
