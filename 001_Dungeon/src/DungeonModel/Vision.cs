@@ -92,7 +92,7 @@ namespace DungeonModel
         public void RecalcCanSee()
         {
             // Leaves the previous cache in place when there is no level or no position.
-            if (Level == null || Coord.IsNil())
+            if (Level == null || Monster == null || Coord.IsNil())
                 return;
             canSeeSqs.Clear();
             if (!Monster.IsBlind)
