@@ -40,9 +40,8 @@ namespace Dungeon
 					Util.ShowMessage ("You strain under the weight of your own load.");
 					return CommandCompletedArgs.Failed;
 				}
-				// The stuffed warning and its confirmation apply to monsters too, not just the
-				// player.
-				if (((Comestible)Item).WarnStuffedBeforeEating (Monster)) {
+				// The stuffed warning and its confirmation apply only to the player.
+				if (Monster.IsPlayer && ((Comestible)Item).WarnStuffedBeforeEating (Monster)) {
 					var doIt = await Platform.Platform.Instance.ShowYesNoMessageAsync (string.Format ("You have trouble keeping it all down.  Are you sure you wish to eat the {0}?", Item.ItemName));
 					if (!doIt) {
 						return CommandCompletedArgs.Canceled;
