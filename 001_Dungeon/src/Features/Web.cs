@@ -76,6 +76,12 @@ namespace Dungeon.Features
          TurnsTrapped++;
          var monster = this.Square.Monster;
 
+         // spiders are immune
+         if ((monster.Info.Flags & MonsterFlags.Spider) == MonsterFlags.Spider)
+         {
+            return true;
+         }
+
          if (monster.MainWeapon != null &&
             monster.MainWeapon.Info == Constants.Items.Weapons.Sting)
          {
