@@ -184,9 +184,9 @@ namespace Dungeon.Items.Armor
 
 		public override void OnErodeLevelChanged(Erosion oldErosion, Erosion newErosion)
 		{
-			// The wearer only needs adjusting while the item is worn; if it is not worn, the
-			// item's own armour class is left unchanged.
-			if (oldErosion != newErosion && this.EquippedOnMonster != null)
+			// The item's own armour class always changes; the wearer is only adjusted while the
+			// item is worn.
+			if (oldErosion != newErosion)
 			{			
 				this.AdjustArmorClass(-ErosionToArmorClass(oldErosion));
 				this.AdjustArmorClass(ErosionToArmorClass(newErosion));
