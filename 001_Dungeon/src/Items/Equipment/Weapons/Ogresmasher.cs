@@ -7,8 +7,8 @@ namespace Dungeon.Items.Equipment.Weapons
 
 		public override int OnHit(Monster attacker, Monster target)
 		{
-			// The extra d24 acid is skipped when the target resists Shock, not Acid.
-			if (!target.IsResistantCheckWithEffect(Resistances.ERes.Shock))
+			// The extra d24 acid is skipped when the target resists Acid.
+			if (!target.IsResistantCheckWithEffect(Resistances.ERes.Acid))
 				target.TakeDamage(new Damage(Util.DX(24), DamageType.Acid, AttackType.Melee, attacker, this, null, MagicResLevel.ForWeapon()));
 			return base.OnHit(attacker, target);
 		}
