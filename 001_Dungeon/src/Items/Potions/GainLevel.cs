@@ -58,10 +58,10 @@ namespace Dungeon.Items.Potions
                     // Takes the first linked level whose depth is one less than the current one.
                     foreach (LevelLink ll in Level.World.WorldMap.GetLinkedLevels(monster.LevelId))
                     {
-                        if(ll.ToLevel != null && ll.ToLevel.Depth == monster.LevelId.Depth-1)
+                        if(monster.IsPlayer && ll.ToLevel != null && ll.ToLevel.Depth == monster.LevelId.Depth-1)
                         {
                             traveled = true;
-                            // Changes the world's current level, whichever monster drank.
+                            // Changes the world's current level; only the player travels this way.
                             await Level.World.SetCurrentLevelAsync(ll.ToLevel);
                             break;
                         }
