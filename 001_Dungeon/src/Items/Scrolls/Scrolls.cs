@@ -315,7 +315,7 @@ namespace Dungeon.Items.Scrolls
             }
 
             // Identification follows the effect in both branches, including the confused burst.
-            if (monster.IsPlayer || monster.CanSee(monster.Coord))
+            if (monster.IsPlayer || monster.Level.World.Player.CanSee(monster.Coord))
                 this.ScrollInfo.Known = true;
         }
     }
