@@ -588,6 +588,7 @@ namespace Dungeon
             // the path, start included.
             if (pos1.Equals(pos2)) { return 0; }
             LinkedList<IPos> resultPath = AStar.Search(pos1, pos2, options);
+            if (resultPath == null) { return int.MaxValue; }
             return resultPath.Count;
         }
 
