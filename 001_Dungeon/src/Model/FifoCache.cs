@@ -121,10 +121,12 @@ namespace Dungeon.Model
 		private int size;
 		[DataMember]
 		private KeyValuePair<TKey, TValue>[] Pairs;
+		private int empty;
 
 		public FifoDictionaryCache(int size)
 		{
 			this.Pairs = new KeyValuePair<TKey, TValue>[size];
+			this.empty = size;
 			this.next = 0;
 			this.size = size;
 		}
@@ -132,6 +134,10 @@ namespace Dungeon.Model
 		public void Add(TKey key, TValue value)
 		{
 			Pairs[next++] = new KeyValuePair<TKey, TValue>(key, value);
+			if (empty > 0)
+			{
+				empty--;
+			}
 			if (next == size)
 			{
 				next = 0;
@@ -140,8 +146,9 @@ namespace Dungeon.Model
 
 		public bool Contains(TKey key)
 		{
-			foreach (KeyValuePair<TKey, TValue> pair in Pairs)
+			for (int i = 0; i < size - empty; i++)
 			{
+				KeyValuePair<TKey, TValue> pair = Pairs[i];
 				if (pair.Key != null && pair.Key.Equals(key))
 				{
 					return true;
@@ -152,8 +159,9 @@ namespace Dungeon.Model
 
 		public bool TryGetValue(TKey key, out TValue value)
 		{
-			foreach (KeyValuePair<TKey, TValue> pair in Pairs)
+			for (int i = 0; i < size - empty; i++)
 			{
+				KeyValuePair<TKey, TValue> pair = Pairs[i];
 				if (pair.Key != null && pair.Key.Equals(key))
 				{
 					value = pair.Value;
