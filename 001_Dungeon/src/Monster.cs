@@ -1325,10 +1325,11 @@ namespace Dungeon
                 }
                 else if ((dmg.MonsterSource != null && dmg.MonsterSource.IsPlayer || this.Level.World.Player.CanSee(Coord)))
                 {
-                    Util.GameLogMessage("You deal {1} damage to {0}{2}.",
+                    Util.GameLogMessage(dmg.MonsterSource.IsPlayer ? "You deal {1} damage to {0}{2}." : "{3} deals {1} damage to {0}{2}.",
                         this.Description,
                         damageTaken,
-                        dmg.ItemWeapon == null ? "" : " with " + dmg.ItemWeapon.FullItemName);
+                        dmg.ItemWeapon == null ? "" : " with " + dmg.ItemWeapon.FullItemName,
+                        dmg.MonsterSource.Description);
 
                 }
             }
