@@ -102,12 +102,11 @@ namespace Dungeon.Monsters.AI {
             return CommandCompletedArgs.Failed;
         }
 
-        public Task<CommandCompletedArgs> Think() {
+        public async Task<CommandCompletedArgs> Think() {
             BeginThink();
-            // ThinkCore runs synchronously only until its first incomplete await, so EndThink can
-            // clear Player and Level while the returned task is still pending; later steps then
-            // read the cleared properties.
-            Task<CommandCompletedArgs> ret = ThinkCore();
+            // ThinkCore is awaited before EndThink clears Player and Level, so every step reads
+            // them while they are still set.
+            CommandCompletedArgs ret = await ThinkCore();
             EndThink();
             return ret;
         }
@@ -341,7 +340,7 @@ namespace Dungeon.Monsters.AI {
 
             if (Monster.IsEscaping &&
                 dist <= distanceMonsterDoesOffensiveActions &&
-				!Monster.Info.Flags.HasFlag(MonsterFlags.UsesWeapons)) {
+				Monster.Info.Flags.HasFlag(MonsterFlags.UsesWeapons)) {
 
                 foreach (var item in Monster.Items.FlatList) {
                     var wand = item as Wand;
@@ -658,11 +657,12 @@ namespace Dungeon.Monsters.AI {
                         }
                     break;
                 }
+
+                // Reaching the end means a spell was cast, so this step ends the turn.
+                return CommandCompletedArgs.Completed;
             }
 
-            // Reaching the end also returns Completed when the player is far or the monster is
-            // blind, so this step ends the turn on every call where the cooldown is zero.
-            return CommandCompletedArgs.Completed;
+            return CommandCompletedArgs.Failed;
         }
 
         bool WantItem(Item item) {
