@@ -33,9 +33,8 @@ namespace Dungeon
 
 		public override bool IsValidItem (Item item)
 		{
-			// Uses this command's own Item, not the argument, so validity depends on whether the
-			// bound item is unpaid.
-			return base.IsValidItem (item) && Item.IsUnpaid;
+			// Validity depends on whether the checked item is unpaid.
+			return base.IsValidItem (item) && item.IsUnpaid;
 		}
 
 		protected override async Task<CommandCompletedArgs> ActivateInternalAsync (Square sq)
