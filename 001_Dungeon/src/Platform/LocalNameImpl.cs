@@ -34,9 +34,12 @@ namespace Dungeon.Platform
                 return;
             }
             Platform.Instance.GetSettings().SetString("Name", name);
-            // Raised only when the stored name really changes; this call has no null check, so it
-            // fails when nothing has subscribed.
-            this.NameChanged(this, EventArgs.Empty);
+            // Raised only when the stored name really changes, and only when a handler has subscribed.
+            EventHandler handler = this.NameChanged;
+            if (handler != null)
+            {
+                handler(this, EventArgs.Empty);
+            }
         }
     }
 }
