@@ -188,14 +188,14 @@ namespace Dungeon {
         public static async Task<LoadSavePayload> LoadSaveAsync(string prefix) {
             m_dumpLoadProgId = Dungeon.Platform.Progress.SetProgress("Downloading save game");
             m_dumpLoadName = prefix;
-            if ((World.CurrentWorld != null)) {
-                World.CurrentWorld.DeleteSavedWorld();
-            }
             string resourceUrl = "/LoadSave";
             string method = "POST";
             LoadSaveParams parameters = new LoadSaveParams();
             parameters.prefix = prefix;
             LoadSaveResult loadResult = await CallWebInvokeMethod<LoadSaveResult, LoadSaveParams>(resourceUrl, method, parameters);
+            if ((World.CurrentWorld != null) && loadResult.Result.Names.Count > 0) {
+                World.CurrentWorld.DeleteSavedWorld();
+            }
             for (int index = 0; index < loadResult.Result.Names.Count; index++) {
                 CRCCache.WorldSaveVersion = "A";
                 string name = loadResult.Result.Names[index];
