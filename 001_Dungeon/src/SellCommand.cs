@@ -37,7 +37,7 @@ public class SellCommand : ItemCommand
 	public override bool IsValidItem(Item item)
 	{
 		// Unpaid items are excluded here, so a shop's own goods never show up as sellable.
-		return base.IsValidItem(item) && !Item.IsUnpaid;
+		return base.IsValidItem(item) && !item.IsUnpaid;
 	}
 
 	//----------------------------------------------------------------------------------
