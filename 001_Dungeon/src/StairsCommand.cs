@@ -69,7 +69,7 @@ namespace Dungeon
                 // Special case for going up to town
                 if (stairs.LevelLink.Type == LevelLink.ConnectionType.Upstairs && stairs.LevelLink.ToLevel == null)
                 {
-                    if (!Monster.Level.World.IsInEndGame)
+                    if (!Monster.Level.World.IsInEndGame || !Monster.IsPlayer)
                     {
                         if (Monster.IsPlayer)
                         {
