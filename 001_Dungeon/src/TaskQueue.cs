@@ -31,7 +31,21 @@ namespace Dungeon
                 var scheduler = TaskScheduler.Current;
 
                 Task.Factory.StartNew(() => {
-                    var task = Func();
+                    Task task;
+                    try
+                    {
+                        task = Func();
+                    }
+                    catch (Exception)
+                    {
+                        task = null;
+                    }
+
+                    if (task == null)
+                    {
+                        TCS.SetResult(true);
+                        return;
+                    }
 
                     task.ContinueWith( t =>
                     {
