@@ -148,7 +148,7 @@ namespace Dungeon
 
                 for (CurrentLevel = 0; CurrentLevel < 30; ++CurrentLevel)
                 {
-                    await TestLevelAsync(world, ++CurrentLevel);
+                    await TestLevelAsync(world, CurrentLevel + 1);
                 }
 
             }
