@@ -760,6 +760,7 @@ namespace Dungeon
             {
                 case AttackType.Breath:
                 case AttackType.Explosion:
+                case AttackType.Weapon:
                 case AttackType.RangedWeapon:
                 case AttackType.Sting:
                 case AttackType.Tentacle:
