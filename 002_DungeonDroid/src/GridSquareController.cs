@@ -161,6 +161,8 @@ namespace DungeonDroid
 		void UpdateTile()
 		{
 			View.Alpha = UnknownOpacity;
+			m_targetAlpha = null;
+			UpdateState();
 
 			View.SetBackgroundResource(TileUtils.DrawableIdFromTile(Square.Tile));
 		}
