@@ -113,6 +113,10 @@ namespace DungeonDroid
 				if( _wkParams != null) {
 					InventoryActivityParams = (InventoryActivityParams)_wkParams.Target;
 				}
+				if (InventoryActivityParams == null) {
+					Finish ();
+					return;
+				}
 			}
 
 			// set contentview
