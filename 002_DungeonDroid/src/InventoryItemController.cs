@@ -140,7 +140,7 @@ namespace DungeonDroid
 			if (Item == null)
 				return;
 
-			// Any other value leaves the colour from the previous update in place.
+			// Any other value resets the colour to the plain uncursed colour.
 			switch (Item.BUCKnown) {
 			case BUC.Blessed:
 				TextName.SetTextColor (Android.Graphics.Color.Green);
@@ -152,6 +152,7 @@ namespace DungeonDroid
 				TextName.SetTextColor (Android.Graphics.Color.DarkRed);
 				break;
 			default:
+				TextName.SetTextColor (Android.Graphics.Color.Black);
 				break;
 
 			}
