@@ -264,7 +264,7 @@ namespace DungeonDroid
 			// With no parameter, as when the activity is rebuilt after being stopped, fall back to
 			// the item kept weakly in OnStop. This may also be null, which leaves the screen
 			// empty.
-			if (item == null)
+			if (item == null && _wkItem != null)
 			{
 				item = (Item)_wkItem.Target;
 			}
@@ -284,6 +284,15 @@ namespace DungeonDroid
 				Item = null;
 			}
 			base.OnStop ();
+		}
+
+		protected override void OnRestart ()
+		{
+			base.OnRestart ();
+			if (Item == null && _wkItem != null)
+			{
+				Item = (Item)_wkItem.Target;
+			}
 		}
 
 		protected override void OnDestroy ()
