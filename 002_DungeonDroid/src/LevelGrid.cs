@@ -269,9 +269,6 @@ public class LevelGrid : FrameLayout, GestureDetector.IOnGestureListener, ValueA
 
     void SingleAnimation(Coord posFrom, Coord posTo, ETile tile, TimeSpan timeDuration, AnimationOptions options = default(AnimationOptions))
     {
-        options.Bigger = false;
-        options.ScaleUpTo = 1f;
-
         float angle;
         AnimationSet set = new AnimationSet(false);
         // With the same start and end there is no direction of travel, so no rotation is applied.
