@@ -530,7 +530,7 @@ namespace DungeonDroid
                 // uses OldMonster instead of an outdated hand-off.
                 App.ActivityParam = null;
             }
-            else if (OldMonster.IsAlive)
+            else if (OldMonster != null && OldMonster.IsAlive)
             {
                 m = (Monster)OldMonster.Target;
             }
