@@ -335,7 +335,7 @@ namespace DungeonDroid {
 				AddView(m_stunnedEffect);
 			}
 			else {
-				if (m_stunnedEffect != null) {
+				if (m_stunnedEffect != null && !ShowStunnedEffect()) {
 					m_stunnedEffect.ClearAnimation();
 					RemoveView(m_stunnedEffect);
 					m_stunnedEffect = null;
