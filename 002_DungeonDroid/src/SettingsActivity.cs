@@ -20,7 +20,7 @@ namespace DungeonDroid
     /// Orientation and keyboard changes are handled in place, so the activity is not recreated and
     /// the name text, selection and any running new-game task survive a rotation.
     /// </summary>
-    [Activity(Label = "Settings", ConfigurationChanges = ConfigChanges.KeyboardHidden | ConfigChanges.Orientation)]
+    [Activity(Label = "Settings", ConfigurationChanges = ConfigChanges.KeyboardHidden | ConfigChanges.Orientation | ConfigChanges.ScreenSize)]
     public class SettingsActivity : DungeonActivity, IActivityProgress
     {
         private TextView m_txtName;
