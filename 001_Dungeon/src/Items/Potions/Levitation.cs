@@ -49,19 +49,15 @@ namespace Dungeon.Items.Potions
 					monster.Buffs.Levitation.Activate(levitationTime);
 					break;
 				// A cursed potion still levitates. On normal up-stairs with a linked level it
-				// carries the creature up the stairs. Anywhere else it hits its head on the
-				// ceiling instead.
+				// carries the player up the stairs. Anywhere else, or for a monster, it hits its
+				// head on the ceiling instead.
 				case BUC.Cursed:
 					levitationTime = Util.RandomBetween(10, 149);
 					monster.Buffs.Levitation.Activate(levitationTime);
 
 					var stairs = monster.Square.Feature as Stairs;
-					if (stairs != null && stairs.LevelLink.ToLevel != null && stairs.LevelLink.Type == LevelLink.ConnectionType.Upstairs) {
-						if (monster.IsPlayer || Level.World.Player.CanSee(monster.Coord)) {
-							Util.ShowMessage("{0} up the stairs.", Strings.YouVerb(monster, "float"));
-						}
-						// Changes the world's current level even when a seen monster, not the
-						// player, drank the potion.
+					if (monster.IsPlayer && stairs != null && stairs.LevelLink.ToLevel != null && stairs.LevelLink.Type == LevelLink.ConnectionType.Upstairs) {
+						Util.ShowMessage("{0} up the stairs.", Strings.YouVerb(monster, "float"));
 						await Level.World.SetCurrentLevelAsync(stairs.LevelLink.ToLevel);
 					} else {
 						// Any equipped item in the Helm slot caps the damage at 1. Otherwise the
