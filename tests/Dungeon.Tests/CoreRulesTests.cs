@@ -52,6 +52,7 @@ namespace Dungeon.Tests
                     Set(level, x, y, x == 7 || x == 11 || y == 7 || y == 11);
 
             Assert.Equal(Coord.Nil, level.GetPath(new Coord(2, 2), new Coord(9, 9), Options(level)));
+            Assert.Equal(int.MaxValue, level.GetDistanceBetween(new Coord(2, 2), new Coord(9, 9), Options(level)));
         }
 
         [Fact]
