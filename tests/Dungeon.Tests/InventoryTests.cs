@@ -80,6 +80,19 @@ namespace Dungeon.Tests
         }
 
         [Fact]
+        public void ArmourThatRustedInThePackIsWornAtItsRustedClass()
+        {
+            StartNewGame();
+            Item helm = null;
+            Device.Run(() => (helm = Player.Items.AddItem(Item.CreateItem(Constants.Items.Armor.Helm.DwarvishIronHelm, Player.Level, Item.ItemGenerationType.UncursedZeroEnchant))).Erode(ErosionType.Rust));
+            int armorClass = Player.ArmorClass;
+            OpenItem(helm);
+            Press("Wear");
+            Assert.Same(helm, Player.Equipment.First(e => e.Slot == EquipmentSlot.Helm));
+            Assert.Equal(armorClass + 1, Player.ArmorClass); // 2 for the helm, 1 less for the rust
+        }
+
+        [Fact]
         public void BackWhenAskedWhatToDipCancelsWithoutATurn()
         {
             StartNewGame();
