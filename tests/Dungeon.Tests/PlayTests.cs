@@ -1,6 +1,8 @@
+using System.Collections.Generic;
 using System.Linq;
 using Android.Views;
 using Android.Widget;
+using DungeonDroid;
 using Xamarin;
 using Xunit;
 
@@ -46,6 +48,21 @@ namespace Dungeon.Tests
             Assert.Equal("D2", Device.Find<TextView>("statusLevelView").Text);
         }
 
+        static IEnumerable<View> Tiles(View v) => v.Tag is GridSquareController ? new[] { v }
+            : v is ViewGroup g ? Enumerable.Range(0, g.ChildCount).SelectMany(i => Tiles(g.GetChildAt(i))) : Enumerable.Empty<View>();
+
+        [Fact]
+        public void ASpellcasterOutOfRangeStillMoves()
+        {
+            StartNewGame();
+            Monster shaman = null;
+            var far = Player.Level.Squares.Where(sq => sq.CanMoveInto && sq.Coord.DumbDistance(Player.Coord) is >= 8 and <= 12
+                && Player.Level.GetDistanceBetween(sq.Coord, Player.Coord, new AStarOptions(true, null, true, Player.Level.Squares)) < 30).First();
+            Device.Run(() => (shaman = Monster.CreateMonster(Constants.Monsters.OrcShaman, Player.Level)).Create(far.Coord, Player.Level, Monster.MonsterGenerationType.NoGroups));
+            for (int i = 0; i < 4; i++) TapSquare(Player.Coord);
+            Assert.NotEqual(far.Coord, shaman.Coord);
+        }
+
         [Fact]
         public void SettingsSubmenuTogglesItsSetting()
         {
@@ -55,6 +72,8 @@ namespace Dungeon.Tests
             Device.Choose("Settings");
             Device.Choose("High Contrast");
             Assert.Equal(!before, GlobalSettings.HighContrast);
+            Device.Advance(1000);
+            Assert.Equal(1f, Tiles(Device.Find<LevelGrid>("levelGrid")).First(t => ((GridSquareController)t.Tag).Square == Player.Square).Alpha);
             Device.Tap("btnoverflow");
             Device.Choose("Settings");
             Assert.Equal(!before, Device.OpenMenu.FindItem(Device.IdOf("settingshighcontrast")).IsChecked);
