@@ -432,16 +432,16 @@ namespace DungeonDroid
             if (Monster == null)
                 return;
 
-            TextView experienceView = FindViewById<TextView>(Resource.Id.MagicResistance);
-            TextView experienceTitle = FindViewById<TextView>(Resource.Id.MagicResistanceTitle);
+            TextView resistanceView = FindViewById<TextView>(Resource.Id.MagicResistance);
+            TextView resistanceTitle = FindViewById<TextView>(Resource.Id.MagicResistanceTitle);
             // Magic resistance, size and kill reward are the reverse of the player-only rows: they
             // are shown for creatures and hidden for the player.
             var visibility = (Monster.IsPlayer ? ViewStates.Gone : ViewStates.Visible);
 
-            experienceView.Visibility = visibility;
-            experienceTitle.Visibility = visibility;
+            resistanceView.Visibility = visibility;
+            resistanceTitle.Visibility = visibility;
 
-            experienceView.Text = Monster.MagicResistance.ToString();
+            resistanceView.Text = Monster.MagicResistance.ToString();
         }
 
         private void UpdateSize()
@@ -449,14 +449,14 @@ namespace DungeonDroid
             if (Monster == null)
                 return;
 
-            TextView experienceView = FindViewById<TextView>(Resource.Id.Size);
-            TextView experienceTitle = FindViewById<TextView>(Resource.Id.SizeTitle);
+            TextView sizeView = FindViewById<TextView>(Resource.Id.Size);
+            TextView sizeTitle = FindViewById<TextView>(Resource.Id.SizeTitle);
             var visibility = (Monster.IsPlayer ? ViewStates.Gone : ViewStates.Visible);
 
-            experienceView.Visibility = visibility;
-            experienceTitle.Visibility = visibility;
+            sizeView.Visibility = visibility;
+            sizeTitle.Visibility = visibility;
 
-            experienceView.Text = Monster.Info.Size.ToString();
+            sizeView.Text = Monster.Info.Size.ToString();
         }
 
         private void UpdateKillXP()
@@ -464,14 +464,14 @@ namespace DungeonDroid
             if (Monster == null)
                 return;
 
-            TextView experienceView = FindViewById<TextView>(Resource.Id.KillXp);
-            TextView experienceTitle = FindViewById<TextView>(Resource.Id.KillXpTitle);
+            TextView killXpView = FindViewById<TextView>(Resource.Id.KillXp);
+            TextView killXpTitle = FindViewById<TextView>(Resource.Id.KillXpTitle);
             var visibility = (Monster.IsPlayer ? ViewStates.Gone : ViewStates.Visible);
 
-            experienceView.Visibility = visibility;
-            experienceTitle.Visibility = visibility;
+            killXpView.Visibility = visibility;
+            killXpTitle.Visibility = visibility;
 
-            experienceView.Text = Monster.ExperienceForKilling.ToString();
+            killXpView.Text = Monster.ExperienceForKilling.ToString();
         }
 
         /// <summary>

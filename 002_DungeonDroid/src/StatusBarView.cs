@@ -542,15 +542,15 @@ namespace DungeonDroid
 
 		private void UpdateCurrentPower()
 		{
-			var hp = FindViewById<TextView>(Resource.Id.statusCurrentMagicView);
-			hp.Text = Power.Current.ToString();
-			hp.SetTextColor(ColorForPercent(Power.Current, Power.Max));
+			var mp = FindViewById<TextView>(Resource.Id.statusCurrentMagicView);
+			mp.Text = Power.Current.ToString();
+			mp.SetTextColor(ColorForPercent(Power.Current, Power.Max));
 		}
 
 		private void UpdateMaxPower()
 		{
-			var hp = FindViewById<TextView>(Resource.Id.statusMaxMagicView);
-			hp.Text = "/" + Power.Max.ToString();
+			var mp = FindViewById<TextView>(Resource.Id.statusMaxMagicView);
+			mp.Text = "/" + Power.Max.ToString();
 		}
 
 #region default
