@@ -768,7 +768,7 @@ public class LevelGrid : FrameLayout, GestureDetector.IOnGestureListener, ValueA
         // The content area is fixed at 29 by 29 tiles. The four layer frames share these
         // parameters, so they overlap exactly, and later layers draw on top: squares, then items,
         // then monsters, then overlays.
-        LayoutParams p = new FrameLayout.LayoutParams(TileSizeDP * 29, TileSizeDP * 29, GravityFlags.Left);
+        LayoutParams p = new FrameLayout.LayoutParams(TileSizeDP * Constants.LEVEL_X_SIZE, TileSizeDP * Constants.LEVEL_Y_SIZE, GravityFlags.Left);
         m_innerframe = new FrameLayout(Context);
         this.AddView(m_innerframe, p);
 
@@ -1132,7 +1132,7 @@ public class LevelGrid : FrameLayout, GestureDetector.IOnGestureListener, ValueA
 
     }
 
-    void GlobalSettings_HighContrastChanged(object arg1, EventArgs arg2)
+    void GlobalSettings_HighContrastChanged(object sender, EventArgs e)
     {
         // Every child of the squares layer is a frame whose Tag is its GridSquareController, as
         // set in AddSquareToCanvas.

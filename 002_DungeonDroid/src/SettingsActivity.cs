@@ -321,8 +321,8 @@ namespace DungeonDroid
                     if (_wehNameChanged == null)
                     {
                         _wehNameChanged = WeakEventHandler.Register(_iname,
-                            (obj, eh) => obj.NameChanged += eh,
-                            (obj, eh) => obj.NameChanged -= eh,
+                            (s, eh) => s.NameChanged += eh,
+                            (s, eh) => s.NameChanged -= eh,
                             this,
                             (me, s, e) => me._name_NameChanged(s, e));
                     }
