@@ -49,7 +49,7 @@ namespace DungeonDroid
             Util.ShowMonsterInfoFunc = (Dungeon.Monster monster) =>
           {
               App.ActivityParam = monster;
-              ((Context)App.CurrentContext).StartActivity(
+              App.CurrentContext.StartActivity(
               typeof(MonsterInfoActivity));
           };
             // Setup PlatformFields:
@@ -238,7 +238,7 @@ namespace DungeonDroid
             CurrentWorld = null;
             App.ActivityParam = player;
 
-            ((Context)App.CurrentContext).StartActivity(
+            App.CurrentContext.StartActivity(
                 typeof(KillLogActivity));
         }
 
