@@ -1,5 +1,5 @@
 // The launcher: the phone's part, for running the app on the stand-in of the Android host.
-// It starts the app, then reads one command a line (see README / DESIGN "The launcher").
+// It starts the app, then reads one command a line (see README).
 using System;
 using System.Globalization;
 using System.Linq;
