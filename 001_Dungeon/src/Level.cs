@@ -2020,7 +2020,7 @@ namespace Dungeon
             {
                 Random random = new Random();
                 // Make a wall
-                RoomUtils.WallRect(level, new Coord(0, 0), 29, 29, this);
+                RoomUtils.WallRect(level, new Coord(0, 0), Constants.LEVEL_X_SIZE, Constants.LEVEL_Y_SIZE, this);
                 FillRestOfLevelWithMaze(level, random);
             }
             bool[,] isUsedByLevelGen = new bool[Constants.LEVEL_X_SIZE, Constants.LEVEL_Y_SIZE];

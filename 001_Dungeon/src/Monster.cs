@@ -135,8 +135,7 @@ namespace Dungeon
                 int levelExpStart = ExperienceLevel == 0 ? 0 : Constants.ExperienceChart[ExperienceLevel - 1];
                 int expNeededForLevel = NextLevelExp - levelExpStart;
                 int expAccumulatedForLevel = ExperiencePoints - levelExpStart;
-                int percent = (expAccumulatedForLevel * 100) / expNeededForLevel;
-                return percent;
+                return (expAccumulatedForLevel * 100) / expNeededForLevel;
             }
         }
         public int NextLevelExp
@@ -556,10 +555,10 @@ namespace Dungeon
             // resolved yet.
             get
             {
-                List<int> mobs = new List<int>(this.Equipment.Count);
+                List<int> equipmentIds = new List<int>(this.Equipment.Count);
                 foreach (Equipment eq in this.Equipment)
-                    mobs.Add(ItemId.Serialize(eq.Id));
-                return mobs;
+                    equipmentIds.Add(ItemId.Serialize(eq.Id));
+                return equipmentIds;
             }
             set
             {

@@ -553,18 +553,18 @@ namespace Dungeon
 
             // Checks every neighbouring square; the achievement fires only if all of them hold a
             // monster. It assumes GetExistingSquare never returns null on the edge of the map.
-            bool existse = true;
+            bool surrounded = true;
             foreach (Direction dir in Util.AllDirections)
             {
                 Square square = this.Level.GetExistingSquare(this.Coord.GetCoordInDir(dir));
                 if (square.Monster == null)
                 {
-                    existse = false;
+                    surrounded = false;
                     break;
                 }
             }
 
-            if (existse == true)
+            if (surrounded == true)
             {
                 Achievements.ThereWasNoHope.Complete();
             }

@@ -16,7 +16,7 @@ namespace Dungeon
         internal static RectangularRoom AttemptRandomRoom(Level level, int minWidth, int maxWidth, int minHeight, int maxHeight, bool NeedsConnecting, RoomUtils.IGeneratorSquareInfo info)
         {
             // create a random coordinate and size. note, it can exceed the dungeon at times and is then rejected
-            Coord c = new Coord(Util.Random.Next(29), Util.Random.Next(29));
+            Coord c = new Coord(Util.Random.Next(Constants.LEVEL_X_SIZE), Util.Random.Next(Constants.LEVEL_Y_SIZE));
             // Cheap early rejection before the size is rolled; the full rectangle is checked
             // below.
             if (info.IsUsedByLevelGen(c.X, c.Y))

@@ -348,8 +348,7 @@ namespace Dungeon
             Util.Assert(res != ERes.None, "Resistances ResistanceRoll none?");
             // The chance is the total level including attachments, so a level of 100 or more
             // should always resist.
-            bool resist = Util.PercentChance(GetLevel(res));
-            return resist;
+            return Util.PercentChance(GetLevel(res));
         }
     }
 }

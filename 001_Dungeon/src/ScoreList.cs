@@ -9,15 +9,15 @@ namespace Dungeon
         /// Fixed at construction; tells a view whether the list ranks by speed rather than by
         /// points.
         /// </summary>
-        private readonly bool _sFastest;
+        private readonly bool _isFastest;
         public bool IsFastest
         {
-            get { return _sFastest; }
+            get { return _isFastest; }
         }
 
         public ScoreList(bool isFastest)
         {
-           _sFastest = isFastest;
+           _isFastest = isFastest;
         }
 
         public event PropertyChangedEventHandler PropertyChanged;

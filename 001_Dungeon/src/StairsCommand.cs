@@ -106,7 +106,7 @@ namespace Dungeon
                 }
 
                 // Levels deeper than 30 are refused, for example a link to depth 31.
-                if (stairs.LevelLink.ToLevel.Depth > 30)
+                if (stairs.LevelLink.ToLevel.Depth > Constants.MAX_DUNGEON_LEVEL)
                 {
                     if (Monster.IsPlayer)
                     {

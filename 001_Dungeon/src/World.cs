@@ -866,7 +866,7 @@ namespace Dungeon
                 // incapacitated.
                 if (upstairs != null)
                 {
-                    ((Square)Player.Square).PerformOnSquares(Patterns.Pattern_Circle2,
+                    Player.Square.PerformOnSquares(Patterns.Pattern_Circle2,
                         sq =>
                         {
                             if (sq.Monster != null
