@@ -33,7 +33,7 @@ namespace Android.Content
         public Resources.Theme Theme => Device.Resources.AppTheme;
         public Looper MainLooper => Looper.MainLooper;
         public ApplicationInfo ApplicationInfo => Device.ApplicationInfo;
-        public Java.IO.JavaFile FilesDir { get { var d = Path.Combine(Device.DataDir, "files"); Directory.CreateDirectory(d); return new Java.IO.JavaFile(d); } }
+        public Java.IO.File FilesDir { get { var d = Path.Combine(Device.DataDir, "files"); Directory.CreateDirectory(d); return new Java.IO.File(d); } }
         public ISharedPreferences GetSharedPreferences(string name, FileCreationMode mode) => SharedPreferences.Get(name);
 
         public TypedArray ObtainStyledAttributes(IAttributeSet set, int[] attrs) => new TypedArray(set, attrs);

@@ -65,9 +65,9 @@ namespace Java.Lang.Reflect
 namespace Java.IO
 {
     /// <summary>A folder of the device (Context.FilesDir).</summary>
-    public class JavaFile : Java.Lang.Object
+    public class File : Java.Lang.Object
     {
-        public JavaFile(string path) { AbsolutePath = System.IO.Path.GetFullPath(path); }
+        public File(string path) { AbsolutePath = System.IO.Path.GetFullPath(path); }
         public string AbsolutePath { get; }
     }
 }
