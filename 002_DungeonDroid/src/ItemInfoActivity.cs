@@ -150,64 +150,63 @@ namespace DungeonDroid
 
 		void UpdateArmorInfo ()
 		{
-			// The lbl/txt names are swapped relative to the resource ids. Both views share one
-			// visibility, so only the value view gets text.
-			var txtAC = FindViewById<TextView>(Resource.Id.lblAC);
-			var lblAC = FindViewById<TextView>(Resource.Id.txtAC);
+			// Both views share one visibility, so only the value view gets text.
+			var lblAC = FindViewById<TextView>(Resource.Id.lblAC);
+			var txtAC = FindViewById<TextView>(Resource.Id.txtAC);
 
 			var armor = Item as Armor;
 			// Non-armor items hide the armor class rows entirely (Gone, so they take no layout
 			// space).
 			var visible = armor != null ? ViewStates.Visible : ViewStates.Gone;
-			txtAC.Visibility = visible;
 			lblAC.Visibility = visible;
+			txtAC.Visibility = visible;
 			
 			if (armor != null)
 			{
-				lblAC.Text = ((ArmorInfo)armor.Info).ArmorClass.ToString ();
+				txtAC.Text = ((ArmorInfo)armor.Info).ArmorClass.ToString ();
 			}
 		}
 
 		void UpdateWeaponInfo ()
 		{
-			var txtHit = FindViewById<TextView>(Resource.Id.lblHit);
-			var lblHit = FindViewById<TextView>(Resource.Id.txtHit);
-			var txtDam = FindViewById<TextView>(Resource.Id.lblDam);
-			var lblDamSmall = FindViewById<TextView>(Resource.Id.txtDamSmall);
-			var txtDamLarge = FindViewById<TextView>(Resource.Id.lblDamLarge);
-			var lblDamLarge = FindViewById<TextView>(Resource.Id.txtDamLarge);
+			var lblHit = FindViewById<TextView>(Resource.Id.lblHit);
+			var txtHit = FindViewById<TextView>(Resource.Id.txtHit);
+			var lblDam = FindViewById<TextView>(Resource.Id.lblDam);
+			var txtDamSmall = FindViewById<TextView>(Resource.Id.txtDamSmall);
+			var lblDamLarge = FindViewById<TextView>(Resource.Id.lblDamLarge);
+			var txtDamLarge = FindViewById<TextView>(Resource.Id.txtDamLarge);
 
 			var weapon = Item as Weapon;
             // Every hit and damage row follows whether the item is a Weapon, so only weapons show
             // them.
             var visible = weapon != null ? ViewStates.Visible : ViewStates.Gone;
-			txtHit.Visibility = visible;
 			lblHit.Visibility = visible;
-			txtDam.Visibility = visible;
-			lblDamSmall.Visibility = visible;
-			txtDamLarge.Visibility = visible;
+			txtHit.Visibility = visible;
+			lblDam.Visibility = visible;
+			txtDamSmall.Visibility = visible;
 			lblDamLarge.Visibility = visible;
+			txtDamLarge.Visibility = visible;
 
 			if (weapon != null)
 			{
-				lblHit.Text = weapon.WeaponInfo.HitBonus.Description;
-				lblDamSmall.Text = weapon.WeaponInfo.SmallDamageInfo.ToString();
-				lblDamLarge.Text = weapon.WeaponInfo.LargeDamageInfo.ToString();
+				txtHit.Text = weapon.WeaponInfo.HitBonus.Description;
+				txtDamSmall.Text = weapon.WeaponInfo.SmallDamageInfo.ToString();
+				txtDamLarge.Text = weapon.WeaponInfo.LargeDamageInfo.ToString();
 			}
 		}
 
 		void UpdateNutritionInfo()
 		{
-			var lblFeed = FindViewById<TextView>(Resource.Id.txtFeed);
+			var txtFeed = FindViewById<TextView>(Resource.Id.txtFeed);
 
 			var food = Item as Comestible;
             // Hidden for anything that is not a Comestible.
             var visible = food != null ? ViewStates.Visible : ViewStates.Gone;
-			lblFeed.Visibility = visible;
+			txtFeed.Visibility = visible;
 
 			if (food != null)
 			{
-				lblFeed.Text = food.NutritionInfo.ToString();
+				txtFeed.Text = food.NutritionInfo.ToString();
 			}
 		}
 

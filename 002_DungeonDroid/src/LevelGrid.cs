@@ -160,7 +160,7 @@ public class LevelGrid : FrameLayout, GestureDetector.IOnGestureListener, ValueA
                 // Each beam segment runs from one coord to the next, so n coords give n-1
                 // segments. Segment i starts 0.2*i seconds late; with 4 coords the starts are 0,
                 // 0.2 and 0.4 s. Each segment lasts about 1.2 s.
-                SingleAnimation(posdirs[i].Coord, posdirs[i + 1].Coord, tile, TimeSpan.FromSeconds(1.2000000000000002), new AnimationOptions { TranslateDelay = delay, OpacityDelay = delay, ScaleDelay = delay, ScaleUpTo = 0.7f, Bigger = true });
+                SingleAnimation(posdirs[i].Coord, posdirs[i + 1].Coord, tile, TimeSpan.FromSeconds(1.2), new AnimationOptions { TranslateDelay = delay, OpacityDelay = delay, ScaleDelay = delay, ScaleUpTo = 0.7f, Bigger = true });
             }
         }
     }
@@ -249,7 +249,7 @@ public class LevelGrid : FrameLayout, GestureDetector.IOnGestureListener, ValueA
         AnimationSet set = new AnimationSet(false);
         set.AddAnimation(fade);
         set.AddAnimation(move);
-        set.AnimationEnd += sb_Completed;
+        set.AnimationEnd += OverlayAnimation_AnimationEnd;
 
         MarginLayoutParams param = new MarginLayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
         m_overlaysframe.AddView(layout, param);
@@ -339,7 +339,7 @@ public class LevelGrid : FrameLayout, GestureDetector.IOnGestureListener, ValueA
         move.Duration = (long) timeDuration.TotalMilliseconds;
         move.StartOffset = (long) options.TranslateDelay.TotalMilliseconds;
         set.AddAnimation(move);
-        set.AnimationEnd += sb_Completed;
+        set.AnimationEnd += OverlayAnimation_AnimationEnd;
 
         FrameLayout.LayoutParams param = new FrameLayout.LayoutParams(TileSizeDP, TileSizeDP, GravityFlags.Left);
         // The set is initialized with the tile size and the overlay size.
@@ -349,11 +349,11 @@ public class LevelGrid : FrameLayout, GestureDetector.IOnGestureListener, ValueA
         image.StartAnimation(set);
     }
 
-    void sb_Completed(object sender, Animation.AnimationEndEventArgs e)
+    void OverlayAnimation_AnimationEnd(object sender, Animation.AnimationEndEventArgs e)
     {
         Animation anim = e.Animation;
         // The handler detaches itself, so a given animation set is cleaned up at most once.
-        anim.AnimationEnd -= sb_Completed;
+        anim.AnimationEnd -= OverlayAnimation_AnimationEnd;
         // The overlay view is removed in a posted callback rather than inside the animation-end
         // handler. m_currentAnimations maps the animation back to the view it must remove.
         Platform.Instance.BeginInvoke(() =>

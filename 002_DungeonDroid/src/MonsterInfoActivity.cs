@@ -326,8 +326,7 @@ namespace DungeonDroid
                 var progressView = view.FindViewById<ProgressBar>(Resource.Id.Progress);
                 if (!skill.IsMax)
                 {
-                    // The bar uses the same level-relative numbers as the name text. In the
-                    // example above, Max is 150 and Progress is 80.
+                    // The bar uses the same level-relative numbers as the name text.
                     progressView.Max = skill.NextLevelUp - skill.LevelBase;
                     progressView.Progress = skill.Current - skill.LevelBase;
                 }

@@ -60,7 +60,7 @@ namespace DungeonDroid
 
                     // The call is not awaited; LogErrors handles any exception so that a failure
                     // does not surface on the click thread.
-                    OnNewGameAsync().LogErrors();
+                    me.OnNewGameAsync().LogErrors();
                 };
 
             // This runs after m_btnNewGame is assigned; earlier calls from the Name setter return
