@@ -177,7 +177,7 @@ namespace Dungeon
 		}
 		private void UpdateCurrent(bool fShowUI)
 		{
-			int current = this._Current;
+			int oldCurrent = this._Current;
 			// Base and bonus are summed before the cap. For example, base 18 with bonus +10 gives
 			// 25, not 28.
 			this._Current = this.CurrentBase + this.CurrentBonus;
@@ -203,12 +203,12 @@ namespace Dungeon
 			}
 			// Listeners are told only when the value really changes, and get both the old and the
 			// new value.
-			if (current != this._Current)
+			if (oldCurrent != this._Current)
 			{
 				this.NotifyPropertyChanged("Current");
 				if (this.CurrentChanged != null)
 				{
-					this.CurrentChanged(current, this._Current);
+					this.CurrentChanged(oldCurrent, this._Current);
 				}
 			}
 		}

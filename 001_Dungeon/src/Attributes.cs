@@ -140,7 +140,7 @@ namespace Dungeon
 		}
 		public bool IsDefaultEnemyValues()
 		{
-			return this.Strength.Current == 15 && this.Dexterity.Current == 15 && this.Charisma.Current == 15 && this.Constitution.Current == 15 && this.Wisdom.Current == 15 && this.Intelligence.Current == 15;
+			return this.Strength.Current == DefaultEnemyStat && this.Dexterity.Current == DefaultEnemyStat && this.Charisma.Current == DefaultEnemyStat && this.Constitution.Current == DefaultEnemyStat && this.Wisdom.Current == DefaultEnemyStat && this.Intelligence.Current == DefaultEnemyStat;
 		}
 		private void Init(Monster monster, int[] baseAttributes, int[] distribAttribues)
 		{
@@ -162,32 +162,32 @@ namespace Dungeon
 			// Random points are handed out until the six values total 75. Each value stops at 18;
 			// a draw that hits a full slot is redrawn. If the bases already total 75 or more,
 			// nothing is added.
-			int num = 75 - baseAttributes.Sum();
-			int[] array = baseAttributes.ToArray<int>();
-			while (num > 0)
+			int pointsLeft = 75 - baseAttributes.Sum();
+			int[] values = baseAttributes.ToArray<int>();
+			while (pointsLeft > 0)
 			{
-				int num2 = Util.Random.Next(100);
-				int num3 = 0;
+				int roll = Util.Random.Next(100);
+				int index = 0;
 				// Walks the cumulative weights. A draw of 0 picks index 0 even if that weight is
 				// 0.
-				while ((num2 -= distribAttribues[num3]) > 0)
+				while ((roll -= distribAttribues[index]) > 0)
 				{
-					num3++;
+					index++;
 				}
-				if (array[num3] < 18)
+				if (values[index] < AttributeMax)
 				{
-					array[num3]++;
-					num--;
+					values[index]++;
+					pointsLeft--;
 				}
 			}
 			// Array order is Str, Int, Wis, Dex, Con, Cha, which differs from the GetAttribute
 			// order.
-			this.Strength = new Strength(array[0], 18);
-			this.Dexterity = new Dexterity(array[3], 18);
-			this.Constitution = new Constitution(array[4], 18);
-			this.Intelligence = new Intelligence(array[1], 18);
-			this.Wisdom = new Wisdom(array[2], 18);
-			this.Charisma = new Charisma(array[5], 18);
+			this.Strength = new Strength(values[0], AttributeMax);
+			this.Dexterity = new Dexterity(values[3], AttributeMax);
+			this.Constitution = new Constitution(values[4], AttributeMax);
+			this.Intelligence = new Intelligence(values[1], AttributeMax);
+			this.Wisdom = new Wisdom(values[2], AttributeMax);
+			this.Charisma = new Charisma(values[5], AttributeMax);
 		}
 		public Attributes(Monster monster, int[] baseAttributes, int[] distribAttribues)
 		{
@@ -258,16 +258,16 @@ namespace Dungeon
 		}
 		public void IncreaseRandomAttribute(bool fShowMessage)
 		{
-			int num = Util.Random.Next(6);
+			int index = Util.Random.Next(6);
 			// Tries each statistic once, starting at a random one, and stops at the first that can
 			// grow.
 			for (int i = 0; i < 6; i++)
 			{
-				if (this.GetAttribute(num).IncreaseIntrinsic(fShowMessage))
+				if (this.GetAttribute(index).IncreaseIntrinsic(fShowMessage))
 				{
 					break;
 				}
-				num = (num + 1) % 6;
+				index = (index + 1) % 6;
 			}
 		}
 		public void IncreaseAllAttributes(bool fShowMessage)
@@ -279,14 +279,14 @@ namespace Dungeon
 		}
 		public void RestoreRandomAttribute(bool fShowMessage)
 		{
-			int num = Util.Random.Next(6);
+			int index = Util.Random.Next(6);
 			for (int i = 0; i < 6; i++)
 			{
-				if (this.GetAttribute(num).Restore(fShowMessage))
+				if (this.GetAttribute(index).Restore(fShowMessage))
 				{
 					break;
 				}
-				num = (num + 1) % 6;
+				index = (index + 1) % 6;
 			}
 		}
 		public void RestoreAllAttributes(bool fShowMessage)
