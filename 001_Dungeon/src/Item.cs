@@ -1047,7 +1047,7 @@ namespace Dungeon
             return ErodeProof ? GetErodeProofStringForMaterial(Material) : "";
         }
 
-        public Erosion Rust { get { return DetailedErosion[0]; } set { DetailedErosion[0] = value; NotifyPropertyChanged("FullItemName"); NotifyPropertyChanged("ErodeString"); } }
+        public Erosion Rust { get { return DetailedErosion[(int)ErosionType.Rust]; } set { DetailedErosion[(int)ErosionType.Rust] = value; NotifyPropertyChanged("FullItemName"); NotifyPropertyChanged("ErodeString"); } }
         public Erosion Corrosion { get { return DetailedErosion[(int)ErosionType.Corrosion]; } set { DetailedErosion[(int)ErosionType.Corrosion] = value; NotifyPropertyChanged("FullItemName"); NotifyPropertyChanged("ErodeString"); } }
         public Erosion Burning { get { return DetailedErosion[(int)ErosionType.Burning]; } set { DetailedErosion[(int)ErosionType.Burning] = value; NotifyPropertyChanged("FullItemName"); NotifyPropertyChanged("ErodeString"); } }
         public Erosion Rotting { get { return DetailedErosion[(int)ErosionType.Rotting]; } set { DetailedErosion[(int)ErosionType.Rotting] = value; NotifyPropertyChanged("FullItemName"); NotifyPropertyChanged("ErodeString"); } }
@@ -1141,7 +1141,7 @@ namespace Dungeon
                     show = Level.World.Player.Items.FlatList.Contains(this);
                 }
 
-                Erosion local;
+                Erosion current;
 
                 // Overall level taken before the change so OnErodeLevelChanged fires only when the
                 // worst level actually moves.
@@ -1149,22 +1149,22 @@ namespace Dungeon
                 switch (type)
                 {
                     case Dungeon.ErosionType.Burning:
-                        local = Burning;
+                        current = Burning;
                         break;
                     case Dungeon.ErosionType.Corrosion:
-                        local = Corrosion;
+                        current = Corrosion;
                         break;
                     case Dungeon.ErosionType.Rotting:
-                        local = Rotting;
+                        current = Rotting;
                         break;
                     case Dungeon.ErosionType.Rust:
-                        local = Rust;
+                        current = Rust;
                         break;
                     default:
                         throw new Exception("Unknown ErosionType");
                 }
                 Erosion newEL;
-                switch (local)
+                switch (current)
                 {
                     case Erosion.None:
                         newEL = Erosion.Eroded;
@@ -1255,8 +1255,7 @@ namespace Dungeon
                 case ItemGenerationType.RandomBUCEnchant:
                     // Random BUC odds: 1 in 8 cursed, 1 in 8 blessed, 6 in 8 uncursed; items
                     // usually cursed then turn cursed 80% of the time on the uncursed path.
-                    var nextInt = Util.Random.Next(8);
-                    switch (nextInt)
+                    switch (Util.Random.Next(8))
                     {
                         case 0:
                             GenerateCursed(type);
@@ -1521,8 +1520,7 @@ namespace Dungeon
             if (CanBeGeneratedEroded && Util.PercentChance(4))
             {
                 var t = Util.RandomErosionType();
-                int num = 3;
-                for (int i = Util.DX(num); i > 0; --i)
+                for (int i = Util.DX(3); i > 0; --i)
                 {
                     Erode(t);
                 }
@@ -1616,17 +1614,17 @@ namespace Dungeon
             // available.
             var repeatNum = Math.Min(countMax, CalcMultiShot(thrower) + thrower.MultishotBonus(this));
 
-            var sn = (Info.Flags & ItemFlags.NoSForPlural) == ItemFlags.NoSForPlural ? "" : "s";
+            var pluralS = (Info.Flags & ItemFlags.NoSForPlural) == ItemFlags.NoSForPlural ? "" : "s";
             if (!thrower.IsPlayer && this.Level.World.Player.CanSee(thrower.Coord))
             {
-                Util.ShowMessage(String.Format("{0} {3}s {1} {2}{4}", thrower.Description, repeatNum, ItemName.ToLower(), act, sn));
+                Util.ShowMessage(String.Format("{0} {3}s {1} {2}{4}", thrower.Description, repeatNum, ItemName.ToLower(), act, pluralS));
             }
 
             if (thrower.IsPlayer && repeatNum != 1)
             {
                 var intro = repeatNum == 2 ? "Double" : repeatNum == 3 ? "Triple" : String.Format("{0}x", repeatNum);
                 Level.OverlayString(thrower.Coord, String.Format("{0} {1}", intro, isArrow ? "shot" : "throw"));
-                Util.GameLogMessage("You {2} {0} {1}{3}", repeatNum, ItemName.ToLower(), act, sn);
+                Util.GameLogMessage("You {2} {0} {1}{3}", repeatNum, ItemName.ToLower(), act, pluralS);
 
                 if (IsThrowingItem)
                     Achievements.MultiShot.Complete();
@@ -1683,8 +1681,7 @@ namespace Dungeon
                 {
                     // On a blocked square the item stops in the last open square; fragile items
                     // and arrows that should break are destroyed there.
-                    var destroy = thrownItem.IsFragile || (arrow != null && arrow.ShouldDestroyOnFired());
-                    isDestroyed = destroy;
+                    isDestroyed = thrownItem.IsFragile || (arrow != null && arrow.ShouldDestroyOnFired());
                     if (isDestroyed)
                     {
                         thrownItem.OnBreak(square);
