@@ -274,8 +274,7 @@ namespace Dungeon
 			public override Item Clone()
 			{
 				// ReviveXP is not copied to the clone.
-				Item note = base.Clone();
-				var corpse = (Corpse)note;
+				var corpse = (Corpse)base.Clone();
 				corpse.CorpseTypeInfo = CorpseTypeInfo;
 				corpse.TurnsTillFullyRot = TurnsTillFullyRot;
 				corpse.Rottenness = Rottenness;

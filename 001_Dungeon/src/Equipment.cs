@@ -356,8 +356,8 @@ namespace Dungeon
 		/// </summary>
 		protected override double AdditionalBuySellModifier()
 		{
-			var attachmentsDen = Attachments.Where(a => a.Identified).Count();
-			var attachmentsModifier = 1.0 + 0.3 * attachmentsDen;
+			var identifiedCount = Attachments.Where(a => a.Identified).Count();
+			var attachmentsModifier = 1.0 + 0.3 * identifiedCount;
 			return attachmentsModifier * base.AdditionalBuySellModifier();
 		}
 

@@ -130,13 +130,13 @@ namespace Dungeon
 
         void PlayerBuffs_ActiveChanged(object sender, Dungeon.Buffs.Buffs.BuffActiveChangedEventArgs args)
         {
-            var flag = args.EBuff;
-            if (flag == Dungeon.Buffs.Buffs.EBuff.Blind)
+            var buff = args.EBuff;
+            if (buff == Dungeon.Buffs.Buffs.EBuff.Blind)
             {
                 Level.World.Player.Vision.RecalcCanSee();
                 UpdateIsInPlayerLineOfSight();
                 Level.World.Player.ExploreSurroundings();
-            } else if (flag == Dungeon.Buffs.Buffs.EBuff.Hallucinating) {
+            } else if (buff == Dungeon.Buffs.Buffs.EBuff.Hallucinating) {
                 // Forces new tiles for all monsters when hallucination ends; otherwise about a
                 // quarter are changed.
                 AssignRandomTileToMonsters(!Level.World.Player.IsHallucinating);

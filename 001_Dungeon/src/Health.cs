@@ -125,9 +125,9 @@ namespace Dungeon
                 }
                 // Long rest stops when health reaches Max or falls below it, not on ordinary
                 // gains.
-                bool interupt = (Current == Max);
+                bool wasFull = (Current == Max);
                 Current = Math.Min(Current + heal, Max);
-                if (interupt != (Current == Max)) {
+                if (wasFull != (Current == Max)) {
                     Monster.InteruptLongRest();
                 }
             }
