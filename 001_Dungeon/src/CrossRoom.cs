@@ -114,8 +114,8 @@ namespace Dungeon
         /// </summary>
         internal static CrossRoom AttemptRandomRoom(Level level, int minWidth, int maxWidth, int minHeight, int maxHeight, bool NeedsConnecting, RoomUtils.IGeneratorSquareInfo info)
         {
-            const int x = 29;
-            const int y = 29;
+            const int x = Constants.LEVEL_X_SIZE;
+            const int y = Constants.LEVEL_Y_SIZE;
             Coord roomCoord = new Coord(Util.Random.Next(x), Util.Random.Next(y));
             if (info.IsUsedByLevelGen(roomCoord.X, roomCoord.Y))
                 return null;
