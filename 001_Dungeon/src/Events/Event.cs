@@ -40,7 +40,7 @@ namespace Dungeon.Events
 
         public override int MoveSpeed
         {
-            get { return 12; }
+            get { return Constants.MOVE_SPEED_NORMAL; }
         }
 
 
