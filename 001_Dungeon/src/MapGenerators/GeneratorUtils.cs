@@ -330,9 +330,9 @@ namespace Dungeon.MapGenerators
         public static void GenerateTiles(Level level)
         {
             // Covers a fixed 29 × 29 area, so squares outside it get no tile type.
-            for (int x = 0; x < 29; x++)
+            for (int x = 0; x < Constants.LEVEL_X_SIZE; x++)
             {
-                for (int y = 0; y < 29; y++)
+                for (int y = 0; y < Constants.LEVEL_Y_SIZE; y++)
                 {
                     level.GenerateSquareTileType(x, y);
                 }
