@@ -130,7 +130,7 @@ namespace Dungeon.MapGenerators
 
         public static void AddRandomlyPlacedMonsters(Level level, MonsterInfo type, Monster.MonsterGenerationType generationType, int number, Func<Square, bool> condition)
         {
-            for (int num = 0; num < number; num++)
+            for (int i = 0; i < number; i++)
             {
                 Monster monster = level.MonsterLookup.CreateMonster(type, level).GetMonster(level);
                 // The square is used without a null check, so the condition must match some
@@ -253,16 +253,16 @@ namespace Dungeon.MapGenerators
 
         public static void LoadTraps(Level level)
         {
-            int num;
+            int numTraps;
             if (level.ID.Depth < 6)
-                num = 0;
+                numTraps = 0;
             else if (level.ID.Depth < 12)
-                num = 1;
+                numTraps = 1;
             else
-                num = 2;
+                numTraps = 2;
             if (GlobalSettings.CreateExtraTraps)
-                num = 10;
-            for (int i = 0; i < num; i++)
+                numTraps = 10;
+            for (int i = 0; i < numTraps; i++)
             {
                 Square square = level.RandomNonWallRoomSquareWithConditions(sq2 => sq2.Feature == null && !sq2.IsShop && sq2.CanMoveInto);
                 if (square != null)
@@ -281,7 +281,7 @@ namespace Dungeon.MapGenerators
             // Settings that force fountains always give two. Otherwise there is a 30% chance of a
             // fountain, and 10% of those get two.
             int fountains = GlobalSettings.CreateExtraFountains || Util.PercentChance(10) ? 2 : 1;
-            for (int num = 0; num < fountains; num++)
+            for (int i = 0; i < fountains; i++)
             {
                 Square square = level.RandomNonWallRoomSquareWithConditions(sq2 => sq2.Feature == null && !sq2.IsShop && sq2.CanMoveInto);
                 if (square != null)

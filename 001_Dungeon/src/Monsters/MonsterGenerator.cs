@@ -97,11 +97,11 @@ namespace Dungeon.Monsters
 		{
 			// Weighted pick: with weights 2, 5, 7 the total is 14; a roll of 6 subtracts 2 then 5,
 			// going below zero on the second entry.
-			int num = Util.Random.Next(m_totalChance);
+			int roll = Util.Random.Next(m_totalChance);
 			foreach (MonsterInfo info in m_ListInfo)
 			{
-				num -= RarityRateFromEnum(info.Rarity);
-				if (num < 0)
+				roll -= RarityRateFromEnum(info.Rarity);
+				if (roll < 0)
 				{
 					return level.MonsterLookup.CreateMonster(info, level);
 				}

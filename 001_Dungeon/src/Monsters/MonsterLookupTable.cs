@@ -63,19 +63,19 @@ namespace Dungeon.Monsters
 		/// <summary>
 		/// Removes monster from level, including monster items
 		/// </summary>
-		/// <param name="value"></param>
-		public void BeginMoveToLevel(Monster value)
+		/// <param name="monster"></param>
+		public void BeginMoveToLevel(Monster monster)
 		{
-			if (value.IsPlayer)
-				Logging.Log(Logging.Component.LevelLoadSave, "BeginMoveToLevel {0}", value.LevelId);
+			if (monster.IsPlayer)
+				Logging.Log(Logging.Component.LevelLoadSave, "BeginMoveToLevel {0}", monster.LevelId);
 
 			// The monster leaves the old level's table before its items are detached.
-			RemoveFromLevel(value);
+			RemoveFromLevel(monster);
 
 			// Read after RemoveFromLevel; the items are taken off this level.
-			Level oldLevel = value.Level;
+			Level oldLevel = monster.Level;
 			// Remove items (and their lookups) from old level
-			foreach (Item item in value.Items.FlatList)
+			foreach (Item item in monster.Items.FlatList)
 			{
 				BeginMoveItemToLevel(item, oldLevel);
 			}
@@ -102,17 +102,17 @@ namespace Dungeon.Monsters
 		/// <summary>
 		/// Adds monster to a level, including its items.
 		/// </summary>
-		/// <param name="value"></param>
-		public void EndMoveToLevel(Monster value, Level level)
+		/// <param name="monster"></param>
+		public void EndMoveToLevel(Monster monster, Level level)
 		{
-			if (value.IsPlayer)
-				Logging.Log(Logging.Component.LevelLoadSave, "EndMoveToLevel {0}", value.LevelId);
+			if (monster.IsPlayer)
+				Logging.Log(Logging.Component.LevelLoadSave, "EndMoveToLevel {0}", monster.LevelId);
 
 			// Passes null because the monster is already initialised.
-			AddToLevel(value, null);
+			AddToLevel(monster, null);
 
 			// Add items (and their lookups) to new level
-			foreach (Item item in value.Items.FlatList)
+			foreach (Item item in monster.Items.FlatList)
 			{
 				EndMoveItemToLevel(item, level);
 			}

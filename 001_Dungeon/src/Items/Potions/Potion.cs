@@ -270,14 +270,14 @@ namespace Dungeon.Items.Potions
                 if (newInfo != null)
                 {
                     var fromName = FullItemName;
-                    var item2 = ReplaceItemWith(monster, newInfo);
+                    var newItem = ReplaceItemWith(monster, newInfo);
 
-                    item2.BUC = BUC;
+                    newItem.BUC = BUC;
 
-                    var item2PotionName = ((Potion)item2).KnownName;
+                    var newPotionName = ((Potion)newItem).KnownName;
                     // The new name is taken from the result's appearance, so it reads as an
                     // unidentified colour if that kind is still unknown.
-                    var toName = this.Level.World.UnknownDescriptionTable.GetDescriptionInfo(UnknownDescriptionTable.RandomGroup.Potion, item2, item2PotionName).Description.ToLower();
+                    var toName = this.Level.World.UnknownDescriptionTable.GetDescriptionInfo(UnknownDescriptionTable.RandomGroup.Potion, newItem, newPotionName).Description.ToLower();
 
                     Util.ShowMessage("{0} turns {1}", fromName, toName);                    
                     return;

@@ -45,32 +45,32 @@ namespace Dungeon.Monsters.AI
 				}
 				if (Util.PercentChance(20) && base.IsInThrowableLineOfSight)
 				{
-					List<CoordDirPair> beam2 = new List<CoordDirPair>(base.DumbDistance);
-					Coord startCoord2 = base.Monster.Coord.GetCoordInDir(base.ThrowableDirection);
-					Util.DoBeam(base.Monster, startCoord2, base.ThrowableDirection, base.DumbDistance, false, delegate(Monster monster, Square square)
+					List<CoordDirPair> beam = new List<CoordDirPair>(base.DumbDistance);
+					Coord startCoord = base.Monster.Coord.GetCoordInDir(base.ThrowableDirection);
+					Util.DoBeam(base.Monster, startCoord, base.ThrowableDirection, base.DumbDistance, false, delegate(Monster monster, Square square)
 					{
 						if (square.Monster != null)
 						{
 							square.Monster.TakeDamage(new Damage(Util.D6_x4(), DamageType.Cold, AttackType.MagicSpell, this.Monster, null, string.Format("{0}'s bolt of cold", this.Monster.Description), MagicResLevel.ForSpell(this.Monster)));
 						}
 						Dungeon.Affects.Freeze.SquareAffect(square, MagicResLevel.ForSpell(this.Monster));
-					}, beam2);
-					base.Monster.Level.Beam(beam2, ETile.Cold);
+					}, beam);
+					base.Monster.Level.Beam(beam, ETile.Cold);
 					return CommandCompletedArgs.Completed;
 				}
 				if (Util.PercentChance(20) && base.IsInThrowableLineOfSight)
 				{
-					List<CoordDirPair> beam3 = new List<CoordDirPair>(base.DumbDistance);
-					Coord startCoord3 = base.Monster.Coord.GetCoordInDir(base.ThrowableDirection);
+					List<CoordDirPair> beam = new List<CoordDirPair>(base.DumbDistance);
+					Coord startCoord = base.Monster.Coord.GetCoordInDir(base.ThrowableDirection);
 					// Unlike fire and cold, lightning has no square affect.
-					Util.DoBeam(base.Monster, startCoord3, base.ThrowableDirection, base.DumbDistance, false, delegate(Monster monster, Square square)
+					Util.DoBeam(base.Monster, startCoord, base.ThrowableDirection, base.DumbDistance, false, delegate(Monster monster, Square square)
 					{
 						if (square.Monster != null)
 						{
 							square.Monster.TakeDamage(new Damage(Util.D6_x4(), DamageType.Shock, AttackType.MagicSpell, this.Monster, null, string.Format("{0}'s bolt of lightning", this.Monster.Description), MagicResLevel.ForSpell(this.Monster)));
 						}
-					}, beam3);
-					base.Monster.Level.Beam(beam3, ETile.Lightning);
+					}, beam);
+					base.Monster.Level.Beam(beam, ETile.Lightning);
 					return CommandCompletedArgs.Completed;
 				}
 			}

@@ -9,10 +9,10 @@ namespace Dungeon.Monsters.Attachments
 		{
 			// Strength scales with the player's experience; with no player yet, it falls back to
 			// 1.
-			int num = (item.Level.World.Player != null) ? Util.RandomWeightedByExp(4, item.Level.World.Player.ExperienceLevel) : 1;
+			int amount = (item.Level.World.Player != null) ? Util.RandomWeightedByExp(4, item.Level.World.Player.ExperienceLevel) : 1;
 			return new Accuracy
 			{
-				Amount = (good ? num : (-num))
+				Amount = (good ? amount : (-amount))
 			};
 		}
 		[DataMember]

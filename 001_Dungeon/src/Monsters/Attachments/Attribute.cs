@@ -10,11 +10,11 @@ namespace Dungeon.Monsters.Attachments
 		/// </summary>
 		public static Attribute Create(bool good, Item item)
 		{
-			int num = (item.Level.World.Player != null) ? Util.RandomWeightedByExp(4, item.Level.World.Player.ExperienceLevel) : 1;
+			int amount = (item.Level.World.Player != null) ? Util.RandomWeightedByExp(4, item.Level.World.Player.ExperienceLevel) : 1;
 			return new Attribute
 			{
 				Attrib = Dungeon.Attribute.RandomAttribute(),
-				Amount = (good ? num : (-num))
+				Amount = (good ? amount : (-amount))
 			};
 		}
 		[DataMember]
@@ -52,12 +52,12 @@ namespace Dungeon.Monsters.Attachments
 			// Amount is never zero when made by Create, so a prefix always applies to a real
 			// change.
 			Util.Assert(this.Amount != 0);
-			int num = Math.Abs(this.Amount);
-			if (num == 1)
+			int magnitude = Math.Abs(this.Amount);
+			if (magnitude == 1)
 			{
 				return "";
 			}
-			if (num != 2)
+			if (magnitude != 2)
 			{
 				return "Greatest ";
 			}

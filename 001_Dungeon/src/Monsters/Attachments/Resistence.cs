@@ -28,11 +28,11 @@ namespace Dungeon.Monsters.Attachments
 				break;
 			}
 			// Steps of 5 percent; with no player yet, it falls back to 5.
-			int num = (item.Level.World.Player != null) ? (Util.RandomWeightedByExp(4, item.Level.World.Player.ExperienceLevel) * 5) : 5;
+			int percentage = (item.Level.World.Player != null) ? (Util.RandomWeightedByExp(4, item.Level.World.Player.ExperienceLevel) * 5) : 5;
 			return new Resistence
 			{
 				Resistance = resistance,
-				Percentage = (good ? num : (-num))
+				Percentage = (good ? percentage : (-percentage))
 			};
 		}
 		[DataMember]

@@ -10,16 +10,16 @@ namespace Dungeon.Monsters.Attachments
 	{
 		public static WeaponDamage Create(bool good, Item item)
 		{
-			int num = (item.Level.World.Player != null) ? Util.RandomWeightedByExp(4, item.Level.World.Player.ExperienceLevel) : 1;
+			int amount = (item.Level.World.Player != null) ? Util.RandomWeightedByExp(4, item.Level.World.Player.ExperienceLevel) : 1;
 			DamageType type;
 			// Value 5 (stunning) is kept only for weapons; other items fall back to physical,
 			// which makes physical twice as likely there.
-			int num2 = Util.Random.Next(6);
-			if (num2 == 5 && !(item is Weapon))
+			int typeRoll = Util.Random.Next(6);
+			if (typeRoll == 5 && !(item is Weapon))
 			{
-				num2 = 0;
+				typeRoll = 0;
 			}
-			switch (num2)
+			switch (typeRoll)
 			{
 			case 0:
 				type = DamageType.Physical;
@@ -39,7 +39,7 @@ namespace Dungeon.Monsters.Attachments
 			case 5:
 				type = DamageType.Stunning;
 				// Stunning carries no amount, so Description prints only the damage type.
-				num = 0;
+				amount = 0;
 				break;
 			default:
 				type = DamageType.Physical;
@@ -47,7 +47,7 @@ namespace Dungeon.Monsters.Attachments
 			}
 			return new WeaponDamage
 			{
-				Amount = (good ? num : (-num)),
+				Amount = (good ? amount : (-amount)),
 				DamageType = type
 			};
 		}
@@ -69,12 +69,12 @@ namespace Dungeon.Monsters.Attachments
 		/// </summary>
 		private string AmountToPrefix()
 		{
-			int num = Math.Abs(this.Amount);
-			if (num <= 1)
+			int magnitude = Math.Abs(this.Amount);
+			if (magnitude <= 1)
 			{
 				return "";
 			}
-			if (num != 2)
+			if (magnitude != 2)
 			{
 				return "Greatest ";
 			}
