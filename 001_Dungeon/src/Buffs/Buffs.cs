@@ -485,7 +485,7 @@ namespace Dungeon.Buffs
         /// <summary>
         /// Running out of illness is fatal rather than a recovery.
         /// </summary>
-        private void Illness_Expired(Buff obj)
+        private void Illness_Expired(Buff buff)
         {
             Util.Assert(Monster != null);
             if (Monster != null)
@@ -497,7 +497,7 @@ namespace Dungeon.Buffs
         /// <summary>
         /// The achievement is granted only when the one dying is the player.
         /// </summary>
-        private void FoodPoision_Expired(Buff obj)
+        private void FoodPoision_Expired(Buff buff)
         {
             Util.Assert(Monster != null);
             if (Monster != null)

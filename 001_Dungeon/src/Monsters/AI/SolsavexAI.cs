@@ -75,11 +75,11 @@ namespace Dungeon.Monsters.AI
                         // DoBeam fills this list with the squares it passes; the capacity is just
                         // the expected beam length.
                         var tiles = new List<CoordDirPair>(this.DumbDistance);
-                        var path = CoordExtensions.GetCoordInDir(this.Monster.Coord, this.ThrowableDirection);
+                        var startCoord = CoordExtensions.GetCoordInDir(this.Monster.Coord, this.ThrowableDirection);
                         // The beam length equals DumbDistance, so it stops on the hero's square
                         // rather than running past it.
                         Util.DoBeam(this.Monster,
-                                    path,
+                                    startCoord,
                                     this.ThrowableDirection,
                                     this.DumbDistance,
                                     false,
@@ -101,9 +101,9 @@ namespace Dungeon.Monsters.AI
                     else if(Util.PercentChance(10))
                     {
                         var tiles = new List<CoordDirPair>(this.DumbDistance);
-                        var path = CoordExtensions.GetCoordInDir(this.Monster.Coord, this.ThrowableDirection);
+                        var startCoord = CoordExtensions.GetCoordInDir(this.Monster.Coord, this.ThrowableDirection);
                         Util.DoBeam(this.Monster,
-                                    path,
+                                    startCoord,
                                     this.ThrowableDirection,
                                     this.DumbDistance,
                                     false,
@@ -122,9 +122,9 @@ namespace Dungeon.Monsters.AI
                     else if(Util.PercentChance(10))
                     {
                         var tiles = new List<CoordDirPair>(this.DumbDistance);
-                        var path = CoordExtensions.GetCoordInDir(this.Monster.Coord, this.ThrowableDirection);
+                        var startCoord = CoordExtensions.GetCoordInDir(this.Monster.Coord, this.ThrowableDirection);
                         Util.DoBeam(this.Monster,
-                                    path,
+                                    startCoord,
                                     this.ThrowableDirection,
                                     this.DumbDistance,
                                     false,
