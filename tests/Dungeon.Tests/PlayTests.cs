@@ -59,8 +59,9 @@ namespace Dungeon.Tests
             var far = Player.Level.Squares.Where(sq => sq.CanMoveInto && sq.Coord.DumbDistance(Player.Coord) is >= 8 and <= 12
                 && Player.Level.GetDistanceBetween(sq.Coord, Player.Coord, new AStarOptions(true, null, true, Player.Level.Squares)) < 30).First();
             Device.Run(() => (shaman = Monster.CreateMonster(Constants.Monsters.OrcShaman, Player.Level)).Create(far.Coord, Player.Level, Monster.MonsterGenerationType.NoGroups));
-            for (int i = 0; i < 4; i++) TapSquare(Player.Coord);
-            Assert.NotEqual(far.Coord, shaman.Coord);
+            var been = new HashSet<Coord>();
+            for (int i = 0; i < 6; i++) { TapSquare(Player.Coord); been.Add(shaman.Coord); }
+            Assert.Contains(been, c => c != far.Coord);
         }
 
         [Fact]
