@@ -3,45 +3,63 @@ using System.Windows.Input;
 
 namespace Dungeon.Model
 {
-    /// <summary>
-    /// Wraps delegates as an ICommand. The parameter is cast to T, so binding a value of the wrong
-    /// type throws InvalidCastException.
-    /// </summary>
-    public class DelgateCommand<T> : ICommand
-    {
-        private Action<T> ExecuteMethod;
-        private Func<T, bool> CanExecuteMethod;
+	/// <summary>
+	/// Implementação simples do comando, que pode ser
+	/// utilizada diretamente ou através de derivação.
+	/// </summary>
+	public class DelgateCommand : ICommand
+	{
+		// Ação do comando
+		private Action ExecuteMethod;
 
-        public DelgateCommand(Action<T> executeMethod, Func<T, bool> canExecuteMethod = null)
-        {
-            ExecuteMethod = executeMethod;
-            CanExecuteMethod = canExecuteMethod;
-        }
 
-        public bool CanExecute(object parameter)
-        {
-            // With no predicate, the command can always run.
-            if (CanExecuteMethod == null)
-            {
-                return true;
-            }
-            return CanExecuteMethod((T)parameter);
-        }
+		// Método para avaliação se o comando é executável
+		private Func<bool> CanExecuteMethod;
 
-        public event EventHandler CanExecuteChanged;
 
-        /// <summary>
-        /// The UI only checks CanExecute again when this is called.
-        /// </summary>
-        public void RaiseCanExecuteChanged()
-        {
-            if (CanExecuteChanged != null)
-                CanExecuteChanged(this, EventArgs.Empty);
-        }
+		// Função de avaliação se o comando é executável
+		public bool CanExecute(object parameter)
+		{
+			if(CanExecuteMethod == null)
+			{
+				return true;
+			}
+			return CanExecuteMethod();
+		}
 
-        public void Execute(object parameter)
-        {
-            ExecuteMethod((T)parameter);
-        }
-    }
+		// Evento disparado quando a avaliação de se o comando é executável pode ter mudado
+		public event EventHandler CanExecuteChanged;
+		
+		// Método para avisar externamente que a avaliação de se o comando é executável pode ter mudado
+		public void RaiseCanExecuteChanged()
+		{
+			if(CanExecuteChanged != null)
+			{
+				CanExecuteChanged(this, EventArgs.Empty);
+			}
+		}
+
+		// Método que executa a ação definida para o comando
+		public void Execute(object parameter)
+		{
+			if (!CanExecute(parameter))
+			{
+				return;
+			}
+			ExecuteMethod();
+		}
+
+
+		/// <summary>
+		/// Construtor que recebe as ações.
+		/// </summary>
+		public DelgateCommand(Action executeMethod, Func<bool> canExecuteMethod = null)
+		{
+			ExecuteMethod = executeMethod;
+			CanExecuteMethod = canExecuteMethod;
+		}
+
+
+		
+	}
 }
