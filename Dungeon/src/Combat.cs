@@ -231,7 +231,7 @@ namespace Dungeon
                 }
             }
 
-            foreach (IHitBonus hitbonus in attacker.Equipment.OfType<IHitBonus>())
+            foreach (IHitBonus hitbonus in attacker.Equipment.SelectMany(e => e.Attachments).OfType<IHitBonus>())
             {
                 hitrollmod += hitbonus.HitBonus(attacker, target);
             }

@@ -1,5 +1,8 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using Dungeon;
+using Dungeon.Monsters.Attachments;
 using Xunit;
 
 namespace Dungeon.Tests
@@ -65,6 +68,33 @@ namespace Dungeon.Tests
             // Only the in-level part of the 3x3 block around (1, 1): row and column 0 were never
             // made, so they are skipped.
             Assert.Equal(new[] { new Coord(1, 1), new Coord(2, 1), new Coord(1, 2), new Coord(2, 2) }, visited);
+        }
+
+        [Fact]
+        public void HitRollAddsABlessedWeaponOnTheUndeadAndAccuracyOnWornArmour()
+        {
+            var level = OpenLevel();
+            var attacker = Monster.CreateMonster(Constants.Monsters.Jackal, level);
+            var zombie = Monster.CreateMonster(Constants.Monsters.KoboldZombie, level);
+            var dagger = Item.CreateItem(Constants.Items.Weapons.Dagger, level, Item.ItemGenerationType.UncursedZeroEnchant);
+            // The same d20 rolls each time, so a higher modifier can only add hits.
+            int Hits()
+            {
+                Util.SeedRandom(1);
+                int hits = Enumerable.Range(0, 100).Count(_ => Combat.HitRoll(attacker, zombie, dagger, true));
+                Util.SeedRandom(Environment.TickCount);
+                return hits;
+            }
+            int plain = Hits();
+
+            dagger.BUC = BUC.Blessed;
+            Assert.True(Hits() > plain);
+
+            dagger.BUC = BUC.Uncursed;
+            var helm = (Equipment)Item.CreateItem(Constants.Items.Armor.Helm.Fedora, level, Item.ItemGenerationType.UncursedZeroEnchant);
+            helm.AddAttachment(new Accuracy { Amount = 2 });
+            attacker.Equip((Equipment)attacker.Items.AddItem(helm));
+            Assert.True(Hits() > plain);
         }
     }
 }
