@@ -192,9 +192,9 @@ namespace Dungeon
             }
             else
             {
-                // A dead player's gold counts as gold * 100 / 90 with integer division, e.g. 450
-                // gold gives 500 points.
-                score.Points += gold * 100 / 90;
+                // A dead player's gold counts as gold * 90 / 100 with integer division, e.g. 450
+                // gold gives 405 points.
+                score.Points += gold * 90 / 100;
             }
 
             // Depth bonus: 50 per level beyond the first, plus 1000 per level beyond 20, e.g. max

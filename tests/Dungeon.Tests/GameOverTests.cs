@@ -78,7 +78,7 @@ namespace Dungeon.Tests
                 return score.Points;
             }
             Assert.Equal(450 + 50 * 2, Final(GameEndReason.Quit, 3, true));
-            Assert.Equal(500 + 50 * 21 + 1000 * 2, Final(GameEndReason.Died, 22, false));
+            Assert.Equal(405 + 50 * 21 + 1000 * 2, Final(GameEndReason.Died, 22, false));
             Assert.Equal((450 + 50 * 21 + 1000 * 2) * 2, Final(GameEndReason.Escape, 22, true));
         }
     }
