@@ -1439,6 +1439,13 @@ namespace Dungeon
                 Progress.ClearProgress(oldLoadingId);
 
                 Util.Assert(false, "World was null -- attempted recovery -- " + ((world == null)? ("Failed") : ("Success!")));
+
+                // Neither file loaded: null tells the caller that there is no world to resume.
+                if (world == null)
+                {
+                    Progress.ClearProgress(loadingId);
+                    return null;
+                }
             }
 
             // Checksums are compared only for worlds started on the running version. Saves started

@@ -254,8 +254,8 @@ namespace DungeonDroid
 
             // Set before the await so repeated taps during loading return early.
             Resuming = true;            
-			await App.LoadWorldAsync();
-            StartActivity(typeof(GameActivity));
+			if (await App.LoadWorldAsync() != null)
+                StartActivity(typeof(GameActivity));
             Resuming = false;
 		}
     }

@@ -48,6 +48,14 @@ namespace Dungeon.Tests
             Assert.NotSame(old, World);
             Assert.Equal((1, turn, to, hp, items), (World.CurrentLevelID.Depth, World.Turn, Player.Coord, Player.Health.Current, string.Join(",", Player.Items.FlatList.Select(i => i.FullItemName))));
             Assert.False(World.IsTampered);
+
+            // With neither world file left, Resume stays on the menu and the menu stays usable.
+            Device.Back();
+            Device.Answer("Yes");
+            foreach (var file in Directory.GetFiles(Path.Combine(Device.DataDir, "files", "Save_1_82"), "World*.dat")) File.Delete(file);
+            Device.Tap("lblResume");
+            Assert.Equal("MainActivity", TopName);
+            Assert.Equal(Android.Views.ViewStates.Gone, Device.Find("relProgress").Visibility);
         }
 
         [Fact]
