@@ -45,6 +45,10 @@ namespace DungeonDroid
 
         private void OnScoreBoardPropChanged(object sender, System.ComponentModel.PropertyChangedEventArgs args)
         {
+            // Online results that arrive while the local board is on display are ignored.
+            if (args.PropertyName != "State" && m_adapter.Scores == ScoreBoard.Instance)
+                return;
+
             switch (args.PropertyName)
             {
                 case "State":
@@ -106,8 +110,6 @@ namespace DungeonDroid
             switch (actionId)
             {
                 case Resource.Id.menuScoreLocal:
-                    // The local board does not change ScoresType, so a later online update for the
-                    // last chosen list can replace the local scores.
                     m_adapter.Scores = ScoreBoard.Instance;
                     break;
                 case Resource.Id.menuScoreAll:

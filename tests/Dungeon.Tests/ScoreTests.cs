@@ -76,6 +76,19 @@ namespace Dungeon.Tests
             Device.Choose("Top");
             Assert.True(Until(() => Rows().Contains(row)));
             Assert.Equal(ViewStates.Gone, Device.Find("progress").Visibility);
+
+            // An online list that finishes loading only after Local is chosen again leaves the local rows shown.
+            var hold = new TcpListener(IPAddress.Loopback, 0);
+            hold.Start();
+            PointAppAt(((IPEndPoint)hold.LocalEndpoint).Port);
+            Device.ShowMenu();
+            Device.Choose("Recent");
+            Device.ShowMenu();
+            Device.Choose("Local");
+            hold.Stop();
+            Assert.True(Until(() => Device.Find("progress").Visibility == ViewStates.Gone));
+            Assert.Equal(ScoreBoard.Instance.Count, Rows().Count);
+            Assert.Contains(row, Rows());
         }
 
         [Fact]
