@@ -193,8 +193,11 @@ namespace DungeonDroid
 
         public static void SaveAndQuitGame()
         {
+            var world = CurrentWorld;
             SaveWorldNow();
             CurrentWorld = null;
+            if (world != null)
+                world.StopGameLoop();
         }
 
         /// <summary>
@@ -273,7 +276,17 @@ namespace DungeonDroid
                 async () =>
                 {
                     Logging.Log(Logging.Component.LoadSave,"Start SaveWorld Task");
-                    await world.SaveWorldAsync();
+                    try
+                    {
+                        await world.SaveWorldAsync();
+                    }
+                    catch (Exception e)
+                    {
+                        // A failed save is handed to the waiting thread, which would otherwise
+                        // wait forever.
+                        tcs.SetException(e);
+                        return;
+                    }
                     Logging.Log(Logging.Component.LoadSave,"Finished SaveWorld Task");
                     // The outer task from StartNew finishes at the first await, so completion is
                     // signalled here instead of by waiting on that task.
